@@ -1,6 +1,5 @@
 using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Enums;
 using Ixvevo.Bridge.Client.SDKs.PsdrSDK.JsonObjects;
-using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Models;
 using Ixvevo.Bridge.Client.Utils;
 using Ixvevo.Bridge.Logging;
 using Newtonsoft.Json;

@@ -1,5 +1,4 @@
 using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Enums;
-using Ixvevo.Bridge.Client.SDKs.PsdrSDK.JsonObjects.Validator;
 using Ixvevo.Bridge.Client.Utils;
 using Ixvevo.Bridge.Logging;
 using Newtonsoft.Json;
