@@ -32,6 +32,7 @@ namespace Standin.LocalService
         static ServiceHost()
         {
             PrintQueueCommands.Register();
+            DeviceDetectionCommands.Register();
         }
 
         private ServiceHost()
