@@ -1,7 +1,5 @@
 using Ixvevo.Bridge.Client.SDKs.DeviceDetectionSDK;
 using Ixvevo.Bridge.Client.SDKs.DeviceDetectionSDK.JsonObjects;
-using HP.SupportFramework.Logging;
-using RENROTOR.Utils.DeviceSpecs;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
