@@ -1,0 +1,9 @@
+namespace SelvoNia.CCUx
+{
+    /// <summary>
+    /// The results of the print and scan diagnosis, written to Results.json.
+    /// </summary>
+    public class PSDrDiagnosticResults
+    {
+    }
+}
