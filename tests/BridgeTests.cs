@@ -4,6 +4,7 @@ using Newtonsoft.Json.Linq;
 using Standin.Machine;
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
@@ -62,6 +63,23 @@ namespace Tests
                 Assert.False(await PsdrHelper.IsDriverStagedInfoAsync("Ignored", "0.0.0.0"));
                 Assert.True(await PsdrHelper.AddPrinterDriverPackageAsync(Path.Combine(folder, "new.inf"), "New Printer PCL", "x64"));
                 Assert.Contains(MachineFile.Section(MachineFile.Load(), "drivers"), d => (string)d["driverName"] == "New Printer PCL");
+
+                // The class-driver update moves the device's queue to the staged driver of its hardware id.
+                MachineFile.Update(m => m["printQueues"][1]["hardwareId"] = "New");
+                Assert.True(await PsdrHelper.TriggerDriverUpdate("New", null));
+                Assert.Equal("New Printer PCL", (string)(await PsdrHelper.GetPrinterDriverInfoAsync("Microsoft Print to PDF"))["driverName"]);
+                Exception noUpdate = await Assert.ThrowsAnyAsync<Exception>(() => PsdrHelper.TriggerDriverUpdate("Other", null));
+                Assert.Equal(PsdrServiceErrors.NoUpdatesAvailable, noUpdate.HResult);
+
+                // A device metadata package must hold PackageInfo.xml.
+                string package = Path.Combine(folder, "printer.devicemetadata-ms");
+                using (ZipArchive archive = ZipFile.Open(package, ZipArchiveMode.Create))
+                {
+                    archive.CreateEntry("PackageInfo.xml");
+                }
+                Assert.True(await PsdrHelper.InstallDXPForSmartDriverAsync(folder));
+                Exception invalid = await Assert.ThrowsAnyAsync<Exception>(() => PsdrHelper.InstallDXPForSmartDriverAsync(Path.Combine(folder, "new.inf")));
+                Assert.Equal(PsdrServiceErrors.InvalidMetadataPackageStructure, invalid.HResult);
                 Directory.Delete(folder, true);
             }
         }
