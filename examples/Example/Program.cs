@@ -1,13 +1,29 @@
+using System;
+
 namespace Example
 {
     /// <summary>
-    /// Runs one short example per library against the stand-ins (start them first; see README).
+    /// Runs each part's example in turn against the stand-ins (start them first: see README.md).
     /// </summary>
     public static class Program
     {
         public static void Main(string[] args)
         {
-            SelvoNiaExample.Run();
+            Run("Bridge", BridgeExample.Run);
+            Run("SelvoNia", SelvoNiaExample.Run);
+        }
+
+        private static void Run(string part, Action example)
+        {
+            Console.WriteLine("== " + part);
+            try
+            {
+                example();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(part + " failed: " + e.Message);
+            }
         }
     }
 }
