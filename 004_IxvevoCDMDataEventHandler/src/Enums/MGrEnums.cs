@@ -19,6 +19,12 @@ namespace Ixvevo.CDMDataEventHandler.Enums
     {
         #region Constants
         /// <summary>
+        /// HTTP status codes the telemetry service answers on success.
+        /// </summary>
+        public const int Http_Status_OK = 200;
+        public const int Http_Status_Accepted = 202;
+
+        /// <summary>
         /// Application id for telemetry reporting
         /// </summary>
         public const string APP_ID = "HPPrintScanDr/1.0.debug";
