@@ -1,6 +1,10 @@
 using Standin.LocalService;
 using System;
 using System.IO;
+using Xunit;
+
+// Tests share process-wide settings (STANDIN_MACHINE, the service's pipe, the registry): one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
