@@ -3,7 +3,6 @@ using System.Xml.XPath;
 using System.Xml.Serialization;
 using System.ComponentModel.Design.Serialization;
 using System.Net.NetworkInformation;
-using Ixvevo.DataCollection.Formatter;
 using Ixvevo.DataCollection.Utils;
 using System.Xml.Schema;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Management;
 using Windows.Devices.Input;
-using Windows.Foundation;
 using Windows.Globalization;
 using Windows.Networking;
 using Windows.Networking.Connectivity;

@@ -95,7 +95,7 @@ namespace Ixvevo.DataCollection.Enums
     {
         unknown,
         notConnected,
-        wireless,
+        wiFi,
         ethernet,
     }
 
