@@ -7,7 +7,7 @@ cd "$root"
 export MONO_IOMAP=all
 export STANDIN_MACHINE=${STANDIN_MACHINE:-$root/stubs/machine.json}
 : > stubs/pids
-for exe in LocalService; do
+for exe in LocalService Printers; do
     dotnet build -v q "stubs/$exe/$exe.csproj" >/dev/null
     mono "stubs/$exe/bin/Debug/net48/$exe.exe" > "stubs/$exe.log" 2>&1 &
     echo $! >> stubs/pids

@@ -10,6 +10,7 @@ namespace Example
         public static void Main(string[] args)
         {
             Run("Bridge", BridgeExample.Run);
+            Run("DataCollection", DataCollectionExample.Run);
         }
 
         private static void Run(string part, Action example)

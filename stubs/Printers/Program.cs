@@ -5,7 +5,7 @@ using System.Threading;
 namespace Standin.Printers
 {
     /// <summary>
-    /// Starts the printer stand-in: Standin.Printers.exe [certificate.pfx] (default stubs/certs/printer.pfx).
+    /// Starts the printer stand-in: Printers.exe [certificate.pfx] (default stubs/certs/printer.pfx).
     /// </summary>
     public static class Program
     {
