@@ -53,6 +53,15 @@ namespace Standin.Printers
         /// </summary>
         private static StandinResponse Answer(StandinRequest request)
         {
+            StandinResponse response = Route(request);
+            // The code makes a new client per request and never closes it: closing after each
+            // answer keeps idle connections from holding the server's threads.
+            response.Headers["Connection"] = "close";
+            return response;
+        }
+
+        private static StandinResponse Route(StandinRequest request)
+        {
             string address = request.LocalEndPoint.Address.ToString();
             JToken printer = MachineFile.Section(MachineFile.Load(), "printers").FirstOrDefault(p => (string)p["ipAddress"] == address);
             if (printer == null)
