@@ -32,6 +32,13 @@ namespace Standin.LocalService
         static ServiceHost()
         {
             PrintQueueCommands.Register();
+            WifiCommands.Register();
+            SystemCommands.Register();
+            TaskCommands.Register();
+            PrinterFactCommands.Register();
+            DeviceCommands.Register();
+            NtServiceCommands.Register();
+            RegistryCommands.Register();
         }
 
         private ServiceHost()
