@@ -1,5 +1,6 @@
 // Stand-in for Windows.Devices.WiFi.WiFiAdapter: the Wi-Fi radio of the stand-in world, present
 // when the machine file lists Wi-Fi networks; bound to this machine's wireless interface if it has one.
+using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.NetworkInformation;
@@ -31,7 +32,7 @@ namespace Windows.Devices.WiFi
             return Task.Run<IReadOnlyList<WiFiAdapter>>(() =>
             {
                 List<WiFiAdapter> adapters = new List<WiFiAdapter>();
-                if (MachineFile.Section(MachineFile.Load(), "wifi").Count > 0)
+                if ((MachineFile.Load()["wifi"]?["networks"] as JArray ?? new JArray()).Count > 0)
                 {
                     NetworkInterface wireless = NetworkInterface.GetAllNetworkInterfaces().FirstOrDefault(n => n.NetworkInterfaceType == NetworkInterfaceType.Wireless80211);
                     adapters.Add(new WiFiAdapter

@@ -1,5 +1,5 @@
 // Stand-in for Windows.Devices.WiFi.WiFiAvailableNetwork: one network of the machine file's
-// "wifi" section.
+// "wifi" object's "networks".
 using System;
 using Newtonsoft.Json.Linq;
 using Windows.Networking.Connectivity;

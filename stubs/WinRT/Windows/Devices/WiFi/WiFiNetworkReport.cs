@@ -1,4 +1,5 @@
 // Stand-in for Windows.Devices.WiFi.WiFiNetworkReport: the machine file's Wi-Fi networks.
+using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
 using System.Linq;
 using Standin.Machine;
@@ -14,7 +15,7 @@ namespace Windows.Devices.WiFi
         {
             get
             {
-                return MachineFile.Section(MachineFile.Load(), "wifi").Select(n => new WiFiAvailableNetwork(n)).ToList();
+                return (MachineFile.Load()["wifi"]?["networks"] as JArray ?? new JArray()).Select(n => new WiFiAvailableNetwork(n)).ToList();
             }
         }
     }

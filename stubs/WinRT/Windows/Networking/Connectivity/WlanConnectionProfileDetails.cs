@@ -16,7 +16,7 @@ namespace Windows.Networking.Connectivity
         /// </summary>
         public string GetConnectedSsid()
         {
-            JToken network = MachineFile.Section(MachineFile.Load(), "wifi").FirstOrDefault(n => (bool?)n["connected"] == true);
+            JToken network = (MachineFile.Load()["wifi"]?["networks"] as JArray ?? new JArray()).FirstOrDefault(n => (bool?)n["connected"] == true);
             return (string)network?["ssid"];
         }
     }
