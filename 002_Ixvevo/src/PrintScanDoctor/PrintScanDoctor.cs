@@ -1,6 +1,5 @@
 using Ixvevo.PrintScanDoctor.Enums;
 using Ixvevo.PrintScanDoctor.Helpers;
-using Ixvevo.PrintScanDoctor.Interfaces;
 using Ixvevo.PrintScanDoctor.Issues.Utils;
 
 using System;

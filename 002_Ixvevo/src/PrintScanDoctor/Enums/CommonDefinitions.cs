@@ -1,5 +1,4 @@
 using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Enums;
-using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Pdr;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 

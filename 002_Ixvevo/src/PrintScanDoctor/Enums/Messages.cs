@@ -1,4 +1,3 @@
-using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Pdr;
 using System.Collections.Generic;
 
 namespace Ixvevo.PrintScanDoctor.Enums
@@ -61,7 +60,9 @@ namespace Ixvevo.PrintScanDoctor.Enums
             { DetectedProblemId.PrinterStateDoorOpen, "Printer door is open." },
             { DetectedProblemId.PrinterStateServerUnknown, "Print queue server unknown." },
             { DetectedProblemId.PrinterStateServerOffline, "The printer is offline." },
-            { DetectedProblemId.PrinterStateNeedDriverUpdate, "Printer needs driver update." }
+            { DetectedProblemId.PrinterStateNeedDriverUpdate, "Printer needs driver update." },
+            { DetectedProblemId.DeviceSWUninstallNeeded, "Device software needs to be uninstalled in device manager." },
+            { DetectedProblemId.DeviceRestartNeeded, "Device needs a restart to finish its setup in device manager." }
 
         };
     }

@@ -2,8 +2,6 @@ using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Enums;
 using Ixvevo.PrintScanDoctor.Issues;
 using Ixvevo.PrintScanDoctor.Issues.Shared;
 using Ixvevo.PrintScanDoctor.Issues.Utils;
-using Ixvevo.PrintScanDoctorSharedLibrary;
-using PrintScanDoctorSharedLibrary;
 using System;
 
 namespace Ixvevo.PrintScanDoctor.Enums

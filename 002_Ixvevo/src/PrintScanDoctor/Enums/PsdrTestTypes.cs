@@ -1,7 +1,6 @@
 using Ixvevo.PrintScanDoctor.Issues.Utils;
 using System;
 using System.Collections.Generic;
-using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Pdr;
 using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Enums;
 
 using Ixvevo.PrintScanDoctor.Issues.Shared;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Windows.Devices.Usb;
-using Windows.Foundation.Metadata;
 using Windows.Web.Http;
 
 namespace Ixvevo.PrintScanDoctor.Helpers

@@ -1,6 +1,4 @@
 using Ixvevo.PrintScanDoctor.Enums;
-using Ixvevo.PrintScanDoctor.Interface;
-using Ixvevo.PrintScanDoctor.Issues.Interface;
 using Ixvevo.PrintScanDoctor.Issues.Utils;
 using System;
 using System.Collections.Generic;

@@ -204,7 +204,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                     CancellationToken token = cts.Token;
                     //Running the Install device as a task
                     if (!Task.Run(() => {
-                        if (response.NetworkCategory == NetworkCategory.Local)
+                        if (response.NetworkCategory != PsdrWifiNetworkCategory.Domain)
                         {
                             if (!string.IsNullOrWhiteSpace(request.IpAddress))
                             {

@@ -122,7 +122,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             }
             LoggerUtil.LogExit();
         }
-        internal static void GetHPSATaskStatus(PsdrHPSATaskStatusResponse response)
+        internal static void GetDORDALIOTaskStatus(PsdrDORDALIOTaskStatusResponse response)
         {
             LoggerUtil.LogEntry();
             TaskState lastTaskState = TaskState.UnKnown;
@@ -157,7 +157,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             LoggerUtil.LogExit();
         }
 
-        internal static void EnableorDisableHPSATask(PsdrHPSATaskStatusResponse response, Boolean EnableorDisableTheTask)
+        internal static void EnableorDisableDORDALIOTask(PsdrDORDALIOTaskStatusResponse response, Boolean EnableorDisableTheTask)
         {
             LoggerUtil.LogEntry();
             if (!PsdrServiceHelper.CanRunDiagnostics())

@@ -1,7 +1,6 @@
 using Ixvevo.PrintScanDoctor.Enums;
 using Ixvevo.PrintScanDoctor.Issues.Shared;
 using Ixvevo.PrintScanDoctor.Issues.Utils;
-using Ixvevo.PrintScanDoctor.Services;
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -67,7 +66,7 @@ namespace Ixvevo.PrintScanDoctor.Issues
             // reflects the state read just now.
             if (!diagnosticsData.PrintSubSystem.spoolerState.Equals("Running"))
             {
-                bool status = ((ulong)WinServiceState.RUNNING == spoolerStateUlong);
+                bool status = ((ulong)WinServiceState.Running == spoolerStateUlong);
 
                 this.UpdateFixResultInfo(status, DetectedProblemId.SpoolerNotRunning, FixActionId.StartSpoolerService, null);
             }

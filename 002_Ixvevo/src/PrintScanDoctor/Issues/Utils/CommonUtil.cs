@@ -878,7 +878,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             // synchronous; failures surface as AggregateException.
             Task<string> task = Task.Run(async () =>
             {
-                return await PsdrSDK.PsdrHelper.GetWMIPropertyValue(propertyValue, wmiQuery);
+                return await Bridge.Client.SDKs.PsdrSDK.PsdrHelper.GetWMIPropertyValue(propertyValue, wmiQuery);
             });
 
             task.Wait();

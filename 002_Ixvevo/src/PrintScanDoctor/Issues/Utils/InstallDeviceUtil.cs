@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Ixvevo.Bridge.Client.SDKs.PsdrSDK;
 using Ixvevo.PrintScanDoctor.Enums;
 using Ixvevo.PrintScanDoctor.Issues.Shared;
-using Ixvevo.PrintScanDoctor.ProviderTypes;
 using Newtonsoft.Json.Linq;
 
 namespace Ixvevo.PrintScanDoctor.Issues.Utils

@@ -1,7 +1,5 @@
-using Ixvevo.Bridge.Client.SDKs.DataCollectorSDK;
 using Ixvevo.Bridge.Client.SDKs.WindowsNTSDK;
 using Ixvevo.Bridge.Client.SDKs.WindowsNTSDK.ManagementObjects;
-using Ixvevo.Bridge.Client.SDKs.WindowsProcessSDK;
 using System;
 using System.Threading.Tasks;
 

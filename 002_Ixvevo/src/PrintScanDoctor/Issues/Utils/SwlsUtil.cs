@@ -1,6 +1,5 @@
 namespace Ixvevo.PrintScanDoctor.Issues.Utils
 {
-    using Ixvevo.PrintScanDoctor.Utils;
     using Newtonsoft.Json;
     using System;
     using System.Collections.Generic;

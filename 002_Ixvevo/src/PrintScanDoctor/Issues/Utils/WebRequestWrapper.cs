@@ -1,6 +1,5 @@
 namespace Ixvevo.PrintScanDoctor.Issues.Utils
 {
-    using Ixvevo.PrintScanDoctor.Utils;
     using System;
     using System.IO;
     using System.Net;
