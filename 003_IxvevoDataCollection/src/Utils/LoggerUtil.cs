@@ -11,7 +11,7 @@ namespace Ixvevo.DataCollection.Utils
         const string MethodEntryString = " Method entry. ";
         const string MethodExitString = " Method exit. ";
         const string ExceptionOccuredString = "=============================> Exception Occured. ";
-        internal static bool VerboseEnabled { get; set; } = false;
+        public static bool VerboseEnabled { get; set; } = false;
         const int PaddingCharWidth = 110;
         static string _GetMessagePrefix(
         string memberName,
@@ -111,7 +111,7 @@ namespace Ixvevo.DataCollection.Utils
             var count = exception.Data.Count;
         }
 
-        internal static Exception AddErrorContext(Exception exception,
+        public static Exception AddErrorContext(Exception exception,
             [System.Runtime.CompilerServices.CallerMemberName] string memberName = "",
             [System.Runtime.CompilerServices.CallerFilePath] string sourceFilePath = "",
             [System.Runtime.CompilerServices.CallerLineNumber] int sourceLineNumber = 0)
@@ -206,7 +206,7 @@ namespace Ixvevo.DataCollection.Utils
             }
         }
 
-        internal static void LogError(string message,
+        public static void LogError(string message,
         [System.Runtime.CompilerServices.CallerMemberName] string memberName = "",
         [System.Runtime.CompilerServices.CallerFilePath] string sourceFilePath = "",
         [System.Runtime.CompilerServices.CallerLineNumber] int sourceLineNumber = 0)
