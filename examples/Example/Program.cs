@@ -10,6 +10,7 @@ namespace Example
         public static void Main(string[] args)
         {
             Run("Bridge", BridgeExample.Run);
+            Run("SelvoNia", SelvoNiaExample.Run);
         }
 
         private static void Run(string part, Action example)
