@@ -11,6 +11,7 @@ namespace Example
         {
             Run("Bridge", BridgeExample.Run);
             Run("SelvoNia", SelvoNiaExample.Run);
+            Run("PrintScanDoctor", PrintScanDoctorExample.Run);
         }
 
         private static void Run(string part, Action example)
