@@ -43,6 +43,20 @@ namespace Tests
         }
 
         [Fact]
+        public void NTServiceVersionComesFromTheLocalService()
+        {
+            using (new StandinWorld())
+            {
+                Standin.Machine.MachineFile.Update(m => m["ntServiceVersion"] = "9.8.7.6");
+                Assert.Equal("9.8.7.6", PrintScanDoctor.GetNTServiceVersion());
+            }
+            using (new StandinWorld(withService: false))
+            {
+                Assert.Equal("", PrintScanDoctor.GetNTServiceVersion());
+            }
+        }
+
+        [Fact]
         public void ResponsesMapAccessDeniedMissingExtensionAndServiceErrors()
         {
             Exception accessDenied = new BridgeException("denied", null, 5);
