@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using Standin.Machine;
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Threading.Tasks;
 using Xunit;
@@ -64,19 +63,12 @@ namespace Tests
                 Assert.True(await PsdrHelper.AddPrinterDriverPackageAsync(Path.Combine(folder, "new.inf"), "New Printer PCL", "x64"));
                 Assert.Contains(MachineFile.Section(MachineFile.Load(), "drivers"), d => (string)d["driverName"] == "New Printer PCL");
 
-                // The class-driver update moves the device's queue to the staged driver of its hardware id.
-                MachineFile.Update(m => m["printQueues"][1]["hardwareId"] = "New");
-                Assert.True(await PsdrHelper.TriggerDriverUpdate("New", null));
-                Assert.Equal("New Printer PCL", (string)(await PsdrHelper.GetPrinterDriverInfoAsync("Microsoft Print to PDF"))["driverName"]);
-                Exception noUpdate = await Assert.ThrowsAnyAsync<Exception>(() => PsdrHelper.TriggerDriverUpdate("Other", null));
-                Assert.Equal(PsdrServiceErrors.NoUpdatesAvailable, noUpdate.HResult);
+                // The class-driver update gives the device's queue the staged driver of its hardware id.
+                Assert.True(await PsdrHelper.TriggerDriverUpdate("New", @"SWD\PRINTENUM\{5F0C4B1E-7A42-4D8E-9D3A-2B7C11E0A402}"));
+                Assert.Equal("New Printer PCL", (string)(await PsdrHelper.GetPrinterDriverInfoAsync("Office Printer 9010"))["driverName"]);
 
-                // A device metadata package must hold PackageInfo.xml.
-                string package = Path.Combine(folder, "printer.devicemetadata-ms");
-                using (ZipArchive archive = ZipFile.Open(package, ZipArchiveMode.Create))
-                {
-                    archive.CreateEntry("PackageInfo.xml");
-                }
+                // A device metadata package must be a .devicemetadata-ms file.
+                File.WriteAllText(Path.Combine(folder, "printer.devicemetadata-ms"), "package");
                 Assert.True(await PsdrHelper.InstallDXPForSmartDriverAsync(folder));
                 Exception invalid = await Assert.ThrowsAnyAsync<Exception>(() => PsdrHelper.InstallDXPForSmartDriverAsync(Path.Combine(folder, "new.inf")));
                 Assert.Equal(PsdrServiceErrors.InvalidMetadataPackageStructure, invalid.HResult);

@@ -113,16 +113,21 @@ namespace Standin.LocalService
         }
 
         /// <summary>
-        /// Windows Update: installs the driver its catalog has for the hardware id and gives it to
-        /// the queue of the device instance; needs the Windows Update service running.
+        /// Installs the driver for the hardware id, from the driver store or else from the Windows
+        /// Update catalog (which needs its service running), and gives it to the device's queue.
         /// </summary>
         private static void UpdateDriver(JObject machine, string hardwareId, string deviceInstanceId)
         {
-            if (!NtServiceCommands.IsRunning(machine, "wuauserv"))
+            // The driver store first: the newest staged driver whose INF names the hardware id.
+            JToken driver = MachineFile.Section(machine, "stagedDrivers")
+                .Where(d => (d["hardwareIds"] ?? new JArray()).Any(id => ((string)id).EndsWith(hardwareId, StringComparison.OrdinalIgnoreCase)))
+                .OrderByDescending(d => Version.TryParse((string)d["driverVersion"], out Version v) ? v : new Version(0, 0))
+                .FirstOrDefault();
+            if (driver == null && !NtServiceCommands.IsRunning(machine, "wuauserv"))
             {
                 throw new ServiceError(PsdrServiceErrors.InternalError, "the Windows Update service is not running");
             }
-            JToken driver = MachineFile.Section(machine, "windowsUpdateDrivers").FirstOrDefault(d => PrintQueueCommands.Same(d["hardwareId"], hardwareId))
+            driver = driver ?? MachineFile.Section(machine, "windowsUpdateDrivers").FirstOrDefault(d => PrintQueueCommands.Same(d["hardwareId"], hardwareId))
                 ?? throw new ServiceError(PsdrServiceErrors.NoUpdatesAvailable);
             JArray drivers = MachineFile.Section(machine, "drivers");
             if (!drivers.Any(d => PrintQueueCommands.Same(d["driverName"], driver["driverName"])))

@@ -6,7 +6,6 @@ using Standin.Machine;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -36,8 +35,6 @@ namespace Standin.LocalService
             ServiceHost.Add(PsdrService, 6, p => Change(m => AddPort(m, (string)p["portName"], (string)p["ipAddress"])));
             ServiceHost.Add(PsdrService, 7, p => MachineFile.Load()["printQueues"] ?? new JArray());
             ServiceHost.Add(PsdrService, 8, p => MachineFile.Update(m => InstallPrinter(m, (string)p["ipAddress"], (string)p["UUId"])));
-            ServiceHost.Add(PsdrService, 12, p => Change(m => UpdateClassDriver(m, (string)p["hardwareId"], (string)p["deviceInstanceId"])));
-            ServiceHost.Add(PsdrService, 27, p => Change(m => InstallDeviceMetadata(m, (string)p["metadataSourcePath"])));
             ServiceHost.Add(PsdrService, 17, p => Change(m => AddQueue(m, (string)p["printerName"], (string)p["portName"], (string)p["driverName"])));
             ServiceHost.Add(PsdrService, 18, p => Change(m => AddDriverPackage(m, (string)p["sourceInfFileName"], (string)p["driverName"])));
             ServiceHost.Add(PsdrService, 19, p => Change(m => AddPort(m, (string)p["portName"], null)));
@@ -215,54 +212,6 @@ namespace Standin.LocalService
             }
             staged.ForEach(d => d.Remove());
             MachineFile.Section(machine, "drivers").Where(d => Same(d["driverInfPath"], driverStoreLocation)).ToList().ForEach(d => d.Remove());
-        }
-
-        /// <summary>
-        /// Moves the queues of the device (its instance id, or its hardware id) from a class driver
-        /// to the newest staged driver that names the hardware id.
-        /// </summary>
-        private static void UpdateClassDriver(JObject machine, string hardwareId, string deviceInstanceId)
-        {
-            JToken driver = MachineFile.Section(machine, "stagedDrivers")
-                .Where(d => (d["hardwareIds"] ?? new JArray()).Any(id => ((string)id).EndsWith(hardwareId, StringComparison.OrdinalIgnoreCase)))
-                .OrderByDescending(d => Version.TryParse((string)d["driverVersion"], out Version v) ? v : new Version(0, 0))
-                .FirstOrDefault() ?? throw new ServiceError(PsdrServiceErrors.NoUpdatesAvailable);
-            List<JObject> queues = MachineFile.Section(machine, "printQueues").OfType<JObject>()
-                .Where(q => deviceInstanceId != null ? Same(q["deviceInstanceId"], deviceInstanceId) : Same(q["hardwareId"], hardwareId)).ToList();
-            if (queues.Count == 0)
-            {
-                throw new ServiceError(PsdrServiceErrors.NoUpdatesAvailable);
-            }
-            if (!MachineFile.Section(machine, "drivers").Any(d => Same(d["driverName"], driver["driverName"])))
-            {
-                MachineFile.Section(machine, "drivers").Add(driver.DeepClone());
-            }
-            queues.ForEach(q => q["driverName"] = driver["driverName"]);
-        }
-
-        /// <summary>
-        /// Installs a device metadata package: a .devicemetadata-ms archive holding PackageInfo.xml.
-        /// </summary>
-        private static void InstallDeviceMetadata(JObject machine, string path)
-        {
-            string package = Directory.Exists(path) ? Directory.GetFiles(path, "*.devicemetadata-ms").FirstOrDefault() : path;
-            try
-            {
-                using (ZipArchive archive = ZipFile.OpenRead(package))
-                {
-                    if (archive.GetEntry("PackageInfo.xml") == null)
-                    {
-                        throw new InvalidDataException("no PackageInfo.xml");
-                    }
-                }
-            }
-            catch (Exception e) when (!(e is ServiceError))
-            {
-                throw new ServiceError(PsdrServiceErrors.InvalidMetadataPackageStructure, e.Message);
-            }
-            JArray installed = MachineFile.Section(machine, "deviceMetadata");
-            installed.Where(d => Same(d["name"], Path.GetFileName(package))).ToList().ForEach(d => d.Remove());
-            installed.Add(new JObject { ["name"] = Path.GetFileName(package), ["sourcePath"] = package });
         }
 
         /// <summary>
