@@ -35,7 +35,12 @@ namespace Standin.LocalService
             ServiceHost.Add(PsdrService, 6, p => Change(m => AddPort(m, (string)p["portName"], (string)p["ipAddress"])));
             ServiceHost.Add(PsdrService, 7, p => MachineFile.Load()["printQueues"] ?? new JArray());
             ServiceHost.Add(PsdrService, 8, p => MachineFile.Update(m => InstallPrinter(m, (string)p["ipAddress"], (string)p["UUId"])));
-            ServiceHost.Add(PsdrService, 17, p => Change(m => AddQueue(m, (string)p["printerName"], (string)p["portName"], (string)p["driverName"])));
+            // AddPrinter is the smart driver's install: the queue it adds is the roam queue.
+            ServiceHost.Add(PsdrService, 17, p => Change(m =>
+            {
+                AddQueue(m, (string)p["printerName"], (string)p["portName"], (string)p["driverName"]);
+                Queue(m, (string)p["printerName"])["isRoamQueue"] = true;
+            }));
             ServiceHost.Add(PsdrService, 18, p => Change(m => AddDriverPackage(m, (string)p["sourceInfFileName"], (string)p["driverName"])));
             ServiceHost.Add(PsdrService, 19, p => Change(m => AddPort(m, (string)p["portName"], null)));
             ServiceHost.Add(PsdrService, 20, p => Change(m =>
@@ -185,21 +190,24 @@ namespace Standin.LocalService
         }
 
         /// <summary>
-        /// Installs the driver from a staged INF of that path, or from the INF file itself.
+        /// Installs the driver from the INF file itself, or from a staged INF of that path; an
+        /// installed driver of that name is kept, or replaced by the INF's other version.
         /// </summary>
         private static void AddDriverPackage(JObject machine, string infFile, string driverName)
         {
             JArray drivers = MachineFile.Section(machine, "drivers");
-            if (drivers.Any(d => Same(d["driverName"], driverName)))
+            JToken installed = drivers.FirstOrDefault(d => Same(d["driverName"], driverName));
+            JToken staged = File.Exists(infFile) ? ReadInf(infFile).FirstOrDefault(d => Same(d["driverName"], driverName))
+                : MachineFile.Section(machine, "stagedDrivers").FirstOrDefault(d => Same(d["driverName"], driverName) && (Same(d["driverInfPath"], infFile) || Same(d["sourceInfPath"], infFile)));
+            if (installed != null && (staged == null || Same(installed["driverVersion"], staged["driverVersion"])))
             {
                 return;
             }
-            JToken staged = MachineFile.Section(machine, "stagedDrivers").FirstOrDefault(d => Same(d["driverName"], driverName) && (Same(d["driverInfPath"], infFile) || Same(d["sourceInfPath"], infFile)));
             if (staged == null)
             {
-                staged = ReadInf(infFile).FirstOrDefault(d => Same(d["driverName"], driverName))
-                    ?? throw new ServiceError(PsdrServiceErrors.InternalError, driverName + " is not in " + infFile);
+                throw new ServiceError(PsdrServiceErrors.InternalError, driverName + " is not in " + infFile);
             }
+            installed?.Remove();
             drivers.Add(staged.DeepClone());
         }
 
