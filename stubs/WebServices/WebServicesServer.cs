@@ -1,6 +1,7 @@
 // Stand-in for the web services the code calls, answered on this machine (HTTPS, routed by Host header):
 // the state API of 005 (stores what is posted under its API name), the telemetry hosts of 004 (keeps each
-// upload) and the download hosts (static files from a content folder). Every request is kept, with its
+// upload), the software lookup (SoftwareLookup) and the download hosts (static files from a content
+// folder; a folder named like a zip file is served zipped). Every request is kept, with its
 // headers, as one JSON file in the received folder.
 using Newtonsoft.Json;
 using Standin.Http;
@@ -8,6 +9,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
@@ -32,7 +34,7 @@ namespace Standin.WebServices
         /// <summary>
         /// Host names whose files are served from the content folder, under a subfolder named like the host.
         /// </summary>
-        public static readonly string[] DownloadHosts = { "downloads.vendor.example" };
+        public static readonly string[] DownloadHosts = { "downloads.vendor.example", "downloads.example" };
 
         private readonly ConcurrentDictionary<string, string> states = new ConcurrentDictionary<string, string>();
         private readonly int port;
@@ -82,6 +84,7 @@ namespace Standin.WebServices
             {
                 Routes[host] = Download;
             }
+            Routes[SoftwareLookup.Host] = SoftwareLookup.Answer;
         }
 
         /// <summary>
@@ -174,12 +177,34 @@ namespace Standin.WebServices
             string relative = Uri.UnescapeDataString(request.Path.Split('?')[0]).TrimStart('/');
             string root = Path.GetFullPath(Path.Combine(ContentFolder, host));
             string file = Path.GetFullPath(Path.Combine(root, relative));
+            if (file.StartsWith(root + Path.DirectorySeparatorChar, StringComparison.Ordinal) && Directory.Exists(file) && file.EndsWith(".zip", StringComparison.OrdinalIgnoreCase))
+            {
+                return new StandinResponse { Status = 200, ContentType = "application/zip", Body = Zip(file) };
+            }
             if (!file.StartsWith(root + Path.DirectorySeparatorChar, StringComparison.Ordinal) || !File.Exists(file))
             {
                 return StandinResponse.Text(404, "not found");
             }
             string contentType = file.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? "application/xml" : "application/octet-stream";
             return new StandinResponse { Status = 200, ContentType = contentType, Body = File.ReadAllBytes(file) };
+        }
+
+        /// <summary>
+        /// A folder named like a zip file is served as that zip file, made from its contents.
+        /// </summary>
+        private static byte[] Zip(string folder)
+        {
+            using (MemoryStream stream = new MemoryStream())
+            {
+                using (ZipArchive archive = new ZipArchive(stream, ZipArchiveMode.Create, true))
+                {
+                    foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+                    {
+                        archive.CreateEntryFromFile(file, file.Substring(folder.Length + 1).Replace(Path.DirectorySeparatorChar, '/'));
+                    }
+                }
+                return stream.ToArray();
+            }
         }
 
         /// <summary>
