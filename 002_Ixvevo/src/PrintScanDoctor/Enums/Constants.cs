@@ -1603,7 +1603,7 @@ namespace Ixvevo.PrintScanDoctor.Enums
         /// <summary>
         /// Json name of the property creationTimePortaName in object PrintQueueState.
         /// </summary>
-        public const string CreationTimePortaName = "creationTimePortaName";
+        public const string CreationTimePortaName = "creationTimePortName";
 
         /// <summary>
         /// Json name of the property pingStatus in object PrintQueueState.

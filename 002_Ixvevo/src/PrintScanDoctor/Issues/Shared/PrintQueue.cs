@@ -42,6 +42,14 @@ namespace Ixvevo.PrintScanDoctor.Issues.Shared
         /// </summary>
         public string IpAddress { get; set; }
 
+        /// <summary>
+        /// The queue's printer status flags (Constants.PrinterStatus*Flag), attribute flags
+        /// (Constants.PrinterAttributeOfflineFlag) and number of jobs, as the service reports them.
+        /// </summary>
+        public int Status { get; set; }
+        public int Attributes { get; set; }
+        public int JobCount { get; set; }
+
         public PrintQueue()
         {
             QueueInstanceId = "";

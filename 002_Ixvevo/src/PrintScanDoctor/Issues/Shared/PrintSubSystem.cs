@@ -7,11 +7,18 @@ namespace Ixvevo.PrintScanDoctor.Issues.Shared
     internal class PrintSubSystem
     {
         public string spoolerState { get; set; }
+        public string spoolerServiceStartUpType { get; set; }
         public string devMgrPrinterNodeStatus { get; set; }
 
         /// <summary>
         /// "true" or "false".
         /// </summary>
         public string foundPortMismatch { get; set; }
+
+        /// <summary>
+        /// "true" or "false": the queue's status offline flag and its "use printer offline" attribute.
+        /// </summary>
+        public string isPrinterStatusOffline { get; set; }
+        public string isPrinterAttributeOffline { get; set; }
     }
 }
