@@ -6,6 +6,7 @@ namespace Windows.Devices.Enumeration.Pnp
     /// </summary>
     public enum PnpObjectType
     {
+        DeviceInterface = 1,
         DeviceContainer = 2,
         Device = 3,
     }
