@@ -761,6 +761,13 @@ namespace Ixvevo.PrintScanDoctor
                 // Always true here, because the response was created at the top of the try block.
                 if (response != null)
                 {
+                    // A plain Success from the install means a driver was installed for the queue.
+                    if (response.Result == PsdrInstallResult.Success)
+                    {
+                        response.Result = PsdrInstallResult.SuccessDriverInstalled;
+                        response.TelemetryDriverData.installDriverAPIResultCode = response.Result.ToString();
+                    }
+
                     // The result is upgraded to SuccessDiscreteDriverInstalled only when the
                     // install succeeded and the downloaded driver was staged, so telemetry can
                     // tell a discrete driver from an existing one.
