@@ -1,9 +1,11 @@
 // Stand-in for the local privileged service: the WindowsRegistryService commands behind the
 // Bridge's WindowsRegistryHelper (read value, read subkeys, key exists, delete value), done on
-// this machine's registry through Microsoft.Win32.Registry (file-backed under Mono).
+// this machine's registry through Microsoft.Win32.Registry (file-backed under Mono); a print queue's
+// key is answered from the machine file (PrintQueueCommands.RegistryValue).
 using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Enums;
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
+using Standin.Machine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,6 +45,11 @@ namespace Standin.LocalService
         {
             ServiceHost.Add(WindowsRegistryService, 0, p =>
             {
+                JObject queueValue = PrintQueueCommands.RegistryValue(MachineFile.Load(), SystemCommands.Required(p, "keyPath"), (string)p["valueName"] ?? "");
+                if (queueValue != null)
+                {
+                    return queueValue;
+                }
                 using (RegistryKey key = Open(p, false))
                 {
                     string name = (string)p["valueName"] ?? "";

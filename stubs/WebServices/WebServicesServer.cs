@@ -118,9 +118,13 @@ namespace Standin.WebServices
         {
             string host = (request.Header("Host") ?? "").Split(':')[0];
             Keep(host, request);
-            return Routes.TryGetValue(host, out Func<StandinRequest, StandinResponse> route)
+            StandinResponse response = Routes.TryGetValue(host, out Func<StandinRequest, StandinResponse> route)
                 ? route(request)
                 : StandinResponse.Text(404, "no such host: " + host);
+            // One request per connection: a client's kept connection never reaches a server that
+            // has since stopped (tests start one after another on the same port).
+            response.Headers["Connection"] = "close";
+            return response;
         }
 
         /// <summary>
