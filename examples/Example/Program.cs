@@ -13,6 +13,7 @@ namespace Example
             Run("SelvoNia", SelvoNiaExample.Run);
             Run("DataCollection", DataCollectionExample.Run);
             Run("PrintScanDoctor", PrintScanDoctorExample.Run);
+            Run("PrintScanDoctor install", InstallExample.Run);
         }
 
         private static void Run(string part, Action example)
