@@ -1,6 +1,11 @@
+using Ixvevo.Bridge.Client.SDKs.PsdrSDK;
 using Ixvevo.PrintScanDoctor.Enums;
+using Ixvevo.PrintScanDoctor.Issues.Utils;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
 
 namespace Ixvevo.PrintScanDoctor.Helpers
 {
@@ -9,24 +14,85 @@ namespace Ixvevo.PrintScanDoctor.Helpers
     /// </summary>
     internal static class PrintQueueHelper
     {
+        /// <summary>
+        /// Names (or name beginnings) of the queues Windows installs itself.
+        /// </summary>
+        private static readonly string[] StandardOSPrintQueuePrefixes =
+        {
+            "Microsoft Print to PDF",
+            "Microsoft XPS Document Writer",
+            "Fax",
+            "OneNote",
+            "Send To OneNote",
+        };
+
+        /// <summary>
+        /// The names of the print queues the OS enumerates; null when there are none.
+        /// </summary>
         internal static List<string> GetInstalledPrintQueues()
         {
-            throw new NotImplementedException("issue 7");
+            return CommonUtil.GetInstalledPrintQueues();
         }
 
+        /// <summary>
+        /// The print queues as the service lists them, without the OS's own queues unless asked.
+        /// </summary>
         internal static List<SystemPrintQueue> GetSystemPrintQueueList(bool includeStandardOSQueues)
         {
-            throw new NotImplementedException("issue 7");
+            LoggerUtil.LogEntry($"includeStandardOSQueues={includeStandardOSQueues}");
+
+            Task<JArray> queueListTask = Task.Run(async () => await PsdrHelper.GetPrintQueueListAsync());
+            queueListTask.Wait();
+
+            List<SystemPrintQueue> printQueueList = new List<SystemPrintQueue>();
+            foreach (JObject queue in (queueListTask.Result ?? new JArray()).OfType<JObject>())
+            {
+                string name = queue.Value<string>(Constants.PrinterNameJsonName);
+                if (!includeStandardOSQueues && IsStandardOSPrintQueue(name))
+                {
+                    continue;
+                }
+                printQueueList.Add(new SystemPrintQueue
+                {
+                    Name = name,
+                    IsDefault = queue.Value<bool?>(Constants.IsDefault) ?? false,
+                    IsRoamQueue = queue.Value<bool?>(Constants.IsRoamQueueJsonName) ?? false
+                });
+            }
+
+            LoggerUtil.LogExit($"printQueueListCount={printQueueList.Count}");
+            return printQueueList;
         }
 
+        /// <summary>
+        /// True when a roam queue is installed; its name goes out ("" when none).
+        /// </summary>
         internal static bool IsRoamQueueInstalled(out string roamQueueName)
         {
-            throw new NotImplementedException("issue 7");
+            LoggerUtil.LogEntry();
+
+            roamQueueName = GetSystemPrintQueueList(true).FirstOrDefault(queue => queue.IsRoamQueue)?.Name ?? "";
+            bool isInstalled = !string.IsNullOrEmpty(roamQueueName);
+
+            LoggerUtil.LogExit($"isInstalled={isInstalled}, roamQueueName={roamQueueName}");
+            return isInstalled;
         }
 
+        /// <summary>
+        /// Deletes the roam queue; false when there is none to delete.
+        /// </summary>
         internal static bool DeleteRoamQueue()
         {
-            throw new NotImplementedException("issue 7");
+            LoggerUtil.LogEntry();
+
+            bool deleted = false;
+            if (IsRoamQueueInstalled(out string roamQueueName))
+            {
+                deleted = PrintUtil.DeletePrinter(roamQueueName);
+            }
+
+            LoggerUtil.LogExit($"deleted={deleted}");
+            return deleted;
         }
 
         /// <summary>
@@ -35,7 +101,8 @@ namespace Ixvevo.PrintScanDoctor.Helpers
         /// </summary>
         internal static bool IsStandardOSPrintQueue(string printQueueName)
         {
-            throw new NotImplementedException("issue 7");
+            return !string.IsNullOrEmpty(printQueueName)
+                && StandardOSPrintQueuePrefixes.Any(prefix => printQueueName.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
         }
     }
 }

@@ -1,8 +1,10 @@
 using Ixvevo.Bridge.Client.SDKs.PsdrSDK;
+using Ixvevo.DataCollection;
 using Ixvevo.PrintScanDoctor.Enums;
 using Ixvevo.PrintScanDoctor.Issues.Utils;
 using System;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace Ixvevo.PrintScanDoctor.Helpers
@@ -13,24 +15,91 @@ namespace Ixvevo.PrintScanDoctor.Helpers
     /// </summary>
     internal static class PsdrServiceHelper
     {
+        /// <summary>
+        /// How long the UAC prompt that elevates the desktop extension may stay unanswered.
+        /// </summary>
+        private const int UacPromptTimeout = 30 * Constants.Second;
+
+        /// <summary>
+        /// The outcome of the last elevation check; Accepted until a check says otherwise.
+        /// </summary>
+        private static UacResponse uacResponse = UacResponse.Accepted;
+
+        /// <summary>
+        /// False on a Windows build older than the first one whose app containers may ask for
+        /// elevation; the build limit is Windows' own, so other hosts of the library pass.
+        /// </summary>
         internal static bool CanRunDiagnostics()
         {
-            throw new NotImplementedException("issue 7");
+            LoggerUtil.LogEntry();
+
+            bool canRunDiagnostics = false;
+            try
+            {
+                canRunDiagnostics = Environment.OSVersion.Platform != PlatformID.Win32NT
+                    || new Version(SystemInfo.GetInstance().GetOSVersion()).Build >= Constants.MinimumOSBuildWithAllowElevationCapabilitySupport;
+            }
+            catch (Exception ex)
+            {
+                LoggerUtil.LogException(ex);
+            }
+
+            LoggerUtil.LogExit($"canRunDiagnostics={canRunDiagnostics}");
+            return canRunDiagnostics;
         }
 
+        /// <summary>
+        /// True when the service's endpoint answers; a refusal (access denied) or a service error
+        /// is an answer too.
+        /// </summary>
         internal static bool IsPsdrServiceRunning()
         {
-            throw new NotImplementedException("issue 7");
+            LoggerUtil.LogEntry();
+
+            bool isRunning = false;
+            try
+            {
+                Task.Run(async () => await PsdrHelper.GetPsdrNTServiceVersionAsync()).Wait();
+                isRunning = true;
+            }
+            catch (Exception ex)
+            {
+                LoggerUtil.LogException(ex);
+                Exception[] errors = ex is AggregateException aggregate ? aggregate.Flatten().InnerExceptions.ToArray() : new[] { ex };
+                isRunning = !errors.Any(e => e.HResult == Constants.RpcServerUnavailable || e.HResult == Constants.ClientConnectionError || e.HResult == Constants.HP_SERVICE_HOST_UNABLE_TO_LOAD_SERVICE);
+            }
+
+            LoggerUtil.LogExit($"isRunning={isRunning}");
+            return isRunning;
         }
 
+        /// <summary>
+        /// Whether the monitor's scheduled tasks run; false when the service cannot tell.
+        /// </summary>
         internal static bool IsPsdrMonitorServiceRunning()
         {
-            throw new NotImplementedException("issue 7");
+            LoggerUtil.LogEntry();
+
+            bool isRunning = false;
+            try
+            {
+                isRunning = TaskSchedulerUtil.IsMonitorServiceRunning();
+            }
+            catch (Exception ex)
+            {
+                LoggerUtil.LogException(ex);
+            }
+
+            LoggerUtil.LogExit($"isRunning={isRunning}");
+            return isRunning;
         }
 
+        /// <summary>
+        /// The version of this library.
+        /// </summary>
         internal static string GetVersion()
         {
-            throw new NotImplementedException("issue 7");
+            return typeof(PsdrServiceHelper).Assembly.GetName().Version.ToString();
         }
 
         /// <summary>
@@ -62,7 +131,33 @@ namespace Ixvevo.PrintScanDoctor.Helpers
         /// </summary>
         internal static bool EnsurePsdrServiceIsRunningInElevatedMode()
         {
-            throw new NotImplementedException("issue 7");
+            LoggerUtil.LogEntry();
+
+            bool isElevated = false;
+            try
+            {
+                // The service brings the extension up elevated behind the UAC prompt; an extension
+                // that still does not run elevated means the user declined the prompt.
+                Task<bool> elevation = Task.Run(async () => await PsdrHelper.IsDesktopExtensionElevatedAsync());
+                if (elevation.Wait(UacPromptTimeout))
+                {
+                    isElevated = elevation.Result;
+                    uacResponse = isElevated ? UacResponse.Accepted : UacResponse.Declined;
+                }
+                else
+                {
+                    uacResponse = UacResponse.Timeout;
+                }
+            }
+            catch (Exception ex)
+            {
+                // No answer: the extension could not be launched.
+                LoggerUtil.LogException(ex);
+                uacResponse = UacResponse.Timeout;
+            }
+
+            LoggerUtil.LogExit($"isElevated={isElevated}, uacResponse={uacResponse}");
+            return isElevated;
         }
 
         /// <summary>
@@ -70,12 +165,12 @@ namespace Ixvevo.PrintScanDoctor.Helpers
         /// </summary>
         internal static UacResponse GetUACResponse()
         {
-            throw new NotImplementedException("issue 7");
+            return uacResponse;
         }
 
         internal static Stopwatch StartTimer()
         {
-            throw new NotImplementedException("issue 7");
+            return Stopwatch.StartNew();
         }
 
         /// <summary>
@@ -83,15 +178,17 @@ namespace Ixvevo.PrintScanDoctor.Helpers
         /// </summary>
         internal static string StopTimerAndGetTimeElapsed(Stopwatch timer)
         {
-            throw new NotImplementedException("issue 7");
+            timer.Stop();
+            return GetTimeElapsedString((int)timer.ElapsedMilliseconds);
         }
 
         /// <summary>
-        /// A time in milliseconds as "{seconds}_{milliseconds}".
+        /// A time in milliseconds as "{seconds}_{milliseconds}": the whole seconds, then the whole
+        /// time in milliseconds.
         /// </summary>
         internal static string GetTimeElapsedString(int timeElapsedInMilliseconds)
         {
-            throw new NotImplementedException("issue 7");
+            return $"{timeElapsedInMilliseconds / Constants.Second}_{timeElapsedInMilliseconds}";
         }
     }
 }
