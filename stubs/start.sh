@@ -5,7 +5,9 @@ set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 cd "$root"
 export MONO_IOMAP=all
-export STANDIN_MACHINE=${STANDIN_MACHINE:-$root/stubs/machine.json}
+# The stand-ins work on a copy of the sample world, so stubs/machine.json stays as it is.
+export STANDIN_MACHINE=${STANDIN_MACHINE:-$root/stubs/world.json}
+[ -f "$STANDIN_MACHINE" ] || cp stubs/machine.json "$STANDIN_MACHINE"
 : > stubs/pids
 for exe in LocalService WebServices Printers; do
     dotnet build -v q "stubs/$exe/$exe.csproj" >/dev/null

@@ -12,6 +12,7 @@ namespace Example
             Run("Bridge", BridgeExample.Run);
             Run("SelvoNia", SelvoNiaExample.Run);
             Run("DataCollection", DataCollectionExample.Run);
+            Run("Telemetry", TelemetryExample.Run);
             Run("PrintScanDoctor", PrintScanDoctorExample.Run);
         }
 
