@@ -9,7 +9,7 @@ mkdir -p "$certs"
 HOSTS="downloads.vendor.example support.vendor.example telemetry-service.example pie.telemetry-service.example stage.telemetry-service.example stateapi.standin.example"
 
 if [ ! -f "$certs/ca.crt" ]; then
-    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=Standin Test CA" \
+    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=Standin Test CA $(date +%s%N)" \
         -keyout "$certs/ca.key" -out "$certs/ca.crt" 2>/dev/null
 fi
 make_cert() { # name, subjectAltName list
