@@ -1,10 +1,12 @@
 using Ixvevo.PrintScanDoctor;
 using System;
+using System.Collections.Generic;
 
 namespace Example
 {
     /// <summary>
-    /// PrintScanDoctor: initializes the facade and asks the local service for its version.
+    /// PrintScanDoctor: initializes the facade, asks the local service for its version and lists
+    /// the print queues and the roam queue's state.
     /// </summary>
     public static class PrintScanDoctorExample
     {
@@ -13,6 +15,9 @@ namespace Example
             PrintScanDoctor psd = new PrintScanDoctor();
             psd.Initialize(false, Guid.NewGuid().ToString());
             Console.WriteLine("local service version: " + PrintScanDoctor.GetNTServiceVersion());
+            Console.WriteLine("print queues: " + string.Join(", ", PrintScanDoctor.GetInstalledPrintQueues() ?? new List<string>()));
+            bool roamQueueInstalled = psd.IsRoamQueueInstalled(out string roamQueue, out string driverVersion);
+            Console.WriteLine($"roam queue installed: {roamQueueInstalled} {roamQueue} {driverVersion}, set as default: {psd.IsRoamQueueInstalledAndSetAsDefault()}");
         }
     }
 }
