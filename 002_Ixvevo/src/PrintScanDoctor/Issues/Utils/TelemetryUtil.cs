@@ -50,7 +50,8 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 var printQueueInfoList = new List<Dictionary<string, string>>
                 {
                     PrintQueueInfo(data.PrintQueueData, Constants.Initial, successCounter),
-                    PrintQueueInfo(Merge(data.PrintQueueData, data.finalPrintQueueData), Constants.Final, successCounter)
+                    // A fix that read the queue again holds all of it; other fixes only what they changed.
+                    PrintQueueInfo(string.IsNullOrEmpty(data.finalPrintQueueData.QueueName) ? Merge(data.PrintQueueData, data.finalPrintQueueData) : data.finalPrintQueueData, Constants.Final, successCounter)
                 };
                 var printSubSystemList = new List<Dictionary<string, string>>
                 {
