@@ -36,7 +36,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             // for a missing value and for an error and cannot tell them apart.
             try
             {
-                spoolerKeyPath = RegistryUtil.GetRegistryValue(rootSpoolerKeyPath, key);
+                spoolerKeyPath = RegistryUtil.GetRegistryValue(rootSpoolerKeyPath, key) ?? string.Empty;
             }
             catch (System.Exception ex)
             {
@@ -79,7 +79,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             string rootSpoolerKeyPath = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Print\Printers\" + strPrinterName;
             try
             {
-                spoolerKeyPath = RegistryUtil.GetRegistryValue(rootSpoolerKeyPath, key);
+                spoolerKeyPath = RegistryUtil.GetRegistryValue(rootSpoolerKeyPath, key) ?? string.Empty;
             }
             catch (System.Exception ex)
             {
