@@ -59,6 +59,14 @@ namespace Standin.Printers
                     return FirmwareUpdateDyn.Build(printer, true);
                 case "/FirmwareUpdate/WebFWUpdate/Config":
                     return FirmwareUpdateDyn.Build(printer, false);
+                case ProductStatusDyn.Path:
+                    return ProductStatusDyn.Build(printer);
+                case ConsumableConfigDyn.Path:
+                    return ConsumableConfigDyn.Build(printer);
+                case ProductWarrantyDyn.Path:
+                    return ProductWarrantyDyn.Build(printer);
+                case ProductActions.ManifestPath:
+                    return ProductActions.BuildManifest(printer);
             }
             foreach (string adapter in LedmAdapters.Names)
             {

@@ -8,6 +8,7 @@ using System.Security.Cryptography.X509Certificates;
 using Newtonsoft.Json.Linq;
 using Standin.Http;
 using Standin.Machine;
+using Standin.Printers.Ledm;
 
 namespace Standin.Printers
 {
@@ -77,7 +78,36 @@ namespace Standin.Printers
                     return StandinResponse.Text(200, document, path.StartsWith("/cdm/") ? "application/json" : "text/xml");
                 }
             }
+            if (request.Method == "PUT" && (bool?)printer["ledm"] != false)
+            {
+                return Put(address, path, request);
+            }
             return StandinResponse.Text(404, "not found: " + path);
+        }
+
+        /// <summary>
+        /// A product action or firmware update config, run on the printer's entry in the machine
+        /// file when the request carries its credentials.
+        /// </summary>
+        private static StandinResponse Put(string address, string path, StandinRequest request)
+        {
+            return MachineFile.Update(machine =>
+            {
+                JToken printer = MachineFile.Section(machine, "printers").First(p => (string)p["ipAddress"] == address);
+                if (!path.StartsWith("/ProductActions/") && path != FirmwareUpdateConfig.Path)
+                {
+                    return StandinResponse.Text(404, "not found: " + path);
+                }
+                if (!ProductActions.Authorized(printer, request))
+                {
+                    StandinResponse unauthorized = StandinResponse.Text(401, "credentials required");
+                    unauthorized.Headers["WWW-Authenticate"] = "Basic realm=\"printer\"";
+                    return unauthorized;
+                }
+                return path == FirmwareUpdateConfig.Path
+                    ? FirmwareUpdateConfig.Put(printer, request.BodyText)
+                    : ProductActions.Put(printer, path, request.BodyText) ?? StandinResponse.Text(404, "not found: " + path);
+            });
         }
 
         public void Dispose()

@@ -17,7 +17,10 @@ namespace Standin.Printers.Ledm
                 ResourceNode("/DevMgmt/ProductConfigDyn.xml", new XElement(Dd + "ResourceType", "ProductConfigDyn")),
                 ResourceNode("/IoMgmt/Adapters", new XElement(Dd + "ResourceType", "Adapters")),
                 ResourceNode("/IoMgmt/IoConfig.xml", new XElement(Dd + "ResourceType", "IoConfig")),
-                ResourceNode("/FirmwareUpdate/FirmwareUpdateDyn.xml", new XElement(Dd + "ResourceType", "FirmwareUpdateDyn"))));
+                ResourceNode("/FirmwareUpdate/FirmwareUpdateDyn.xml", new XElement(Dd + "ResourceType", "FirmwareUpdateDyn")),
+                ResourceNode(ProductStatusDyn.Path, new XElement(Dd + "ResourceType", "ProductStatusDyn")),
+                ResourceNode(ConsumableConfigDyn.Path, new XElement(Dd + "ResourceType", "ConsumableConfigDyn")),
+                ResourceNode(ProductActions.ManifestPath, new XElement(Dd + "ResourceType", "ProductActionsManifest"))));
         }
     }
 }
