@@ -190,24 +190,15 @@ namespace Standin.LocalService
         }
 
         /// <summary>
-        /// A print queue's values in the spooler's registry key (Print\Printers\&lt;queue&gt;:
-        /// "Printer Driver", "Port"; its PnPData: the device node's "HardwareID" and
-        /// "DeviceInstanceId"), as a registry read answers them; null for any other key or value.
+        /// A print queue's "Printer Driver" in the spooler's registry key (Print\Printers\&lt;queue&gt;),
+        /// as a registry read answers it; null for any other key or value.
         /// </summary>
         public static JObject RegistryValue(JObject machine, string keyPath, string valueName)
         {
-            Match key = Regex.Match(keyPath.Trim('\\'), @"^HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Control\\Print\\Printers\\([^\\]+?)(\\PnPData)?$", RegexOptions.IgnoreCase);
-            JObject queue = key.Success ? MachineFile.Section(machine, "printQueues").OfType<JObject>().FirstOrDefault(q => Same(q["printerName"], key.Groups[1].Value)) : null;
-            if (queue == null)
-            {
-                return null;
-            }
-            JToken node = MachineFile.Section(machine, "deviceNodes").FirstOrDefault(n => Same(n["printerName"], queue["printerName"]));
-            JToken value = !key.Groups[2].Success
-                ? (valueName.Equals("Printer Driver", StringComparison.OrdinalIgnoreCase) ? queue["driverName"] : valueName.Equals("Port", StringComparison.OrdinalIgnoreCase) ? queue["portName"] : null)
-                : valueName.Equals("HardwareID", StringComparison.OrdinalIgnoreCase) ? node?["hardwareIds"]?.FirstOrDefault()
-                : valueName.Equals("DeviceInstanceId", StringComparison.OrdinalIgnoreCase) ? node?["deviceId"] : null;
-            return value == null ? null : new JObject { ["dataType"] = 1, ["dataValue"] = value.DeepClone() };
+            Match key = Regex.Match(keyPath.Trim('\\'), @"^HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Control\\Print\\Printers\\([^\\]+)$", RegexOptions.IgnoreCase);
+            JObject queue = key.Success && valueName.Equals("Printer Driver", StringComparison.OrdinalIgnoreCase)
+                ? MachineFile.Section(machine, "printQueues").OfType<JObject>().FirstOrDefault(q => Same(q["printerName"], key.Groups[1].Value)) : null;
+            return queue == null ? null : new JObject { ["dataType"] = 1, ["dataValue"] = queue["driverName"] };
         }
 
         /// <summary>
