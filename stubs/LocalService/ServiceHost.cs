@@ -85,17 +85,27 @@ namespace Standin.LocalService
 
         private void Listen()
         {
-            while (running)
+            // Runs until the wake of Dispose arrives: an instance always waits, so the wake lands.
+            NamedPipeServerStream pipe = NewPipe();
+            while (true)
             {
-                NamedPipeServerStream pipe = new NamedPipeServerStream(EndpointName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
                 pipe.WaitForConnection();
                 if (!running)
                 {
                     pipe.Dispose();
                     return;
                 }
-                Task.Run(() => Serve(pipe));
+                // The next instance waits before this one is served and closed: under Mono the
+                // endpoint closes with its last instance, resetting a client that connects then.
+                NamedPipeServerStream accepted = pipe;
+                pipe = NewPipe();
+                Task.Run(() => Serve(accepted));
             }
+        }
+
+        private static NamedPipeServerStream NewPipe()
+        {
+            return new NamedPipeServerStream(EndpointName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
         }
 
         private static void Serve(NamedPipeServerStream pipe)
