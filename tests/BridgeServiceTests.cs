@@ -34,7 +34,7 @@ namespace Tests
             {
                 Assert.True(await PsdrHelper.SetWifiNetworkCategoryAsync(WifiNetworkCategory.Public));
                 Assert.Equal((int)WifiNetworkCategory.Public, await PsdrHelper.GetWifiNetworkCategoryAsync());
-                Assert.Equal("office-secret-42", await PsdrHelper.GetWifiPassphraseAsync());
+                Assert.Equal("home-secret-42", await PsdrHelper.GetWifiPassphraseAsync());
 
                 MachineFile.Update(m => m["wifi"]["networks"][0]["connected"] = false);
                 Assert.Equal(PsdrServiceErrors.WlanNotConnected, await ErrorOf(() => PsdrHelper.GetWifiNetworkCategoryAsync()));
@@ -143,12 +143,12 @@ namespace Tests
             using (new StandinWorld())
             {
                 JObject disabled = await DeviceHelper.DisableAsync("*VID_03F0&PID_1927*", "usb");
-                Assert.Equal("USB\\VID_03F0&PID_1927\\CN0A1B2C3D", (string)disabled["devices"].Single()["deviceId"]);
+                Assert.Equal("USB\\VID_03F0&PID_1927\\CN12A3B4C5", (string)disabled["devices"].Single()["deviceId"]);
                 JObject status = await DeviceHelper.GetStatusAsync("*VID_03F0&PID_1927*", "usb");
                 Assert.Equal(22u, (uint)status["devices"][0]["status"]["deviceProblemCode"]);
 
-                await DeviceHelper.EnableAsync("USB\\VID_03F0&PID_1927\\CN0A1B2C3D");
-                status = await DeviceHelper.GetStatusAsync("USB\\VID_03F0&PID_1927\\CN0A1B2C3D");
+                await DeviceHelper.EnableAsync("USB\\VID_03F0&PID_1927\\CN12A3B4C5");
+                status = await DeviceHelper.GetStatusAsync("USB\\VID_03F0&PID_1927\\CN12A3B4C5");
                 Assert.Equal(0u, (uint)status["devices"][0]["status"]["deviceProblemCode"]);
                 Assert.Equal(DeviceServiceErrors.DeviceNotFoundError, await ErrorOf(() => DeviceHelper.GetStatusAsync("*VID_03F0&PID_1927*", "printer")));
             }
@@ -184,18 +184,18 @@ namespace Tests
             using (new StandinWorld())
             {
                 JObject numbers = await PsdrHelper.GetSerialNumberAndProductNumberfromPrinterAsync("127.0.0.2");
-                Assert.Equal("CN0A1B2C3D", (string)numbers["SerialNumber"]);
+                Assert.Equal("CN12A3B4C5", (string)numbers["SerialNumber"]);
                 Assert.Equal("fd00::2", await PsdrHelper.GetIpAddressfromPrinterAsync("127.0.0.2"));
                 Assert.Equal(1u, await PsdrHelper.IsPrinterSupportsLEDMAsync("[fd00::2]"));
                 Assert.Equal(0u, await PsdrHelper.IsPrinterSupportsLEDMAsync("127.0.0.99"));
 
                 // Discovery and Windows Update answer only with their services running.
-                Assert.Equal(PsdrServiceErrors.InstallTimeoutError, await ErrorOf(() => PsdrHelper.GetPrinterDetailsAsync("CN0A1B2C3D", 1000)));
+                Assert.Equal(PsdrServiceErrors.InstallTimeoutError, await ErrorOf(() => PsdrHelper.GetPrinterDetailsAsync("CN12A3B4C5", 1000)));
                 Assert.True(await WindowsNTHelper.StartNTServiceAsync("fdPHost"));
-                Assert.Equal("127.0.0.2", new Uri((string)(await PsdrHelper.GetPrinterDetailsAsync("CN0A1B2C3D", 1000))["ipAddress"]).Host);
+                Assert.Equal("127.0.0.2", new Uri((string)(await PsdrHelper.GetPrinterDetailsAsync("CN12A3B4C5", 1000))["ipAddress"]).Host);
                 Assert.True(await WindowsNTHelper.StartNTServiceAsync("wuauserv"));
                 Assert.Equal(PsdrServiceErrors.NoUpdatesAvailable, await ErrorOf(() => PsdrHelper.TriggerDriverUpdate("Unknown1234", null)));
-                Assert.True(await PsdrHelper.TriggerDriverUpdate("OfficePrinter9010E1A2", "SWD\\PRINTENUM\\{6A1C0D3E-2B4F-4C5D-8E9F-0A1B2C3D4E5F}"));
+                Assert.True(await PsdrHelper.TriggerDriverUpdate("OfficePrinter9010E1A2", "SWD\\PRINTENUM\\{5F0C4B1E-7A42-4D8E-9D3A-2B7C11E0A402}"));
             }
         }
     }
