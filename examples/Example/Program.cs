@@ -14,6 +14,7 @@ namespace Example
             Run("DataCollection", DataCollectionExample.Run);
             Run("Telemetry", TelemetryExample.Run);
             Run("PrintScanDoctor", PrintScanDoctorExample.Run);
+            Run("PrintScanDoctor printers", PrinterExample.Run);
         }
 
         private static void Run(string part, Action example)
