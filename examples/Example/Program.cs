@@ -15,6 +15,7 @@ namespace Example
             Run("Telemetry", TelemetryExample.Run);
             Run("PrintScanDoctor", PrintScanDoctorExample.Run);
             Run("PrintScanDoctor install", InstallExample.Run);
+            Run("PrintScanDoctor printers", PrinterExample.Run);
         }
 
         private static void Run(string part, Action example)
