@@ -6,7 +6,6 @@ using Standin.Machine;
 using Standin.WebServices;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -49,6 +48,8 @@ namespace Tests
         {
             using (new StandinWorld())
             {
+                // The queue's driver is newer than any the software lookup may offer.
+                MachineFile.Update(m => MachineFile.Section(m, "drivers")[0]["driverVersion"] = "99.0.0.0");
                 IList<PsdrTestResponse> responses = new PrintScanDoctor().RunMultipleTests(new PsdrGroupTestRequest { Id = GroupTestId.All, PrintQueueName = Queue, Type = RequestType.DiagnoseAndFix });
 
                 Assert.Equal(Enum.GetValues(typeof(TestId)).Cast<TestId>().ToArray(), responses.Select(r => r.Id).ToArray());
@@ -157,26 +158,21 @@ namespace Tests
         [Fact]
         public void DiagnoseEventIsUploadedOnlyWithOptIn()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Program.sln")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
-            string received = Path.Combine(Path.GetTempPath(), "telemetry-" + Guid.NewGuid().ToString("N"));
             using (new StandinWorld())
-            using (WebServicesServer server = new WebServicesServer(443, Path.Combine(root, "stubs", "certs", "web.pfx"), received, received).Start())
+            using (WebServicesServer server = TelemetryTests.StartTelemetryService())
             {
                 MachineFile.Update(m => QueueOf(m)["jobs"] = 2);
                 PrintScanDoctor psd = new PrintScanDoctor();
+                string instance = Guid.NewGuid().ToString();
                 PsdrTestRequest request = new PsdrTestRequest { Id = TestId.PrintJobStuckInQueue, PrintQueueName = Queue, Type = RequestType.Diagnose };
 
-                psd.Initialize(false, "5f0c4b1e-0000-4000-8000-000000000001");
+                psd.Initialize(false, instance);
                 psd.RunSingleTest(request);
-                Assert.Empty(Directory.GetFiles(received));
+                Assert.DoesNotContain(TelemetryTests.Received(server), r => ((string)r["body"]).Contains(instance));
 
-                psd.Initialize(true, "5f0c4b1e-0000-4000-8000-000000000001");
+                psd.Initialize(true, instance);
                 psd.RunSingleTest(request);
-                JObject upload = JObject.Parse(File.ReadAllText(Directory.GetFiles(received).Single()));
+                JObject upload = TelemetryTests.Received(server).Single(r => ((string)r["body"]).Contains(instance));
                 Assert.Equal("POST", (string)upload["method"]);
                 JObject payload = JObject.Parse((string)upload["body"]);
                 JObject diagnose = (JObject)payload["events"].Single(e => (string)e["eventCategory"] == "diagnoseInformation")["eventDetail"];
@@ -184,7 +180,6 @@ namespace Tests
                 Assert.Equal("ProblemFound", (string)diagnose["diagnoseReport"][0]["diagnoseResult"]);
                 Assert.Equal(2, (int)diagnose["printQueueInfo"][0]["numOfJobStuckInQueue"]);
             }
-            Directory.Delete(received, true);
         }
     }
 }

@@ -210,7 +210,10 @@ namespace Windows.Devices.Enumeration
         {
             JToken port = MachineFile.Section(machine, "ports").FirstOrDefault(p => Same(p["portName"], queue["portName"]));
             string address = (string)port?["ipAddress"];
-            return string.IsNullOrEmpty(address) ? null : printers.FirstOrDefault(p => Same(p["ipAddress"], address) || Same(p["ipv6Address"], address));
+            // A printer that moved to another address stays the queue's through the queue's device node.
+            JToken node = MachineFile.Section(machine, "deviceNodes").FirstOrDefault(n => Same(n["printerName"], queue["printerName"]));
+            return (string.IsNullOrEmpty(address) ? null : printers.FirstOrDefault(p => Same(p["ipAddress"], address) || Same(p["ipv6Address"], address)))
+                ?? printers.FirstOrDefault(p => node != null && p["uuid"] != null && ((string)node["deviceId"]).IndexOf((string)p["uuid"], StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         private static uint? HexAfter(string id, string prefix)
