@@ -5,7 +5,9 @@ using Newtonsoft.Json.Linq;
 using Standin.Machine;
 using Standin.WebServices;
 using System;
+using Standin.Printers;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -152,6 +154,26 @@ namespace Tests
 
                 AssertFixed(DiagnoseAndFix(TestId.PortMismatch), DetectedProblemId.PortMismatchDetected);
                 Assert.Equal("IP_127.0.0.4", (string)QueueOf(MachineFile.Load())["portName"]);
+            }
+        }
+
+        [Fact]
+        public void OldDriverIsReplacedByTheDiscreteDriverOfTheSoftwareLookup()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Program.sln")))
+            {
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            string received = Path.Combine(Path.GetTempPath(), "received-" + Guid.NewGuid().ToString("N"));
+            // The sample queue has driver 50.2; the lookup offers the printer's V4 driver 55.1, not installed.
+            using (new StandinWorld())
+            using (new PrinterStandin(Path.Combine(root, "stubs", "certs", "printer.pfx")).Start())
+            using (new WebServicesServer(443, Path.Combine(root, "stubs", "certs", "web.pfx"), received, Path.Combine(root, "stubs", "WebServices", "content")).Start())
+            {
+                AssertFixed(DiagnoseAndFix(TestId.DriverCheck), DetectedProblemId.DiscreteDriverUpgradeRequired);
+                JObject queue = MachineFile.Section(MachineFile.Load(), "printQueues").OfType<JObject>().Single(q => (string)q["portName"] == "IP_127.0.0.2");
+                Assert.Equal("LaserJet Sample 400 MFP PCL-3", (string)queue["driverName"]);
             }
         }
 
