@@ -134,7 +134,7 @@ namespace Tests
                 }
                 finally
                 {
-                    Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\CurrentControlSet\Control\Print\Printers\" + Queue, false);
+                    Registry.LocalMachine.DeleteSubKeyTree(pnpData, false);
                 }
             }
         }
