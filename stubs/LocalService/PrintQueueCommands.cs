@@ -190,6 +190,18 @@ namespace Standin.LocalService
         }
 
         /// <summary>
+        /// A print queue's "Printer Driver" in the spooler's registry key (Print\Printers\&lt;queue&gt;),
+        /// as a registry read answers it; null for any other key or value.
+        /// </summary>
+        public static JObject RegistryValue(JObject machine, string keyPath, string valueName)
+        {
+            Match key = Regex.Match(keyPath.Trim('\\'), @"^HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Control\\Print\\Printers\\([^\\]+)$", RegexOptions.IgnoreCase);
+            JObject queue = key.Success && valueName.Equals("Printer Driver", StringComparison.OrdinalIgnoreCase)
+                ? MachineFile.Section(machine, "printQueues").OfType<JObject>().FirstOrDefault(q => Same(q["printerName"], key.Groups[1].Value)) : null;
+            return queue == null ? null : new JObject { ["dataType"] = 1, ["dataValue"] = queue["driverName"] };
+        }
+
+        /// <summary>
         /// Installs the driver from the INF file itself, or from a staged INF of that path; an
         /// installed driver of that name is kept, or replaced by the INF's other version.
         /// </summary>
