@@ -143,11 +143,22 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         }
 
         /// <summary>
-        /// The friendly name of a WSD port; never null.
+        /// The friendly name of a WSD port, read from the WSD port monitor's key; never null.
         /// </summary>
         internal static string ReadWsdPortFriendlyName(string portName, bool logValue)
         {
-            throw new NotImplementedException("issue 9");
+            LoggerUtil.LogEntry("portName=" + portName);
+            string friendlyName = string.Empty;
+            try
+            {
+                friendlyName = RegistryUtil.GetRegistryValue(RegistryConstants.RegistryControlPrintPath + @"Monitors\WSD Port\Ports\" + portName, RegistryConstants.FriendlyName) ?? string.Empty;
+            }
+            catch (Exception ex)
+            {
+                LoggerUtil.LogException(ex);
+            }
+            LoggerUtil.LogExit(logValue ? "Return Value : " + friendlyName : "");
+            return friendlyName;
         }
     }
 }
