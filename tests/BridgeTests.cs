@@ -62,6 +62,16 @@ namespace Tests
                 Assert.False(await PsdrHelper.IsDriverStagedInfoAsync("Ignored", "0.0.0.0"));
                 Assert.True(await PsdrHelper.AddPrinterDriverPackageAsync(Path.Combine(folder, "new.inf"), "New Printer PCL", "x64"));
                 Assert.Contains(MachineFile.Section(MachineFile.Load(), "drivers"), d => (string)d["driverName"] == "New Printer PCL");
+
+                // The class-driver update gives the device's queue the staged driver of its hardware id.
+                Assert.True(await PsdrHelper.TriggerDriverUpdate("New", @"SWD\PRINTENUM\{5F0C4B1E-7A42-4D8E-9D3A-2B7C11E0A402}"));
+                Assert.Equal("New Printer PCL", (string)(await PsdrHelper.GetPrinterDriverInfoAsync("Office Printer 9010"))["driverName"]);
+
+                // A device metadata package must be a .devicemetadata-ms file.
+                File.WriteAllText(Path.Combine(folder, "printer.devicemetadata-ms"), "package");
+                Assert.True(await PsdrHelper.InstallDXPForSmartDriverAsync(folder));
+                Exception invalid = await Assert.ThrowsAnyAsync<Exception>(() => PsdrHelper.InstallDXPForSmartDriverAsync(Path.Combine(folder, "new.inf")));
+                Assert.Equal(PsdrServiceErrors.InvalidMetadataPackageStructure, invalid.HResult);
                 Directory.Delete(folder, true);
             }
         }

@@ -11,6 +11,12 @@ namespace Example
         {
             Run("Bridge", BridgeExample.Run);
             Run("RENROTOR", RenrotorExample.Run);
+            Run("SelvoNia", SelvoNiaExample.Run);
+            Run("DataCollection", DataCollectionExample.Run);
+            Run("Telemetry", TelemetryExample.Run);
+            Run("PrintScanDoctor", PrintScanDoctorExample.Run);
+            Run("PrintScanDoctor install", InstallExample.Run);
+            Run("PrintScanDoctor printers", PrinterExample.Run);
         }
 
         private static void Run(string part, Action example)

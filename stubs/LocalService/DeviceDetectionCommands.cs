@@ -39,7 +39,7 @@ namespace Standin.LocalService
                 devices.Add(new JObject
                 {
                     ["SerialNumber"] = printer["serialNumber"],
-                    ["ModelNumber"] = printer["modelNumber"] ?? printer["productNumber"],
+                    ["ModelNumber"] = printer["productNumber"] ?? printer["modelNumber"],
                     ["ModelName"] = printer["modelName"],
                     // A printer found on USB only has no network address.
                     ["IpAddress"] = found.Any(c => c != "USB") ? printer["ipAddress"] : null,
