@@ -124,7 +124,6 @@ namespace Standin.LocalService
                     StreamWriter writer = new StreamWriter(pipe, new UTF8Encoding(false));
                     writer.WriteLine(reply.ToString(Formatting.None));
                     writer.Flush();
-                    pipe.WaitForPipeDrain();
                 }
                 catch (Exception e)
                 {
