@@ -19,27 +19,16 @@ namespace Tests
     {
         /// <summary>
         /// The test's machine file copy with the printer stand-in serving it; the change runs on
-        /// the printer at the address before the stand-in starts.
+        /// the printer at the address.
         /// </summary>
         private static IDisposable Printers(string address = null, Action<JToken> change = null)
         {
-            StandinWorld world = new StandinWorld(withService: false);
+            StandinWorld world = new StandinWorld(withService: false, withPrinters: true);
             if (change != null)
             {
                 MachineFile.Update(m => { change(MachineFile.Section(m, "printers").Single(p => (string)p["ipAddress"] == address)); return 0; });
             }
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Program.sln")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
-            }
-            string certificate = Path.Combine(root, "stubs", "certs", "printer.pfx");
-            if (!File.Exists(certificate))
-            {
-                Process.Start("bash", Path.Combine(root, "stubs", "setup.sh")).WaitForExit();
-            }
-            PrinterStandin printers = new PrinterStandin(certificate).Start();
-            return new Disposer(() => { printers.Dispose(); world.Dispose(); });
+            return world;
         }
 
         [Fact]
@@ -139,19 +128,5 @@ namespace Tests
             Assert.Equal(routed.GetIPProperties().UnicastAddresses.FirstOrDefault(a => a.Address.AddressFamily == AddressFamily.InterNetworkV6)?.Address.ToString(), system.GetIPv6Address());
         }
 
-        private sealed class Disposer : IDisposable
-        {
-            private readonly Action dispose;
-
-            public Disposer(Action dispose)
-            {
-                this.dispose = dispose;
-            }
-
-            public void Dispose()
-            {
-                dispose();
-            }
-        }
     }
 }

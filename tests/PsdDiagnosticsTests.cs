@@ -160,15 +160,10 @@ namespace Tests
         [Fact]
         public void OldDriverIsReplacedByTheDiscreteDriverOfTheSoftwareLookup()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Program.sln")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
+            string root = StandinWorld.Root;
             string received = Path.Combine(Path.GetTempPath(), "received-" + Guid.NewGuid().ToString("N"));
             // The sample queue has driver 50.2; the lookup offers the printer's V4 driver 55.1, not installed.
-            using (new StandinWorld())
-            using (new PrinterStandin(Path.Combine(root, "stubs", "certs", "printer.pfx")).Start())
+            using (new StandinWorld(withPrinters: true))
             using (new WebServicesServer(443, Path.Combine(root, "stubs", "certs", "web.pfx"), received, Path.Combine(root, "stubs", "WebServices", "content")).Start())
             {
                 AssertFixed(DiagnoseAndFix(TestId.DriverCheck), DetectedProblemId.DiscreteDriverUpgradeRequired);

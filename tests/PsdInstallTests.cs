@@ -19,7 +19,6 @@ namespace Tests
     public sealed class PsdInstallWorld : IDisposable
     {
         private readonly StandinWorld world;
-        private readonly PrinterStandin printers;
         private readonly WebServicesServer web;
         private readonly string temp;
 
@@ -27,16 +26,11 @@ namespace Tests
 
         public PsdInstallWorld()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Program.sln")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
+            string root = StandinWorld.Root;
             temp = Path.Combine(Path.GetTempPath(), "psdinstall-" + Guid.NewGuid().ToString("N"));
             Content = Path.Combine(temp, "content");
             Copy(Path.Combine(root, "stubs", "WebServices", "content"), Content);
-            world = new StandinWorld();
-            printers = new PrinterStandin(Path.Combine(root, "stubs", "certs", "printer.pfx")).Start();
+            world = new StandinWorld(withPrinters: true);
             web = new WebServicesServer(443, Path.Combine(root, "stubs", "certs", "web.pfx"), Path.Combine(temp, "received"), Content).Start();
         }
 
@@ -74,7 +68,6 @@ namespace Tests
         public void Dispose()
         {
             web.Dispose();
-            printers.Dispose();
             world.Dispose();
             Directory.Delete(temp, true);
         }

@@ -29,23 +29,12 @@ namespace Tests
         /// </summary>
         private static IDisposable World(Action<JObject> change = null)
         {
-            StandinWorld world = new StandinWorld();
+            StandinWorld world = new StandinWorld(withPrinters: true);
             if (change != null)
             {
                 MachineFile.Update(m => { change(m); return 0; });
             }
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Program.sln")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
-            }
-            string certificate = Path.Combine(root, "stubs", "certs", "printer.pfx");
-            if (!File.Exists(certificate))
-            {
-                Process.Start("bash", Path.Combine(root, "stubs", "setup.sh")).WaitForExit();
-            }
-            PrinterStandin printers = new PrinterStandin(certificate).Start();
-            return new Disposer(() => { printers.Dispose(); world.Dispose(); });
+            return world;
         }
 
         private static JObject Printer(JObject machine, string address)
@@ -195,19 +184,5 @@ namespace Tests
             }
         }
 
-        private sealed class Disposer : IDisposable
-        {
-            private readonly Action dispose;
-
-            public Disposer(Action dispose)
-            {
-                this.dispose = dispose;
-            }
-
-            public void Dispose()
-            {
-                dispose();
-            }
-        }
     }
 }

@@ -28,11 +28,7 @@ namespace Tests
 
         public SelvoNiaFixture()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Program.sln")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
+            string root = StandinWorld.Root;
             string temp = Path.Combine(Path.GetTempPath(), "selvonia-" + Guid.NewGuid().ToString("N"));
             Server = new WebServicesServer(0, Path.Combine(root, "stubs", "certs", "web.pfx"), Path.Combine(temp, "received"), Path.Combine(temp, "content")).Start();
             Host = "stateapi.standin.example:" + Server.Port + "/svl";

@@ -24,11 +24,7 @@ namespace Tests
 
         internal static WebServicesServer StartTelemetryService()
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Program.sln")))
-            {
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
-            }
+            string root = StandinWorld.Root;
             string temp = Path.Combine(Path.GetTempPath(), "telemetry-" + Guid.NewGuid().ToString("N"));
             File.Delete(Path.Combine(Path.GetTempPath(), "HpCdmTelemetryServiceConfig.json"));
             return new WebServicesServer(443, Path.Combine(root, "stubs", "certs", "web.pfx"), Path.Combine(temp, "received"), Path.Combine(temp, "content")).Start();
