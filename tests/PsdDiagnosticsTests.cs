@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using Standin.Machine;
 using Standin.WebServices;
 using System;
-using Standin.Printers;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -3,7 +3,6 @@ using Ixvevo.PrintScanDoctor.Enums;
 using Ixvevo.PrintScanDoctor.Issues.Utils;
 using Newtonsoft.Json.Linq;
 using Standin.Machine;
-using Standin.Printers;
 using Standin.WebServices;
 using System;
 using System.IO;
