@@ -1,6 +1,6 @@
 // Stand-in for the local privileged service: the DeviceService commands (enable, disable and
 // status of device nodes) on the machine file's "deviceNodes", and the PsdrService driver commands
-// that act on devices: the driver update from Windows Update ("windowsUpdateDrivers") and the
+// that act on devices: the driver update (driver store, else Windows Update "windowsUpdateDrivers") and the
 // device metadata install ("deviceMetadata").
 using Ixvevo.Bridge.Client.SDKs.DeviceSDK.Enums;
 using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Enums;
