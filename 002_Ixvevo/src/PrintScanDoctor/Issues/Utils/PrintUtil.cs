@@ -81,9 +81,10 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         }
 
         /// <summary>
-        /// Runs a service call on a pool thread and waits for its answer.
+        /// Runs a service call on a pool thread and waits for its answer; failures come as
+        /// AggregateException, which the responses map.
         /// </summary>
-        private static T Run<T>(Func<Task<T>> call)
+        internal static T Run<T>(Func<Task<T>> call)
         {
             Task<T> task = Task.Run(call);
             task.Wait();
