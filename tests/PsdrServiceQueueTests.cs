@@ -36,8 +36,10 @@ namespace Tests
 
                 Assert.Equal(PsdrRegisterMonitorResult.Success, psd.RegisterDORDALIOMonitorService().Result);
                 Assert.Equal(TaskState.Ready, psd.GetDORDALIOTaskStatus().TaskState);
-                psd.DisableDORDALIOMonitorService();
+                Assert.Equal(PsdrHPSATaskStatusResult.Success, psd.DisableDORDALIOMonitorService().Result);
                 Assert.Equal(TaskState.Disabled, psd.GetDORDALIOTaskStatus().TaskState);
+                Assert.Equal(PsdrHPSATaskStatusResult.Success, psd.EnableDORDALIOMonitorService().Result);
+                Assert.Equal(TaskState.Ready, psd.GetDORDALIOTaskStatus().TaskState);
 
                 Assert.Equal(PsdrDeployMonitorBinariesResult.Success, psd.DeployMonitorBinaries().Result);
                 Assert.Equal(PsdrBoolResult.True, psd.IsAppInstalled("Ixvevo.PrinterApp_q1w2e3r4t5y6z"));

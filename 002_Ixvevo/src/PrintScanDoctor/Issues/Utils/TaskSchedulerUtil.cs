@@ -598,7 +598,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         {
             JObject taskCommonSettingsJson = new JObject();
             // Always targets the PSDr folder, whatever the value of HPSARegisterMonitorService,
-            // because only Task3 and Task4 are enabled or disabled.
+            // because only Task3 is enabled or disabled.
             taskCommonSettingsJson["taskFolderHierarchy"] = "HP\\HP PSDr";
             // Operation codes for the task call: 0 creates, 2 enables, 3 disables, 4 unregisters,
             // 5 reads properties.
@@ -650,18 +650,13 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             return unRegInfoJsonList;
         }
         /// <summary>
-        /// Builds requests for both Task3 and Task4. Task4 is still included even though
-        /// GetCreateTaskJsonList never creates it.
+        /// Builds the request for Task3, the only task GetCreateTaskJsonList creates in this mode.
         /// </summary>
         private static List<string> GetEnableOrDisableTaskJsonString(bool EnableoeDisableHPSATask)
         {
             List<string> unRegInfoJsonList = new List<string>();
             JObject taskRegInfoJson = null;
             taskRegInfoJson = GetTaskRegInfoJson("Task3");
-            taskRegInfoJson.Merge(GetEnableTaskCommonSettingsJson(EnableoeDisableHPSATask));
-            unRegInfoJsonList.Add(taskRegInfoJson.ToString());
-            taskRegInfoJson = null;
-            taskRegInfoJson = GetTaskRegInfoJson("Task4");
             taskRegInfoJson.Merge(GetEnableTaskCommonSettingsJson(EnableoeDisableHPSATask));
             unRegInfoJsonList.Add(taskRegInfoJson.ToString());
 
@@ -685,7 +680,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                         // Task.Run moves the await off the caller's synchronization context, so
                         // the blocking Wait does not deadlock on a UI or single-threaded context.
                         // Failures arrive wrapped in an AggregateException. The first failure
-                        // stops the loop, so the other task is left unchanged.
+                        // stops the loop.
                         Task.Run(async () =>
                         {
                             await PsdrHelper.CreateOrUpdateTaskAsync(taskInfoJson);
