@@ -236,7 +236,7 @@ namespace SelvoNia.AWS
                 
                 // A signing failure returns null. The Authorization header is then still added
                 // with that value.
-                string authorization = Sign(payload, "POST", apiName, "", stateAPIHost);
+                string authorization = Sign(payload, "POST", apiName, "", stateAPIHost, requestTime);
                                 
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);                
                 // Each request gets its own certificate check through
@@ -486,7 +486,8 @@ namespace SelvoNia.AWS
                                   string requestMethod, 
                                   string apiName,
                                   string canonicalQueryString,
-                                  string Host) 
+                                  string Host,
+                                  DateTime requestTime)
         {
             //https://docs.aws.amazon.com/zh_cn/general/latest/gr/sigv4-create-canonical-request.html
             //https://docs.aws.amazon.com/zh_cn/general/latest/gr/sigv4-create-string-to-sign.html
@@ -495,9 +496,7 @@ namespace SelvoNia.AWS
             try
             {
                 //Step1: Task1 Create a canonical request for Signature Version 4
-                DateTime requestTime = System.DateTime.UtcNow;
-                // The time here is taken separately from the caller's X-Amz-date. The two can
-                // differ when a call crosses a second boundary.
+                // The time is the caller's, so the signed date matches its X-Amz-date.
                 string datestamp = requestTime.ToString("yyyyMMdd");
                 string amzDate = requestTime.ToString("yyyyMMddTHHmmss") + "Z";
                 string credentialScope = string.Format("{0}/{1}/{2}/aws4_request", datestamp, RegionName, ServiceName);
