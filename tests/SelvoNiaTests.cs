@@ -5,6 +5,7 @@ using SelvoNia.CCUx;
 using Standin.WebServices;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -117,9 +118,9 @@ namespace Tests
             Assert.Equal(SelvoNiaFixture.Key, (string)post["x-api-key"]);
             Assert.Equal(Hex(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(body))), (string)post["x-amz-content-sha256"]);
             Assert.True(Guid.TryParse((string)post["x-api-cacheId"], out _));
-            DateTime sent = DateTime.ParseExact((string)post["X-Amz-date"], "yyyyMMddTHHmmssZ", null, System.Globalization.DateTimeStyles.AdjustToUniversal);
-            // Sign takes its own clock reading just after the header's, so it may be one second later.
-            Assert.Contains((string)post["Authorization"], new[] { Signature(sent, api, body), Signature(sent.AddSeconds(1), api, body) });
+            // Each POST's signature is the one the state API recomputes from the request as it arrived.
+            Assert.Equal(Signature(received[0]), (string)post["Authorization"]);
+            Assert.Equal(Signature(received[1]), (string)received[1]["headers"]["Authorization"]);
 
             Assert.Null(post["SessionId"]);
             Assert.NotNull(received[1]["headers"]["SessionId"]);
@@ -171,16 +172,18 @@ namespace Tests
         }
 
         /// <summary>
-        /// The Authorization the state API expects for a POST, computed here from the request's inputs.
+        /// The Authorization the state API expects for a POST as the stand-in received it: the path, the
+        /// headers its SignedHeaders names with the values sent, its X-Amz-date and the hash of its body.
         /// </summary>
-        private string Signature(DateTime time, string api, string body)
+        private static string Signature(JObject request)
         {
-            string date = time.ToString("yyyyMMdd");
-            string amzDate = time.ToString("yyyyMMddTHHmmss") + "Z";
+            JObject sent = (JObject)request["headers"];
+            string amzDate = (string)sent["X-Amz-date"];
+            string date = DateTime.ParseExact(amzDate, "yyyyMMdd'T'HHmmss'Z'", CultureInfo.InvariantCulture).ToString("yyyyMMdd");
             string scope = date + "/us-west-2/apigateway/aws4_request";
-            string signed = "content-type;host;x-amz-date;x-api-key";
-            string headers = "content-length:" + body.Length + "\ncontent-type:application/json\nhost:" + fixture.Host + "\nx-amz-date:" + amzDate + "\nx-api-key:" + SelvoNiaFixture.Key + "\n";
-            string canonical = "POST\n" + api + "\n\n" + headers + "\n" + signed + "\n" + Hex(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(body)));
+            string signed = ((string)sent["Authorization"]).Split(new[] { "SignedHeaders=" }, StringSplitOptions.None)[1].Split(',')[0];
+            string headers = string.Concat(signed.Split(';').Select(name => name + ":" + ((string)sent.GetValue(name, StringComparison.OrdinalIgnoreCase)).Trim() + "\n"));
+            string canonical = "POST\n" + (string)request["path"] + "\n\n" + headers + "\n" + signed + "\n" + Hex(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes((string)request["body"])));
             string toSign = "AWS4-HMAC-SHA256\n" + amzDate + "\n" + scope + "\n" + Hex(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(canonical)));
             byte[] key = Encoding.UTF8.GetBytes("AWS4");
             foreach (string part in new[] { date, "us-west-2", "apigateway", "aws4_request", toSign })

@@ -34,13 +34,13 @@ namespace SelvoNia.AWS
         /// </summary>
         private const string RegionName = "us-west-2";
         private const string ServiceName = "apigateway";
-        private const string ContentType = "application/json";
+        private const string ContentType = "application/json; charset=utf-8";
         private const string Algorithm = "AWS4-HMAC-SHA256";
         /// <summary>
         /// This must list the same header names, in the same order, as the canonical headers built
         /// in Sign, or the signed header list no longer matches what was hashed.
         /// </summary>
-        private const string SignedHeaders = "content-type;host;x-amz-date;x-api-key";
+        private const string SignedHeaders = "content-length;content-type;host;x-amz-date;x-api-key";
         /// <summary>
         /// Set by WebPost just before Sign reads it. Concurrent posts can overwrite each other's
         /// value because the field is shared.
@@ -222,8 +222,8 @@ namespace SelvoNia.AWS
                 // SHA-256 hex of the body. It is used both in the signature and in the
                 // x-amz-content-sha256 header.
                 string payload = CreateRequestPayload(requestData);
-                // Character count, not byte count. It enters the canonical headers through Sign.
-                ContentLength = requestData.Length.ToString();
+                // UTF-8 byte count, as sent. It enters the canonical headers through Sign.
+                ContentLength = Encoding.UTF8.GetByteCount(requestData).ToString();
 
                 DateTime requestTime = System.DateTime.UtcNow;
                 string amzDate = requestTime.ToString("yyyyMMddTHHmmss") + "Z";
@@ -234,9 +234,12 @@ namespace SelvoNia.AWS
                     return string.Empty;
                 }
                 
+                // The path and the Host header as sent: the state host's path segment belongs to
+                // the path, not to the host.
+                Uri uri = new Uri(url);
                 // A signing failure returns null. The Authorization header is then still added
                 // with that value.
-                string authorization = Sign(payload, "POST", apiName, "", stateAPIHost, requestTime);
+                string authorization = Sign(payload, "POST", uri.AbsolutePath, "", uri.Authority, requestTime);
                                 
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);                
                 // Each request gets its own certificate check through
@@ -484,7 +487,7 @@ namespace SelvoNia.AWS
         /// </summary>
         private static string Sign(string hashedRequestPayload,
                                   string requestMethod, 
-                                  string apiName,
+                                  string canonicalUri,
                                   string canonicalQueryString,
                                   string Host,
                                   DateTime requestTime)
@@ -533,7 +536,7 @@ namespace SelvoNia.AWS
 
                 string stridStringnedHeaders = SignedHeaders;
                 string canonicalRequest = HexEncode(Hash(ToBytes((requestMethod + "\n" +
-                                                                  apiName + "\n" +
+                                                                  canonicalUri + "\n" +
                                                                   canonicalQueryString + "\n" +
                                                                   canonicalHeaders + "\n" +
                                                                   stridStringnedHeaders + "\n" +
