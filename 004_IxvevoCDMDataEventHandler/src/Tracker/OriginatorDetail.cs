@@ -26,7 +26,7 @@ namespace Ixvevo.CDMDataEventHandler.Tracker
             {
                 OriginatorInstance = new OriginatorDetail();
             }
-            OriginatorInstance.appDeployedId = "mPSDr/5.0";
+            OriginatorInstance.appDeployedId = "mPSDr/" + (string.IsNullOrEmpty(appVersion) ? "5.0" : appVersion);
             OriginatorInstance.appDeployedUuid = appDeployedUuid;
 
             // Assign sysUuid value only if valid
