@@ -937,7 +937,7 @@ namespace Ixvevo.CDMDataEventHandler.Enums
         /// <summary>
         /// AssociatedBssidPattern
         /// </summary>
-        public const string AssociatedBssidPattern = @"[^0-9A-Fa-f]{2}[:-]{5}[0-9A-Fa-f]{2}";
+        public const string AssociatedBssidPattern = @"([^0-9A-Fa-f]{2}[:-]){5}([0-9A-Fa-f]{2})";
         #endregion
 
         #region Sys_Info_Base_Patterns
@@ -965,7 +965,7 @@ namespace Ixvevo.CDMDataEventHandler.Enums
         /// <summary>
         /// AppIdPattern
         /// </summary>
-        public const string AppIdPattern = @"[^[a-zA-Z]+_[a-zA-Z]+)?/[0-9]+[.][0-9]+[.][0-9]+[.][0-9]+";
+        public const string AppIdPattern = @"[^a-zA-Z]+(_[a-zA-Z]+)?/[0-9]+[.][0-9]+[.][0-9]+[.][0-9]+";
 
         /// <summary>
         /// OsCountryPattern
@@ -985,7 +985,7 @@ namespace Ixvevo.CDMDataEventHandler.Enums
         /// <summary>
         /// AppDeployedIdPattern
         /// </summary>
-        public const string AppDeployedIdPattern = @"[^a-zA-Z]+(_[-_a-zA-Z0-9]+)?/[0-9]+([.][0-9]+";
+        public const string AppDeployedIdPattern = @"[^a-zA-Z]+(_[-_a-zA-Z0-9]+)?/[0-9]+([.][0-9]+)*";
 
         /// <summary>
         /// AppSessionUuidPattern
