@@ -1,4 +1,5 @@
 using Ixvevo.CDMDataEventHandler;
+using Ixvevo.CDMDataEventHandler.Events;
 using Ixvevo.CDMDataEventHandler.Sender;
 using Ixvevo.CDMDataEventHandler.Utils;
 using Newtonsoft.Json;
@@ -67,6 +68,7 @@ namespace Tests
                 JObject payload = JObject.Parse((string)upload["body"]);
                 Assert.Equal("3D1219C7-0000-4000-8000-000000000001", (string)payload["originator"]["sysUuid"]);
                 Assert.Equal("9d0f7c32-3a55-4f0f-9e1c-5a2f1c0b7e11", (string)payload["originator"]["appDeployedUuid"]);
+                Assert.Equal("mPSDr/5.1.0", (string)payload["originator"]["appDeployedId"]);
                 JArray events = (JArray)payload["events"];
                 Assert.Equal(new[] { "sysInfoBase", "psdrSystemInformation", "deviceInformation", "diagnoseInformation", "deviceInformation", "driverConfigInformation" }, events.Select(e => (string)e["eventCategory"]));
                 Assert.Equal("Test OS", (string)events[0]["eventDetail"]["osName"]);
@@ -76,6 +78,30 @@ namespace Tests
                 Assert.Equal("ProblemFound", (string)events[3]["eventDetail"]["diagnoseReport"][0]["diagnoseResult"]);
                 Assert.Equal("Office Printer 9010 PCL-3", (string)events[5]["eventDetail"]["driverName"]);
                 Assert.Contains(Directory.GetFiles(Path.GetTempPath(), "psdr_payload_*.json"), f => File.GetLastWriteTime(f) >= before.AddSeconds(-1) && File.ReadAllText(f).Contains("9d0f7c32-3a55-4f0f-9e1c-5a2f1c0b7e11"));
+            }
+        }
+
+        [Fact]
+        public void KeptDeviceEventIsSentWithItsData()
+        {
+            using (WebServicesServer server = StartTelemetryService())
+            {
+                Dictionary<string, string> device = DeviceKeys.ToDictionary(k => k, k => "");
+                device["printerModelName"] = "Office Printer 9010";
+                device["channel"] = "6";
+                device["signalQualityStrength"] = "-48";
+
+                CDMDataHandler.InitializeDataCollection("app", "5.1.0", "9d0f7c32-3a55-4f0f-9e1c-5a2f1c0b7e11", "2.4.1.0", "3D1219C7-0000-4000-8000-000000000001", "Test OS");
+                DeviceInfoEvent deviceEvent = DeviceInfoEvent.GetInstance();
+                deviceEvent.SetDeviceInfo(device);
+                deviceEvent.TrackEvent();
+                device["printerModelName"] = "Home Printer";
+                deviceEvent.SetDeviceInfo(device);
+                deviceEvent.TrackEvent();
+                CDMDataHandler.FinishDataCollection();
+
+                JArray events = (JArray)JObject.Parse((string)Received(server).Single()["body"])["events"];
+                Assert.Equal(new[] { "Office Printer 9010", "Home Printer" }, events.Skip(2).Select(e => (string)e.SelectToken("eventDetail.printerModelName")));
             }
         }
 

@@ -64,7 +64,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
 
             // Null members are skipped, so fields never set by SetDeviceInfo stay out of the
             // compact JSON.
-            string jsonStr = JsonConvert.SerializeObject(_deviceInfo, Formatting.None,
+            string jsonStr = JsonConvert.SerializeObject(this, Formatting.None,
                 new JsonSerializerSettings
                 {
                     NullValueHandling = NullValueHandling.Ignore
@@ -72,7 +72,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
 
             EventTracker.GetInstance().TrackEvent(jsonStr, "deviceInformation");
             // Clearing the singleton makes the next Instance or GetInstance call build a fresh
-            // record. Values from this cycle never carry into the next, and the constructor
+            // record. Values from this cycle never carry into that record, and the constructor
             // re-reads id and version.
             _deviceInfo = null;
             LoggerUtil.LogExit();
@@ -145,7 +145,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
                 // A "0" channel keeps the previous value; any other text goes through
                 // Convert.ToInt32, which throws on non-numeric input. The catch below then skips
                 // every later field, including band and signal quality.
-                this.wifiConfig.channel = String.Equals(deviceInfoDictionary["channel"].ToString(), "0", StringComparison.OrdinalIgnoreCase) ? this.wifiConfig.channel : Convert.ToInt32(deviceInfoDictionary["channel"]);
+                this.wifiConfig.channel = String.Equals(deviceInfoDictionary["channel"]?.ToString(), "0", StringComparison.OrdinalIgnoreCase) ? this.wifiConfig.channel : Convert.ToInt32(deviceInfoDictionary["channel"]);
                 // Channels outside Constants.ChannelsSupported are dropped to null, so
                 // NullValueHandling.Ignore leaves them out of the JSON.
                 if (!Constants.ChannelsSupported.Contains(this.wifiConfig.channel))
@@ -154,7 +154,9 @@ namespace Ixvevo.CDMDataEventHandler.Events
                 }
                 this.wifiConfig.band = string.IsNullOrEmpty(deviceInfoDictionary["band"]) ? this.wifiConfig.band : deviceInfoDictionary["band"];
                 // "0" dBm is treated as absent and keeps the previous strength. Other text is
-                // parsed, and a parse failure ends the update here.
+                // parsed, and a parse failure ends the update here. A signalQuality nulled by an
+                // earlier call on this instance is built again first.
+                this.wifiConfig.signalQuality = this.wifiConfig.signalQuality ?? new Signalquality();
                 this.wifiConfig.signalQuality.strengthIndBm = String.Equals(deviceInfoDictionary["signalQualityStrength"], "0", StringComparison.OrdinalIgnoreCase) ? this.wifiConfig.signalQuality.strengthIndBm : Convert.ToInt32(deviceInfoDictionary["signalQualityStrength"]);
 
                 //Fix the value if both signalQualityStrength and signalQualityNoise are null.
@@ -162,8 +164,8 @@ namespace Ixvevo.CDMDataEventHandler.Events
                     && this.wifiConfig.signalQuality.noiseIndBm == null)
                 {
                     // With neither strength nor noise set, the whole signalQuality object is
-                    // nulled so it is omitted from the JSON rather than sent empty. Later writes
-                    // to signalQuality on this instance would then need a new object.
+                    // nulled so it is omitted from the JSON rather than sent empty; a later call
+                    // builds it again above.
                     this.wifiConfig.signalQuality = null;
                 }
             }

@@ -128,9 +128,9 @@ namespace Ixvevo.CDMDataEventHandler.Events
         public void TrackEvent()
         {
             LoggerUtil.LogEntry(' ', "TrackEvent");
-            // Serializes the shared static instance in a single line; members that are null are
+            // Serializes this instance in a single line; members that are null are
             // omitted from the JSON rather than sent as null.
-            string payLoad = JsonConvert.SerializeObject(_diagnoseInfo, Formatting.None,
+            string payLoad = JsonConvert.SerializeObject(this, Formatting.None,
                 new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
             // After submitting, the static reference is cleared so the next Instance call builds a
             // new object, with id, version and trigger reason read again and no values carried

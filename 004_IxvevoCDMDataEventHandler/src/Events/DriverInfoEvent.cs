@@ -62,16 +62,16 @@ namespace Ixvevo.CDMDataEventHandler.Events
         }
 
         /// <summary>
-        /// Serializes the shared instance, not necessarily this object, then drops it so the next
-        /// event begins with default values.
+        /// Serializes this object, then drops the shared instance so the next event begins with
+        /// default values.
         /// </summary>
         public void TrackEvent()
         {
             LoggerUtil.LogEntry();
-            var driverJsonString = JsonConvert.SerializeObject(_driverInfo);
+            var driverJsonString = JsonConvert.SerializeObject(this);
             EventTracker.GetInstance().TrackEvent(driverJsonString, "driverConfigInformation");
-            // After this, Instance or GetInstance builds a new object and any data set on the old
-            // one is not sent again.
+            // After this, Instance or GetInstance builds a new object; data set on the old one is
+            // sent again only through a reference the caller kept.
             _driverInfo = null;
             LoggerUtil.LogExit();
         }
