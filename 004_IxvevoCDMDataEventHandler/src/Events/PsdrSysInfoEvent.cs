@@ -45,17 +45,16 @@ namespace Ixvevo.CDMDataEventHandler.Events
 
             //sysConnectionState
             var sState = mDataSystemInfo.GetConnectionState().ToString();
-            // The condition needs an empty string that is also not "unknown", so an empty value
-            // keeps the default and any non-empty value, including "Unknown", is taken.
-            sysConnectionState = string.IsNullOrEmpty(sState) &&
-                                 sState != "Unknown".ToLower()
+            // An empty or "unknown" value keeps the default; any other value is taken.
+            sysConnectionState = string.IsNullOrEmpty(sState) ||
+                                 sState == "Unknown".ToLower()
                 ? sysConnectionState
                 : sState;
 
             //sysConnectionType
             var sType = mDataSystemInfo.GetConnectionType().ToString();
-            sysConnectionType = string.IsNullOrEmpty(sType) &&
-                                sType != "Unknown".ToLower()
+            sysConnectionType = string.IsNullOrEmpty(sType) ||
+                                sType == "Unknown".ToLower()
                 ? sysConnectionType
                 : sType;
 
