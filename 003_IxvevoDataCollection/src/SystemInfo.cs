@@ -335,17 +335,16 @@ namespace Ixvevo.DataCollection
             // catch.
             var task = System.Threading.Tasks.Task.Run(async () => await Windows.Devices.WiFi.WiFiAdapter.FindAllAdaptersAsync());
             task.Wait();
-            // With several Wi-Fi adapters, each pass overwrites the result, so only the last
-            // adapter's match is returned, even if it is null.
+            // With several Wi-Fi adapters, the first adapter's match is kept; an adapter with no
+            // network report is passed over.
             foreach (Windows.Devices.WiFi.WiFiAdapter n in task.Result)
             {
                 var adaptertype = n.NetworkAdapter.IanaInterfaceType; // don't know why this is necessary, but it is
 
                 var report = n.NetworkReport != null ? n.NetworkReport : null;
-                // SingleOrDefault throws if the same SSID appears more than once in the report,
-                // for example from several access points; callers catch that and return their
-                // default. If NetworkReport is null this line throws a NullReferenceException.
-                net = report.AvailableNetworks.SingleOrDefault(net2 => net2.Ssid == ssid);
+                // The same SSID can appear more than once in the report, for example from several
+                // access points; the first entry is taken.
+                net = net ?? report?.AvailableNetworks.FirstOrDefault(net2 => net2.Ssid == ssid);
             }
             return net;
         }
@@ -399,7 +398,7 @@ namespace Ixvevo.DataCollection
                             routerAuthenticationType = "none";
                             break;
                         case NetworkAuthenticationType.Open80211:
-                            routerAuthenticationType = "wep";
+                            routerAuthenticationType = "none";
                             break;
                         case NetworkAuthenticationType.SharedKey80211:
                             routerAuthenticationType = "wep";
