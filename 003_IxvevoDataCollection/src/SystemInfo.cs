@@ -238,6 +238,10 @@ namespace Ixvevo.DataCollection
 
                 if (connectionProfile == null)
                     connectionType = Enums.NetworkConnectionType.notConnected;
+                // Mobile broadband (IANA interface types 243 and 244) is neither wireless LAN nor
+                // cable, so it stays unknown.
+                else if (connectionProfile.NetworkAdapter?.IanaInterfaceType == 243 || connectionProfile.NetworkAdapter?.IanaInterfaceType == 244)
+                    connectionType = Enums.NetworkConnectionType.unknown;
                 else
                     connectionType = connectionProfile.IsWlanConnectionProfile ? Enums.NetworkConnectionType.wiFi : Enums.NetworkConnectionType.ethernet;
             }
