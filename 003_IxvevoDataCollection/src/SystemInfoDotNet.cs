@@ -65,7 +65,7 @@ namespace Ixvevo.DataCollection
                         processorArchitecture = SystemArchitecture.ARM;
                         break;
                     case "6":
-                        processorArchitecture = SystemArchitecture.x64;
+                        processorArchitecture = SystemArchitecture.unknown;
                         break;
                     case "9":
                         processorArchitecture = SystemArchitecture.x64;
