@@ -6,6 +6,7 @@ using Standin.Machine;
 using Standin.WebServices;
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using Xunit;
 
@@ -86,6 +87,40 @@ namespace Tests
                 Assert.Equal("LaserJet Sample 400 MFP", response.PrintQueueName);
                 Assert.Equal("LaserJet Sample 400 MFP PCL-3", (string)PsdInstallWorld.Queue("LaserJet Sample 400 MFP")["driverName"]);
                 Assert.Equal("55.1.4720.1", (string)PsdInstallWorld.Driver("LaserJet Sample 400 MFP PCL-3")["driverVersion"]);
+            }
+        }
+
+        [Fact]
+        public void InstallPrinterDeviceStagesTheLocalPackageOfTheUsersAppConfig()
+        {
+            using (PsdInstallWorld world = new PsdInstallWorld())
+            {
+                // A newer driver than the software lookup's, in a folder whose name holds a space.
+                string package = Path.Combine(Path.GetDirectoryName(world.Content), "My Drivers", "LJSample400_V4.zip");
+                Directory.CreateDirectory(Path.GetDirectoryName(package));
+                string inf = Path.Combine(world.Content, "downloads.vendor.example", "pub", "softlib", "drivers", "LJSample400_V4.zip", "ljs400.inf");
+                using (ZipArchive zip = ZipFile.Open(package, ZipArchiveMode.Create))
+                using (StreamWriter entry = new StreamWriter(zip.CreateEntry("ljs400.inf").Open()))
+                {
+                    entry.Write(File.ReadAllText(inf).Replace("55.1.4720.1", "55.1.4720.2"));
+                }
+                string config = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Temp", "HpPsdrAppConfig.json");
+                Directory.CreateDirectory(Path.GetDirectoryName(config));
+                File.WriteAllText(config, new JObject
+                {
+                    ["discreteDriverPackageInfo"] = new JObject { ["Title"] = "LaserJet Sample 400 MFP PCL-3", ["Type"] = "V4DRIVERONLYLOCALPACKAGE", ["Version"] = "55.1.4720.2", ["FtpURL"] = new Uri(package).AbsoluteUri }
+                }.ToString());
+                try
+                {
+                    PsdrInstallPrinterResponse response = new PrintScanDoctor().InstallPrinterDevice(new PsdrInstallRequest { IpAddress = "127.0.0.2" });
+
+                    Assert.Equal(PsdrInstallResult.SuccessDiscreteDriverInstalled, response.Result);
+                    Assert.Equal("55.1.4720.2", (string)PsdInstallWorld.Driver("LaserJet Sample 400 MFP PCL-3")["driverVersion"]);
+                }
+                finally
+                {
+                    File.Delete(config);
+                }
             }
         }
 

@@ -103,7 +103,9 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             SoftwarePackage softwarePackage = null;
             try
             {
-                string filePath = Path.Combine(Path.GetTempPath() + "HpPsdrAppConfig.json");
+                // The user's own temp folder (%LOCALAPPDATA%\Temp), not the process's temp path, which
+                // may be shared: only this user can place the config that picks the driver to stage.
+                string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Temp", "HpPsdrAppConfig.json");
                 if (File.Exists(filePath))
                 {
                     JObject metaDataJsonObj = JObject.Parse(File.ReadAllText(filePath));
@@ -326,7 +328,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                 else if (softwarePackage.PackageType == SoftwarePackageType.V4DriverOnlyLocalPackage)
                 {
 
-                    driverOnlyZipFilePath = softwarePackage.DownloadUri.AbsolutePath.ToString();
+                    driverOnlyZipFilePath = softwarePackage.DownloadUri.LocalPath;
                     result = DownloadAndStageDriverResult.Success;
                     LoggerUtil.LogInfo("Driver package obtained locally under folder  = " + driverOnlyZipFilePath);
 
