@@ -13,6 +13,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
     static class DiagnosticsHelper
     {
         private static readonly Object lockObj = new Object();
+        private static readonly Object runLockObj = new Object();
         /// <summary>
         /// validate run diagnostics api input params
         /// </summary>
@@ -90,18 +91,29 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                 {
                     int timeOut = response.GetPsdrTestTimeOutValueInMilliSeconds(request.Id);
                     
-                    if (!Task.Run<PsdrTestResponse>(() =>
+                    // The run fills a response of its own, taken only when it ends in time, and holds
+                    // runLockObj, so a run left behind at the timeout neither changes the response
+                    // returned nor overlaps the next one.
+                    Task<PsdrTestResponse> task = Task.Run<PsdrTestResponse>(() =>
                     {
-                        DiagnosticsRunner runner = new DiagnosticsRunner(request);
+                        lock (runLockObj)
+                        {
+                            PsdrTestResponse runResponse = new PsdrTestResponse(request.Id);
+                            DiagnosticsRunner runner = new DiagnosticsRunner(request);
 
-                        runner.RunDiagnostics(response);
+                            runner.RunDiagnostics(runResponse);
 
-                        return response;
-
-                    }).Wait(timeOut))
+                            return runResponse;
+                        }
+                    });
+                    if (!task.Wait(timeOut))
                     {
                         response.SetDiagnoseFailed(DiagnoseResult.OperationTimedout, "Operation could not be completed before timeout.");
                         response.FixInfo.Result = FixResult.OperationTimedout;
+                    }
+                    else
+                    {
+                        response = task.Result;
                     }
                 }
                 catch (Exception ex)
