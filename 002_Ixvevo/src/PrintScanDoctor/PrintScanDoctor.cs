@@ -2002,7 +2002,7 @@ namespace Ixvevo.PrintScanDoctor
         /// </summary>
         public String GetIPV6AddressFromLEDM(string ipv4Address)
         {
-            LoggerUtil.LogExit("ipv4Address = " + ipv4Address);
+            LoggerUtil.LogEntry("ipv4Address = " + ipv4Address);
 
             String printerIpv6Address = "";
 
@@ -2026,7 +2026,7 @@ namespace Ixvevo.PrintScanDoctor
         /// </summary>
         public String GetIPV4AddressFromLEDM(string ipv6Address)
         {
-            LoggerUtil.LogExit("ipv6Address = " + ipv6Address);
+            LoggerUtil.LogEntry("ipv6Address = " + ipv6Address);
 
             string printerIpv4Address = null;
 

@@ -59,10 +59,6 @@ namespace Ixvevo.PrintScanDoctor.Helpers
         internal static void RegisterMonitorService(PsdrRegisterMonitorResponse response, Boolean HPSAMonitorService=false)
         {
             LoggerUtil.LogEntry();
-            // The flag is stored on TaskSchedulerUtil before any check runs, so it stays set even
-            // when the method returns early, and later calls see it until another call overwrites
-            // it.
-            TaskSchedulerUtil.HPSARegisterMonitorService = HPSAMonitorService;
             if (!PsdrServiceHelper.CanRunDiagnostics())
             {
                 response.UpdateResponse(PsdrRegisterMonitorResult.DiagnosticsNotSupported, "Diagnostics is not supported on this system.");
@@ -78,6 +74,10 @@ namespace Ixvevo.PrintScanDoctor.Helpers
 
             lock (lockObj)
             {
+                // The flag is stored on TaskSchedulerUtil under the lock, so the task operation
+                // below runs with this call's flag; later calls see it until another call
+                // overwrites it.
+                TaskSchedulerUtil.HPSARegisterMonitorService = HPSAMonitorService;
                 try
                 {
                     TaskSchedulerUtil.RegisterScheduledTask();
@@ -94,7 +94,6 @@ namespace Ixvevo.PrintScanDoctor.Helpers
         internal static void UnregisterMonitorService(PsdrUnregisterMonitorResponse response, bool stopTheTask, Boolean HPSAMonitorService=false)
         {
             LoggerUtil.LogEntry();
-            TaskSchedulerUtil.HPSARegisterMonitorService = HPSAMonitorService;
             if (!PsdrServiceHelper.CanRunDiagnostics())
             {
                 response.UpdateResponse(PsdrUnregisterMonitorResult.DiagnosticsNotSupported, "Diagnostics is not supported on this system.");
@@ -110,6 +109,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
 
             lock(lockObj)
             {
+                TaskSchedulerUtil.HPSARegisterMonitorService = HPSAMonitorService;
                 try
                 {
                     TaskSchedulerUtil.UnRegisterScheduledTask(response, stopTheTask);

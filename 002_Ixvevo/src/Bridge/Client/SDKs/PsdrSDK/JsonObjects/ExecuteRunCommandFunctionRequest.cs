@@ -40,12 +40,12 @@ namespace Ixvevo.Bridge.Client.SDKs.PsdrSDK.JsonObjects
                 ArgumentNullException nullException = new ArgumentNullException(nameof(functionName));
                 throw utilHelper.GenerateException(funcName, nullException.Message, nullException, default(int), EventLevel.Warning);
             }
-            // Parameters must be non-empty too; the message text "parameters" names the argument
+            // Parameters must be non-empty too; the exception names parameters as the argument
             // that failed.
             if (string.IsNullOrEmpty(parameters))
             {
                 // Throw an Exception
-                ArgumentNullException nullException = new ArgumentNullException(nameof(FunctionName), "parameters");
+                ArgumentNullException nullException = new ArgumentNullException(nameof(parameters));
                 throw utilHelper.GenerateException(funcName, nullException.Message, nullException, default(int), EventLevel.Warning);
             }
             // Fields are assigned only after both checks pass, so a half-filled request is never
