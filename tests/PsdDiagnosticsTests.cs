@@ -165,6 +165,11 @@ namespace Tests
             using (new StandinWorld(withPrinters: true))
             using (new WebServicesServer(443, Path.Combine(root, "stubs", "certs", "web.pfx"), received, Path.Combine(root, "stubs", "WebServices", "content")).Start())
             {
+                // A driver version that cannot be read is not compared: no upgrade is flagged.
+                MachineFile.Update(m => MachineFile.Section(m, "drivers")[0]["driverVersion"] = "");
+                Assert.Equal(DiagnoseResult.NoProblemFound, DiagnoseAndFix(TestId.DriverCheck).DiagnoseInfo.Result);
+                MachineFile.Update(m => MachineFile.Section(m, "drivers")[0]["driverVersion"] = "50.2.4502.21410");
+
                 AssertFixed(DiagnoseAndFix(TestId.DriverCheck), DetectedProblemId.DiscreteDriverUpgradeRequired);
                 JObject queue = MachineFile.Section(MachineFile.Load(), "printQueues").OfType<JObject>().Single(q => (string)q["portName"] == "IP_127.0.0.2");
                 Assert.Equal("LaserJet Sample 400 MFP PCL-3", (string)queue["driverName"]);

@@ -76,11 +76,9 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
                     {
                         var isClassDriver = InstallDeviceUtil.IsClassDriverAssignedToNQueue(driverName);
                         LoggerUtil.LogInfo($" isClassDriver = {isClassDriver}");
-                        // new Version throws on an empty or malformed driver version. That
-                        // exception is not an AggregateException, so it is not caught by this
-                        // method.
-                        var installedDriverVersion = new Version(driverVersion);
-                        var availableDriverversion = string.IsNullOrEmpty(localDriverPackageInfo.Version) ? null : new Version(localDriverPackageInfo.Version);
+                        // An empty or malformed version parses to null and is not compared.
+                        Version.TryParse(driverVersion, out var installedDriverVersion);
+                        Version.TryParse(localDriverPackageInfo.Version, out var availableDriverversion);
 
                         if (!string.IsNullOrEmpty(localDriverPackageInfo.Version))
                         {
