@@ -106,6 +106,10 @@ namespace Tests
                 Assert.NotNull(PsdInstallWorld.Queue("OfficeJet Sample 8020"));
                 Assert.StartsWith("DriverOnlyPackageNotAvailable : ", response.TelemetryDriverData.apiFailureErrorContext);
 
+                // On a domain network the address and the UUID go to one install; the address alone (no UUID) is enough.
+                MachineFile.Update(m => m["wifi"]["networks"][0]["category"] = 2);
+                Assert.Equal(PsdrInstallResult.SuccessDriverInstalled, psd.InstallPrinterDevice(new PsdrInstallRequest { IpAddress = "127.0.0.3", UUId = null }).Result);
+
                 Assert.Equal(PsdrInstallResult.InvalidIPaddress, psd.InstallPrinterDevice(new PsdrInstallRequest { IpAddress = "127.0.0" }).Result);
             }
         }

@@ -73,10 +73,10 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
 
             try
             {
-                // trim any leading and trailing whitespace characters.
-                ipAddress = ipAddress.Trim();
+                // trim any leading and trailing whitespace characters; a missing value becomes empty.
+                ipAddress = (ipAddress ?? string.Empty).Trim();
                 // trim any leading and trailing whitespace characters
-                UUId = UUId.Trim();
+                UUId = (UUId ?? string.Empty).Trim();
                 // converts the UUId to lower case
                 UUId = UUId.ToLower();
                 // The discovery and update services must be running before the SDK looks for the
@@ -112,7 +112,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 // cancel, if the queue task did not complete within the timeout 
                 var queueTaskCompleted = queueTask.Wait(queueCreationTimeout, queueCheckToken);
 
-                if (queueTask.Result)
+                if (queueTaskCompleted && queueTask.Result)
                 {
                     // Queues bound to a class driver are flagged here, so the caller can run
                     // TriggerDriverUpdate later.
