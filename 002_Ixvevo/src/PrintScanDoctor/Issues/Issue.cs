@@ -62,9 +62,10 @@ namespace Ixvevo.PrintScanDoctor.Issues
             diagnosticsData.finalPrintSubSystem.spoolerState = WinServiceState.GetServiceStateName(spoolerStateUlong);
 
             // Compares against the spooler state captured during diagnosis, not the fresh one, so
-            // a fix result is recorded only when diagnosis saw the spooler not running; the status
-            // reflects the state read just now.
-            if (!diagnosticsData.PrintSubSystem.spoolerState.Equals("Running"))
+            // a fix result is recorded only when diagnosis saw the spooler not running (a state it
+            // did not read is skipped, as in diagnosis); the status reflects the state read just now.
+            if (!String.IsNullOrEmpty(diagnosticsData.PrintSubSystem.spoolerState) &&
+                !diagnosticsData.PrintSubSystem.spoolerState.Equals("Running"))
             {
                 bool status = ((ulong)WinServiceState.Running == spoolerStateUlong);
 
