@@ -91,12 +91,12 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         }
 
         /// <summary>
-        /// The "Printer Driver" value is read from the PnPData subkey, not from the queue key
-        /// itself, so it goes through ReadRegistryPnpData.
+        /// The "Printer Driver" value lives on the queue key itself, not in its PnPData subkey,
+        /// so it goes through ReadPrintersRegistryData.
         /// </summary>
         internal static string GetPrinterDriverFromRegistry(string strPrinterName)
         {
-            return ReadRegistryPnpData(strPrinterName, "Printer Driver");
+            return ReadPrintersRegistryData(strPrinterName, "Printer Driver");
         }
 
         internal static string ReadDeviceInfoPropertyStringValue(DeviceInformation deviceInfo, string key)
