@@ -836,6 +836,8 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                         });
                         taskTask.Wait();
                         state = (TaskState)taskTask.Result;
+                        // The query fails for a task that does not exist, so an answer means it does.
+                        isTaskExist = true;
                     }
                     catch (Exception ex)
                     {
@@ -845,8 +847,6 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 }
             }
 
-            // The result is isTaskExist, which is not assigned after its initialization. Only the
-            // state out value carries the query result.
             return isTaskExist;
         }
 
@@ -979,19 +979,20 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 LoggerUtil.LogInfo("Today's Date = " + todayDate.ToString("dd/MM/yy"));
 
                 // The registered time must be exactly dd/MM/yyyy in the current culture. If
-                // parsing fails, taskRegisteredDate stays at its default value and the subtraction
-                // still runs.
+                // parsing fails, no days are counted and the result stays at 0.
                 if (!DateTime.TryParseExact(psdrGetTaskPropertiesResponse.TaskProperties.RegisteredDateTime, "dd/MM/yyyy",
                 CultureInfo.CurrentCulture, DateTimeStyles.AssumeLocal, out DateTime taskRegisteredDate))
                 {
                     LoggerUtil.LogInfo("The Registered Date and time is not in the input format");
                 }
-
-                LoggerUtil.LogInfo("Registered Date = " + taskRegisteredDate.ToString("dd/MM/yy"));
-                // Days counts whole 24-hour spans, and the current time of day is included.
-                // Example: registered on the 1st, parsed as midnight, and read at 09:00 on the 3rd
-                // gives 2.
-                taskRegisteredDaysElapsed = (todayDate - taskRegisteredDate).Days;
+                else
+                {
+                    LoggerUtil.LogInfo("Registered Date = " + taskRegisteredDate.ToString("dd/MM/yy"));
+                    // Days counts whole 24-hour spans, and the current time of day is included.
+                    // Example: registered on the 1st, parsed as midnight, and read at 09:00 on the 3rd
+                    // gives 2.
+                    taskRegisteredDaysElapsed = (todayDate - taskRegisteredDate).Days;
+                }
 
             }
             catch (Exception ex)
