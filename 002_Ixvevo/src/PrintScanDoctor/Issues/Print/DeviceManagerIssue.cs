@@ -88,20 +88,20 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
                     var responseCode = DeviceUtil.GetDeviceStatusList(deviceHWId, "printer", out printerClassDeviceStatus);
                     LoggerUtil.LogInfo(string.Format("Get device status list {0}, result{1}", printerClassDeviceStatus, responseCode));
 
+                    //add retry for rare cases that Device manager list would return cached outdated list
+                    if (responseCode == 2)
+                    {
+                        // The retry overwrites printerClassDeviceStatus, so the status below is
+                        // recorded from the refreshed list.
+                        responseCode = DeviceUtil.RetryAndGetDeviceStatus(out printerClassDeviceStatus, deviceHWId);
+                    }
+
                     if (printerClassDeviceStatus != null)
                     {
                         // FirstOrDefault on an empty list yields null, and reading status from it
                         // would throw into the catch below. A non-null list is assumed to have at
                         // least one entry.
                         diagnosticsData.PrintSubSystem.devMgrPrinterNodeStatus = printerClassDeviceStatus.FirstOrDefault().status.ToString();
-                    }
-
-                    //add retry for rare cases that Device manager list would return cached outdated list
-                    if (responseCode == 2)
-                    {
-                        // The retry overwrites printerClassDeviceStatus. The status recorded just
-                        // above can therefore come from the stale list.
-                        responseCode = DeviceUtil.RetryAndGetDeviceStatus(out printerClassDeviceStatus, deviceHWId);
                     }
 
                     // Problems are recorded only when the first call or the retry did not return
