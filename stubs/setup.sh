@@ -35,6 +35,6 @@ cert-sync --user "$certs/ca.crt" >/dev/null 2>&1 || cert-sync "$certs/ca.crt" >/
 for h in $HOSTS; do
     grep -qE "^127\.0\.0\.1[[:space:]]+$h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts
 done
-# The state API (005) is reached through the code's own test override in Mono's registry.
+# The state API (SelvoNia.AWS) is reached through the code's own test override in Mono's registry.
 csharp -e 'var k = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\" + (System.Environment.Is64BitOperatingSystem ? @"Wow6432Node\" : "") + @"MellaDor\HPSATest"); if (k.GetValue("StateApiHost") == null) { k.SetValue("StateApiHost", "stateapi.standin.example/svl"); k.SetValue("StateApiKey", "standin-state-key"); } k.Close();'
 echo "stand-in setup done: $certs"

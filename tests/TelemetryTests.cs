@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// 004: a collection is uploaded to the telemetry stand-in (hosted on 127.0.0.1:443, reached
+    /// Ixvevo.CDMDataEventHandler: a collection is uploaded to the telemetry stand-in (hosted on 127.0.0.1:443, reached
     /// through the stage host name that stubs/setup.sh points at this machine).
     /// </summary>
     [Collection("Standin")]

@@ -3,7 +3,7 @@ using System;
 namespace Example
 {
     /// <summary>
-    /// 005_SelvoNiaAWS: posts a state to the state API (the web-services stand-in, reached through the
+    /// SelvoNia.AWS: posts a state to the state API (the web-services stand-in, reached through the
     /// HPSATest registry override that stubs/setup.sh writes), reads it back and deletes it.
     /// </summary>
     public static class SelvoNiaExample

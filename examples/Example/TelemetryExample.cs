@@ -6,7 +6,7 @@ using System.Linq;
 namespace Example
 {
     /// <summary>
-    /// 004: sends one telemetry collection to the telemetry stand-in and shows what it received.
+    /// Ixvevo.CDMDataEventHandler: sends one telemetry collection to the telemetry stand-in and shows what it received.
     /// </summary>
     public static class TelemetryExample
     {

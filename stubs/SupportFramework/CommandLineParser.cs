@@ -1,5 +1,5 @@
 // Stand-in for the service manager's command-line reader (HP.SupportFramework.ServiceManager.Utilities
-// .CommandLineParser), called by 005_SelvoNiaAWS for the session id it sends to the state API.
+// .CommandLineParser), called by SelvoNia.AWS for the session id it sends to the state API.
 using System;
 
 namespace HP.SupportFramework.ServiceManager.Utilities

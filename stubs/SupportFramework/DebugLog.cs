@@ -1,5 +1,5 @@
 // Stand-in for the support framework's debug log (HP.SupportFramework.Common.Utilities.DebugLog), called by
-// 001_RENROTORUtils and 005_SelvoNiaAWS: messages go to the file named by env STANDIN_DEBUG_LOG, when set.
+// RENROTOR.Utils and SelvoNia.AWS: messages go to the file named by env STANDIN_DEBUG_LOG, when set.
 using System;
 using System.IO;
 

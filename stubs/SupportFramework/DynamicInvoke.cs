@@ -1,5 +1,5 @@
 // Stand-in for the support framework's reflection helper (HP.SupportFramework.Common DynamicInvoke), called by
-// 005_SelvoNiaAWS to reach the service manager and the Common library by name.
+// SelvoNia.AWS to reach the service manager and the Common library by name.
 using System;
 using System.Reflection;
 

@@ -1,5 +1,5 @@
 // Stand-in for the support framework's input checks (HP.SupportFramework.Common.Security.FieldValidator), called
-// by 005_SelvoNiaAWS on every URL before a request is made.
+// by SelvoNia.AWS on every URL before a request is made.
 using System;
 
 namespace HP.SupportFramework.Common.Security

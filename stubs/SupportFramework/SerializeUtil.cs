@@ -1,5 +1,5 @@
 // Stand-in for the support engine's serializer (HP.SupportAssistant.Engine.Utils.SerializeUtil), called by
-// 005_SelvoNiaAWS for the JSON exchange files; the work is done by Newtonsoft.Json.
+// SelvoNia.AWS for the JSON exchange files; the work is done by Newtonsoft.Json.
 using Newtonsoft.Json;
 
 namespace HP.SupportAssistant.Engine.Utils

@@ -1,5 +1,5 @@
 // Stand-in for the support framework's TLS certificate policy
-// (HP.SupportFramework.Common.Security.ServerCertificateValidationScope), called by 005_SelvoNiaAWS on each request.
+// (HP.SupportFramework.Common.Security.ServerCertificateValidationScope), called by SelvoNia.AWS on each request.
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 

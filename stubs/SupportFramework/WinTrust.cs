@@ -1,5 +1,5 @@
 // Stand-in for the support framework's signature check (HP.SupportFramework.Common.Security.WinTrust), called by
-// 005_SelvoNiaAWS before it loads a library from disk. The check stays in force: this machine has no trust
+// SelvoNia.AWS before it loads a library from disk. The check stays in force: this machine has no trust
 // provider that could vouch for a maker's signature, so no file passes.
 namespace HP.SupportFramework.Common.Security
 {

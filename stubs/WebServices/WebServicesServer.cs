@@ -1,5 +1,5 @@
 // Stand-in for the web services the code calls, answered on this machine (HTTPS, routed by Host header):
-// the state API of 005 (stores what is posted under its API name), the telemetry hosts of 004 (keeps each
+// the state API of SelvoNia.AWS (stores what is posted under its API name), the telemetry hosts of Ixvevo.CDMDataEventHandler (keeps each
 // upload), the software lookup (SoftwareLookup) and the download hosts (static files from a content
 // folder; a folder named like a zip file is served zipped). Every request is kept, with its
 // headers, as one JSON file in the received folder.
@@ -27,7 +27,7 @@ namespace Standin.WebServices
         public static readonly string[] StateApiHosts = { "stateapi.standin.example" };
 
         /// <summary>
-        /// Host names of the telemetry uploads (004 Constants.TelemetryServiceUrlMap).
+        /// Host names of the telemetry uploads (Ixvevo.CDMDataEventHandler's Constants.TelemetryServiceUrlMap).
         /// </summary>
         public static readonly string[] TelemetryHosts = { "telemetry-service.example", "pie.telemetry-service.example", "stage.telemetry-service.example" };
 

@@ -1,4 +1,4 @@
-// Stand-in for the printers: the LEDM XML namespaces, as 003 Enums/Enums.cs and 002 Enums/Constants.cs name them.
+// Stand-in for the printers: the LEDM XML namespaces, as Ixvevo.DataCollection's Enums/Enums.cs and PrintScanDoctor's Enums/Constants.cs name them.
 using System.Xml.Linq;
 
 namespace Standin.Printers.Ledm
