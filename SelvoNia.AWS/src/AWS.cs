@@ -534,12 +534,11 @@ namespace SelvoNia.AWS
                 // trailing newline follows the last entry.
                 string canonicalHeaders = string.Join("\n", dictCanonicalHeaders.Select(x => x.Key.ToLowerInvariant() + ":" + x.Value.Trim())) + "\n";
 
-                string stridStringnedHeaders = SignedHeaders;
                 string canonicalRequest = HexEncode(Hash(ToBytes((requestMethod + "\n" +
                                                                   canonicalUri + "\n" +
                                                                   canonicalQueryString + "\n" +
                                                                   canonicalHeaders + "\n" +
-                                                                  stridStringnedHeaders + "\n" +
+                                                                  SignedHeaders + "\n" +
                                                                   hashedRequestPayload))));
 
                 //Step2: Task2 Create a string to sign for Signature Version 4               
