@@ -250,7 +250,7 @@ namespace SelvoNia.AWS
                 request.Proxy = WebRequest.DefaultWebProxy;
                 request.Method = "POST";
                 request.Timeout = 60000;
-                request.ContentType = "application/json; charset=utf-8";
+                request.ContentType = ContentType;
                 request.Headers.Add("X-Amz-date", amzDate);
 
                 // The test key from the registry overrides the framework key. Sign makes the same
