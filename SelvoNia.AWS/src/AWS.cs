@@ -174,7 +174,7 @@ namespace SelvoNia.AWS
         private static void GetStateAPITestHostAndApiKey(ref string testStateApiHost, ref string testStateApiKey)
         {
             RegistryKey rk = null;
-            string regkeyName = @"Software\" + CommonUtils.Set64BitPath() + @"MellaDor\HPSATest";
+            string regkeyName = @"Software\" + CommonUtils.Get64BitPath() + @"MellaDor\HPSATest";
 
             try
             {

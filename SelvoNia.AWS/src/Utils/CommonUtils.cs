@@ -29,7 +29,7 @@ namespace SelvoNia.Utils
         /// The registry segment under Software where 32-bit programs keep their keys on a 64-bit OS
         /// ("Wow6432Node\"), or "" on a 32-bit OS.
         /// </summary>
-        internal static string Set64BitPath()
+        internal static string Get64BitPath()
         {
             return Is64BitSystem() ? @"Wow6432Node\" : string.Empty;
         }
