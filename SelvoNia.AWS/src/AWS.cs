@@ -489,7 +489,7 @@ namespace SelvoNia.AWS
                                   string requestMethod, 
                                   string canonicalUri,
                                   string canonicalQueryString,
-                                  string Host,
+                                  string host,
                                   DateTime requestTime)
         {
             //https://docs.aws.amazon.com/zh_cn/general/latest/gr/sigv4-create-canonical-request.html
@@ -513,7 +513,7 @@ namespace SelvoNia.AWS
                 {
                   {"content-length", ContentLength},
                   { "content-type", ContentType },
-                  { "host", Host },
+                  { "host", host },
                   { "x-amz-date", amzDate },
                   { "x-api-key", AWS.testStateAPIKey }
                 };
@@ -524,7 +524,7 @@ namespace SelvoNia.AWS
                     {
                         {"content-length", ContentLength},
                         { "content-type", ContentType },
-                        { "host", Host },
+                        { "host", host },
                         { "x-amz-date", amzDate },
                         { "x-api-key", SecureStringToString(APIKey) }
                     }; 
