@@ -174,7 +174,7 @@ namespace SelvoNia.AWS
         private static void GetStateAPITestHostAndApiKey(ref string testStateApiHost, ref string testStateApiKey)
         {
             RegistryKey rk = null;
-            string regkeyName = @"Software\" + CommonUtils.Set64BitPath() + @"MellaDor\HPSATest";
+            string regkeyName = @"Software\" + CommonUtils.Get64BitPath() + @"MellaDor\HPSATest";
 
             try
             {
@@ -250,7 +250,7 @@ namespace SelvoNia.AWS
                 request.Proxy = WebRequest.DefaultWebProxy;
                 request.Method = "POST";
                 request.Timeout = 60000;
-                request.ContentType = "application/json; charset=utf-8";
+                request.ContentType = ContentType;
                 request.Headers.Add("X-Amz-date", amzDate);
 
                 // The test key from the registry overrides the framework key. Sign makes the same
@@ -489,7 +489,7 @@ namespace SelvoNia.AWS
                                   string requestMethod, 
                                   string canonicalUri,
                                   string canonicalQueryString,
-                                  string Host,
+                                  string host,
                                   DateTime requestTime)
         {
             //https://docs.aws.amazon.com/zh_cn/general/latest/gr/sigv4-create-canonical-request.html
@@ -513,7 +513,7 @@ namespace SelvoNia.AWS
                 {
                   {"content-length", ContentLength},
                   { "content-type", ContentType },
-                  { "host", Host },
+                  { "host", host },
                   { "x-amz-date", amzDate },
                   { "x-api-key", AWS.testStateAPIKey }
                 };
@@ -524,7 +524,7 @@ namespace SelvoNia.AWS
                     {
                         {"content-length", ContentLength},
                         { "content-type", ContentType },
-                        { "host", Host },
+                        { "host", host },
                         { "x-amz-date", amzDate },
                         { "x-api-key", SecureStringToString(APIKey) }
                     }; 
@@ -534,12 +534,11 @@ namespace SelvoNia.AWS
                 // trailing newline follows the last entry.
                 string canonicalHeaders = string.Join("\n", dictCanonicalHeaders.Select(x => x.Key.ToLowerInvariant() + ":" + x.Value.Trim())) + "\n";
 
-                string stridStringnedHeaders = SignedHeaders;
                 string canonicalRequest = HexEncode(Hash(ToBytes((requestMethod + "\n" +
                                                                   canonicalUri + "\n" +
                                                                   canonicalQueryString + "\n" +
                                                                   canonicalHeaders + "\n" +
-                                                                  stridStringnedHeaders + "\n" +
+                                                                  SignedHeaders + "\n" +
                                                                   hashedRequestPayload))));
 
                 //Step2: Task2 Create a string to sign for Signature Version 4               
