@@ -122,7 +122,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
                 {
                     // A null pattern with 255 passed as the last argument, the same arguments used
                     // for ssid below.
-                    printerHostname = SchemaUtil.ValidateDataPatternAndFix(deviceInfoDictionary["printerHostname"], null, 255);
+                    printerHostname = SchemaUtil.ValidateDataPatternAndFix(deviceInfoDictionary["printerHostname"], null, Constants.MAX_LENGTH_255);
                 }
 
                 if (!string.IsNullOrEmpty(deviceInfoDictionary["fwVersion"]))
@@ -138,7 +138,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
 
                 if (!string.IsNullOrEmpty(deviceInfoDictionary["ssid"]))
                 {
-                    this.wifiConfig.ssid = SchemaUtil.ValidateDataPatternAndFix(deviceInfoDictionary["ssid"], null, 255);
+                    this.wifiConfig.ssid = SchemaUtil.ValidateDataPatternAndFix(deviceInfoDictionary["ssid"], null, Constants.MAX_LENGTH_255);
                 }
 
                 this.wifiConfig.associatedBssid = string.IsNullOrEmpty(deviceInfoDictionary["associatedBssid"]) ? this.wifiConfig.associatedBssid : deviceInfoDictionary["associatedBssid"];

@@ -63,7 +63,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
             var name = hpSystemInfo.GetOSName();
             osName = string.IsNullOrEmpty(name) ? osName : name;
             // No pattern, only a cap of 64 characters as passed to the helper.
-            osName = SchemaUtil.ValidateDataPatternAndFix(osName, null, 64);
+            osName = SchemaUtil.ValidateDataPatternAndFix(osName, null, Constants.MAX_LENGTH_64);
 
             //osVersion
             var oSVersion = hpSystemInfo.GetOSVersion();
@@ -97,13 +97,13 @@ namespace Ixvevo.CDMDataEventHandler.Events
             sysModelName = string.IsNullOrEmpty(modelName)
                 ? sysModelName
                 : modelName;
-            sysModelName = SchemaUtil.ValidateDataPatternAndFix(sysModelName, null, 64);
+            sysModelName = SchemaUtil.ValidateDataPatternAndFix(sysModelName, null, Constants.MAX_LENGTH_64);
 
             //sysSKU
             var SKU = hpSystemInfo.GetSystemSKU();
             sysSKU = string.IsNullOrEmpty(SKU) ? sysSKU : SKU;
             // SKU capped at 32 characters.
-            sysSKU = SchemaUtil.ValidateDataPatternAndFix(sysSKU, null, 32);
+            sysSKU = SchemaUtil.ValidateDataPatternAndFix(sysSKU, null, Constants.MAX_LENGTH_32);
 
             //sysTouchEnabled
             var isTouchEnabled = hpSystemInfo.GetTouchEnabled();

@@ -38,7 +38,7 @@ namespace Ixvevo.CDMDataEventHandler.Sender
 
                     // At most three attempts, with no delay between them; only 200 or 202 counts
                     // as success and stops the loop.
-                    for (int retryCount = 1; retryCount <= 3; retryCount++)
+                    for (int retryCount = 1; retryCount <= Constants.MaximumRetries; retryCount++)
                     {
                         // An exception here ends all retries, because the catch sits outside the
                         // loop.
