@@ -33,11 +33,11 @@ namespace Ixvevo.CDMDataEventHandler.Events
             var id = string.Empty;
             Constants.EventProperty.TryGetValue("sysInfoBase_id", out id);
             this.id = id;
-            var v = string.Empty;
-            Constants.EventProperty.TryGetValue("sysInfoBase_version", out v);
+            var sysInfoBaseVersion = string.Empty;
+            Constants.EventProperty.TryGetValue("sysInfoBase_version", out sysInfoBaseVersion);
             // Version and the other numeric patterns are passed with limit 0, meaning no length
             // cap, while the null-pattern calls below pass only a length.
-            version = SchemaUtil.ValidateDataPatternAndFix(v, "[^0-9]+\\.[0-9]+\\.[0-9]+",
+            version = SchemaUtil.ValidateDataPatternAndFix(sysInfoBaseVersion, "[^0-9]+\\.[0-9]+\\.[0-9]+",
                 0);
             var hpSystemInfo = SystemInfo.GetInstance();
 
@@ -85,8 +85,8 @@ namespace Ixvevo.CDMDataEventHandler.Events
             sysBattery = string.IsNullOrEmpty(battery) ? sysBattery : battery;
 
             //sysCategory
-            var userAgent = hpSystemInfo.GetSystemCategory();
-            sysCategory = string.IsNullOrEmpty(userAgent) ? sysCategory : userAgent;
+            var category = hpSystemInfo.GetSystemCategory();
+            sysCategory = string.IsNullOrEmpty(category) ? sysCategory : category;
 
             //sysManufacturer
             var manufacturer = hpSystemInfo.GetSystemManufacturer();
@@ -100,8 +100,8 @@ namespace Ixvevo.CDMDataEventHandler.Events
             sysModelName = SchemaUtil.ValidateDataPatternAndFix(sysModelName, null, Constants.MAX_LENGTH_64);
 
             //sysSKU
-            var SKU = hpSystemInfo.GetSystemSKU();
-            sysSKU = string.IsNullOrEmpty(SKU) ? sysSKU : SKU;
+            var sku = hpSystemInfo.GetSystemSKU();
+            sysSKU = string.IsNullOrEmpty(sku) ? sysSKU : sku;
             // SKU capped at 32 characters.
             sysSKU = SchemaUtil.ValidateDataPatternAndFix(sysSKU, null, Constants.MAX_LENGTH_32);
 
@@ -110,10 +110,8 @@ namespace Ixvevo.CDMDataEventHandler.Events
             sysTouchEnabled = string.IsNullOrEmpty(isTouchEnabled) ? sysTouchEnabled : isTouchEnabled;
 
             //sysUUID
-            var sysUUID = string.Empty;
-            // Returned directly, so the empty-string start is never used.
-            sysUUID = hpSystemInfo.GetSystemUUID();
-            sysUuid = string.IsNullOrEmpty(sysUUID) ? sysUuid : sysUUID;
+            var uuid = hpSystemInfo.GetSystemUUID();
+            sysUuid = string.IsNullOrEmpty(uuid) ? sysUuid : uuid;
             // UUID checked even when the default was kept.
             sysUuid = SchemaUtil.ValidateUUIDAndFix(sysUuid);
 
