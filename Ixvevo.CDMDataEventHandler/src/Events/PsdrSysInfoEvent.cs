@@ -44,19 +44,19 @@ namespace Ixvevo.CDMDataEventHandler.Events
             var mDataSystemInfo = SystemInfo.GetInstance();
 
             //sysConnectionState
-            var sState = mDataSystemInfo.GetConnectionState().ToString();
+            var connectionState = mDataSystemInfo.GetConnectionState().ToString();
             // An empty or "unknown" value keeps the default; any other value is taken.
-            sysConnectionState = string.IsNullOrEmpty(sState) ||
-                                 sState == "Unknown".ToLower()
+            sysConnectionState = string.IsNullOrEmpty(connectionState) ||
+                                 connectionState == "Unknown".ToLower()
                 ? sysConnectionState
-                : sState;
+                : connectionState;
 
             //sysConnectionType
-            var sType = mDataSystemInfo.GetConnectionType().ToString();
-            sysConnectionType = string.IsNullOrEmpty(sType) ||
-                                sType == "Unknown".ToLower()
+            var connectionType = mDataSystemInfo.GetConnectionType().ToString();
+            sysConnectionType = string.IsNullOrEmpty(connectionType) ||
+                                connectionType == "Unknown".ToLower()
                 ? sysConnectionType
-                : sType;
+                : connectionType;
 
             //ipv4Address
             var ipv4 = mDataSystemInfo.GetIPv4Address();
