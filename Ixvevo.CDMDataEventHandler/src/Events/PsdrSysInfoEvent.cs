@@ -92,7 +92,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
             // A channel of 0 is treated as unknown and keeps the default.
             wifiConfig.channel = mDataSystemInfo.GetChannelNumberInRouter() == 0
                 ? wifiConfig.channel
-                : (int?)mDataSystemInfo.GetChannelNumberInRouter();
+                : mDataSystemInfo.GetChannelNumberInRouter();
 
             // Any channel outside Constants.ChannelsSupported, including a null default, is sent
             // as null.
@@ -110,14 +110,14 @@ namespace Ixvevo.CDMDataEventHandler.Events
             //strength
             wifiConfig.signalQuality.strengthIndBm = mDataSystemInfo.GetConnectedWirelessSignalStrength() == 0
                 ? wifiConfig.signalQuality.strengthIndBm
-                : (int?)mDataSystemInfo.GetConnectedWirelessSignalStrength();
+                : mDataSystemInfo.GetConnectedWirelessSignalStrength();
 
             //noise 
             var noiseRatio = mDataSystemInfo.GetConnectedWirelessSignalNoiseRatio();
             // Convert.ToInt32 throws on non-numeric noise text, which aborts construction.
             wifiConfig.signalQuality.noiseIndBm = string.IsNullOrEmpty(noiseRatio)
                 ? wifiConfig.signalQuality.noiseIndBm
-                : (int?)Convert.ToInt32(noiseRatio);
+                : Convert.ToInt32(noiseRatio);
 
             // With neither strength nor noise the whole signalQuality object is dropped.
             if (wifiConfig.signalQuality.strengthIndBm == null && wifiConfig.signalQuality.noiseIndBm == null)
