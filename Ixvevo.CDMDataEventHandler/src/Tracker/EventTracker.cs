@@ -62,7 +62,7 @@ namespace Ixvevo.CDMDataEventHandler.Tracker
 
             sysInfoBaseObj.osName = operatingSystem;
             // sysInfoBase is tracked first, so it always gets sequence number 1 in a fresh list.
-            TrackEvent(JsonConvert.SerializeObject(sysInfoBaseObj).ToString(), "sysInfoBase");
+            TrackEvent(JsonConvert.SerializeObject(sysInfoBaseObj), "sysInfoBase");
 
             // Track PsdrSysInfo
             PSDrSysInfo psdrSysInfoObj = PsdrSysInfoEvent.Instance;
@@ -74,7 +74,7 @@ namespace Ixvevo.CDMDataEventHandler.Tracker
 
             // Null members are left out of this payload, unlike sysInfoBase, so unset fields such
             // as the connection values do not appear as nulls.
-            TrackEvent(JsonConvert.SerializeObject(psdrSysInfoObj, Newtonsoft.Json.Formatting.None, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }).ToString(), "psdrSystemInformation");
+            TrackEvent(JsonConvert.SerializeObject(psdrSysInfoObj, Newtonsoft.Json.Formatting.None, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }), "psdrSystemInformation");
 
             LoggerUtil.LogExit();
         }
@@ -89,7 +89,7 @@ namespace Ixvevo.CDMDataEventHandler.Tracker
             LoggerUtil.LogEntry();
 
             // Assigning event values
-            string eventVersion = string.Empty;;
+            string eventVersion = string.Empty;
             string eventDetailType = string.Empty;
             // A missing key leaves the out value null, so an unknown event name yields an event
             // with null version and detail type.
@@ -151,9 +151,9 @@ namespace Ixvevo.CDMDataEventHandler.Tracker
             {
                 //Dump payload to file
                 Guid guid = Guid.NewGuid();
-                string path = string.Format("psdr_payload_{0}.json", guid.ToString());
+                string fileName = string.Format("psdr_payload_{0}.json", guid.ToString());
                 // Each call makes a new file, named with a fresh GUID, in the user's temp folder.
-                System.IO.File.WriteAllText(System.IO.Path.GetTempPath() + path, payload);
+                System.IO.File.WriteAllText(System.IO.Path.GetTempPath() + fileName, payload);
             }
             catch (Exception ex)
             {
