@@ -82,11 +82,11 @@ namespace Ixvevo.CDMDataEventHandler.Sender
                     environmentType = jsonObject["telemetryService"].Value<string>().ToLower();
                     LoggerUtil.LogInfo("Reading Telemetry Service Name from file, filePath = " + telemetryConfigFilePath);
                 }
-                string telemetryEnv;
-                // For an unmapped environment telemetryEnv is null, so the URL becomes just the
+                string serviceBaseUrl;
+                // For an unmapped environment serviceBaseUrl is null, so the URL becomes just the
                 // relative path "/v1/telemetry/client".
-                Constants.TelemetryServiceUrlMap.TryGetValue(environmentType, out telemetryEnv);
-                endpointUrl = telemetryEnv + "/v1/telemetry/client";
+                Constants.TelemetryServiceUrlMap.TryGetValue(environmentType, out serviceBaseUrl);
+                endpointUrl = serviceBaseUrl + "/v1/telemetry/client";
             }
             catch (Exception ex)
             {
