@@ -32,15 +32,15 @@ namespace Ixvevo.CDMDataEventHandler.Schema
         }
 
         /// <summary>
-        /// The type parameter hides the Diagnosereport class, so this method builds any type with a
+        /// The type parameter is not tied to Diagnosereport: this method builds any type with a
         /// public parameterless constructor, not only reports.
         /// </summary>
-        public static Diagnosereport[] InitializeReportArray<Diagnosereport>(int length) where Diagnosereport : new()
+        public static ReportType[] InitializeReportArray<ReportType>(int length) where ReportType : new()
         {
-            Diagnosereport[] array = new Diagnosereport[length];
+            ReportType[] array = new ReportType[length];
             for (int i = 0; i < length; ++i)
             {
-                array[i] = new Diagnosereport();
+                array[i] = new ReportType();
             }
             return array;
         }
