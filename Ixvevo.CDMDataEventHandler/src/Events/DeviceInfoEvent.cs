@@ -145,7 +145,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
                 // A "0" channel keeps the previous value; any other text goes through
                 // Convert.ToInt32, which throws on non-numeric input. The catch below then skips
                 // every later field, including band and signal quality.
-                this.wifiConfig.channel = String.Equals(deviceInfoDictionary["channel"]?.ToString(), "0", StringComparison.OrdinalIgnoreCase) ? this.wifiConfig.channel : Convert.ToInt32(deviceInfoDictionary["channel"]);
+                this.wifiConfig.channel = String.Equals(deviceInfoDictionary["channel"], "0", StringComparison.OrdinalIgnoreCase) ? this.wifiConfig.channel : Convert.ToInt32(deviceInfoDictionary["channel"]);
                 // Channels outside Constants.ChannelsSupported are dropped to null, so
                 // NullValueHandling.Ignore leaves them out of the JSON.
                 if (!Constants.ChannelsSupported.Contains(this.wifiConfig.channel))

@@ -174,46 +174,46 @@ namespace Ixvevo.CDMDataEventHandler.Events
                 // printQueueInfo array or an index outside it throws, and all remaining
                 // assignments are skipped. Earlier ones are kept.
                 if (!string.IsNullOrEmpty(printQInfoDictionary["printQueueState"]))
-                    printQueueInfo[index].printQueueState = printQInfoDictionary["printQueueState"].ToString();
+                    printQueueInfo[index].printQueueState = printQInfoDictionary["printQueueState"];
                 if (!string.IsNullOrEmpty(printQInfoDictionary["friendlyName"]))
-                    printQueueInfo[index].friendlyName = printQInfoDictionary["friendlyName"].ToString();
+                    printQueueInfo[index].friendlyName = printQInfoDictionary["friendlyName"];
                 if (!string.IsNullOrEmpty(printQInfoDictionary["isDefault"]))
-                    printQueueInfo[index].isDefault = printQInfoDictionary["isDefault"].ToString();
+                    printQueueInfo[index].isDefault = printQInfoDictionary["isDefault"];
                 if (!string.IsNullOrEmpty(printQInfoDictionary["isShared"]))
-                    printQueueInfo[index].isShared = printQInfoDictionary["isShared"].ToString();
+                    printQueueInfo[index].isShared = printQInfoDictionary["isShared"];
                 // The model name keeps word characters, whitespace and the listed punctuation;
                 // other characters are handled by the pattern fix.
                 if (!string.IsNullOrEmpty(printQInfoDictionary["dxpModelName"]))
-                    printQueueInfo[index].dxpModelName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["dxpModelName"].ToString(), "[^\\s\\w\\[\\]\\*(){}/+&!@#$%.-]+");
+                    printQueueInfo[index].dxpModelName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["dxpModelName"], "[^\\s\\w\\[\\]\\*(){}/+&!@#$%.-]+");
                 if (!string.IsNullOrEmpty(printQInfoDictionary["instanceId"]))
                 {
-                    string instanceIdVal = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["instanceId"].ToString(), "[^a-zA-Z0-9 -_{}]*");
+                    string instanceIdVal = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["instanceId"], "[^a-zA-Z0-9 -_{}]*");
                     // If filtering strips the whole instanceId, the earlier value is kept instead
                     // of being overwritten with an empty string.
                     printQueueInfo[index].instanceId = string.IsNullOrEmpty(instanceIdVal) ? printQueueInfo[index].instanceId : instanceIdVal;
                 }
                 if (!string.IsNullOrEmpty(printQInfoDictionary["hardwareId"]))
-                    printQueueInfo[index].hardwareId = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["hardwareId"].ToString(), "[^a-zA-Z0-9 -_]*");
+                    printQueueInfo[index].hardwareId = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["hardwareId"], "[^a-zA-Z0-9 -_]*");
                 if (!string.IsNullOrEmpty(printQInfoDictionary["driverName"]))
-                    printQueueInfo[index].driverName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["driverName"].ToString(), "[^a-zA-Z0-9 -_]+");
+                    printQueueInfo[index].driverName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["driverName"], "[^a-zA-Z0-9 -_]+");
                 if (!string.IsNullOrEmpty(printQInfoDictionary["portName"]))
-                    printQueueInfo[index].portName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["portName"].ToString(), "[^a-zA-Z0-9 -_]*");
+                    printQueueInfo[index].portName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["portName"], "[^a-zA-Z0-9 -_]*");
                 if (!string.IsNullOrEmpty(printQInfoDictionary["creationTimePortName"]))
-                    printQueueInfo[index].creationTimePortName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["creationTimePortName"].ToString(), "[^a-zA-Z0-9 -_]*");
+                    printQueueInfo[index].creationTimePortName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["creationTimePortName"], "[^a-zA-Z0-9 -_]*");
                 if (!string.IsNullOrEmpty(printQInfoDictionary["pingStatus"]))
-                    printQueueInfo[index].pingStatus = printQInfoDictionary["pingStatus"].ToString();
+                    printQueueInfo[index].pingStatus = printQInfoDictionary["pingStatus"];
                 if (!string.IsNullOrEmpty(printQInfoDictionary["isPrinterPaused"]))
-                    printQueueInfo[index].isPrinterPaused = printQInfoDictionary["isPrinterPaused"].ToString();
+                    printQueueInfo[index].isPrinterPaused = printQInfoDictionary["isPrinterPaused"];
                 if (!string.IsNullOrEmpty(printQInfoDictionary["printQueueStatus"]))
-                    printQueueInfo[index].printQueueStatus = printQInfoDictionary["printQueueStatus"].ToString();
+                    printQueueInfo[index].printQueueStatus = printQInfoDictionary["printQueueStatus"];
                 if (!string.IsNullOrEmpty(printQInfoDictionary["portIpAddress"]))
-                    printQueueInfo[index].portIpAddress = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["portIpAddress"].ToString(), "[^a-zA-Z0-9 -_]*");
+                    printQueueInfo[index].portIpAddress = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["portIpAddress"], "[^a-zA-Z0-9 -_]*");
                 // A non-numeric or out-of-range count throws a FormatException or
                 // OverflowException, which ends the method and leaves the fields below untouched.
                 if (!string.IsNullOrEmpty(printQInfoDictionary["numOfJobStuckInQueue"]))
-                    printQueueInfo[index].numOfJobStuckInQueue = Convert.ToInt32(printQInfoDictionary["numOfJobStuckInQueue"].ToString());
+                    printQueueInfo[index].numOfJobStuckInQueue = Convert.ToInt32(printQInfoDictionary["numOfJobStuckInQueue"]);
                 if (!string.IsNullOrEmpty(printQInfoDictionary["printerOfflineFixPortName"]))
-                    printQueueInfo[index].printerOfflineFixPortName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["printerOfflineFixPortName"].ToString(), "[^a-zA-Z0-9 -_]*");
+                    printQueueInfo[index].printerOfflineFixPortName = SchemaUtil.ValidateDataPatternAndFix(printQInfoDictionary["printerOfflineFixPortName"], "[^a-zA-Z0-9 -_]*");
             }
             catch (Exception ex)
             {
@@ -239,7 +239,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
                 if (!string.IsNullOrEmpty(issueNameValue))
                     diagnoseReport[index].issueName = SchemaUtil.ValidateDataPatternAndFix(issueNameValue,"[^a-zA-Z]+");
                 if (!string.IsNullOrEmpty(diagnoseInfoDictionary["diagnoseResult"]))
-                    diagnoseReport[index].diagnoseResult = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["diagnoseResult"].ToString(),"[^a-zA-Z]*");
+                    diagnoseReport[index].diagnoseResult = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["diagnoseResult"],"[^a-zA-Z]*");
 				// Elapsed time must be an integer string; anything else throws and skips the
 				// remaining report fields.
 				if (!string.IsNullOrEmpty(diagnoseInfoDictionary["diagnosticsAPITimeElapsed"]))
@@ -250,20 +250,20 @@ namespace Ixvevo.CDMDataEventHandler.Events
                 if (string.Equals(diagnoseInfoDictionary["diagnoseResult"].ToString(), "NoProblemFound")==false)
                 {
                     if (!string.IsNullOrEmpty(diagnoseInfoDictionary["resolutionDetails"]))
-                        diagnoseReport[index].resolutionDetails = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["resolutionDetails"].ToString(),"[^\\s\\w:|>-]*");
+                        diagnoseReport[index].resolutionDetails = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["resolutionDetails"],"[^\\s\\w:|>-]*");
                     if (!string.IsNullOrEmpty(diagnoseInfoDictionary["fixResult"]))
-                        diagnoseReport[index].fixResult = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["fixResult"].ToString(),"[^a-zA-Z]*");
+                        diagnoseReport[index].fixResult = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["fixResult"],"[^a-zA-Z]*");
                     // An empty or null error context is written as "NotApplicable" so the field is
                     // always present for a check that found a problem; a non-empty one is filtered
                     // to the allowed characters.
                     if (string.IsNullOrEmpty(diagnoseInfoDictionary["diagnoseApiFailureErrorContext"]))
                         diagnoseReport[index].diagnoseApiFailureErrorContext = "NotApplicable";
                     else
-                        diagnoseReport[index].diagnoseApiFailureErrorContext = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["diagnoseApiFailureErrorContext"].ToString(),"[^\\s\\w&\\\\[\\].:=-]*");
+                        diagnoseReport[index].diagnoseApiFailureErrorContext = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["diagnoseApiFailureErrorContext"],"[^\\s\\w&\\\\[\\].:=-]*");
                     if (string.IsNullOrEmpty(diagnoseInfoDictionary["fixApiFailureErrorContext"]))
                         diagnoseReport[index].fixApiFailureErrorContext = "NotApplicable";
                     else
-                        diagnoseReport[index].fixApiFailureErrorContext = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["fixApiFailureErrorContext"].ToString(),"[^\\s\\w&\\\\[\\].:=-]*");
+                        diagnoseReport[index].fixApiFailureErrorContext = SchemaUtil.ValidateDataPatternAndFix(diagnoseInfoDictionary["fixApiFailureErrorContext"],"[^\\s\\w&\\\\[\\].:=-]*");
                 }
             }
             catch(Exception ex)
