@@ -122,7 +122,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
                 {
                     // A null pattern with 255 passed as the last argument, the same arguments used
                     // for ssid below.
-                    printerHostname = SchemaUtil.ValidateDataPatternAndFix(deviceInfoDictionary["printerHostname"], null, 255);
+                    printerHostname = SchemaUtil.ValidateDataPatternAndFix(deviceInfoDictionary["printerHostname"], null, Constants.MAX_LENGTH_255);
                 }
 
                 if (!string.IsNullOrEmpty(deviceInfoDictionary["fwVersion"]))
@@ -138,14 +138,14 @@ namespace Ixvevo.CDMDataEventHandler.Events
 
                 if (!string.IsNullOrEmpty(deviceInfoDictionary["ssid"]))
                 {
-                    this.wifiConfig.ssid = SchemaUtil.ValidateDataPatternAndFix(deviceInfoDictionary["ssid"], null, 255);
+                    this.wifiConfig.ssid = SchemaUtil.ValidateDataPatternAndFix(deviceInfoDictionary["ssid"], null, Constants.MAX_LENGTH_255);
                 }
 
                 this.wifiConfig.associatedBssid = string.IsNullOrEmpty(deviceInfoDictionary["associatedBssid"]) ? this.wifiConfig.associatedBssid : deviceInfoDictionary["associatedBssid"];
                 // A "0" channel keeps the previous value; any other text goes through
                 // Convert.ToInt32, which throws on non-numeric input. The catch below then skips
                 // every later field, including band and signal quality.
-                this.wifiConfig.channel = String.Equals(deviceInfoDictionary["channel"]?.ToString(), "0", StringComparison.OrdinalIgnoreCase) ? this.wifiConfig.channel : Convert.ToInt32(deviceInfoDictionary["channel"]);
+                this.wifiConfig.channel = String.Equals(deviceInfoDictionary["channel"], "0", StringComparison.OrdinalIgnoreCase) ? this.wifiConfig.channel : Convert.ToInt32(deviceInfoDictionary["channel"]);
                 // Channels outside Constants.ChannelsSupported are dropped to null, so
                 // NullValueHandling.Ignore leaves them out of the JSON.
                 if (!Constants.ChannelsSupported.Contains(this.wifiConfig.channel))

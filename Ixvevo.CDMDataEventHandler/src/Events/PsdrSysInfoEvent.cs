@@ -44,19 +44,19 @@ namespace Ixvevo.CDMDataEventHandler.Events
             var mDataSystemInfo = SystemInfo.GetInstance();
 
             //sysConnectionState
-            var sState = mDataSystemInfo.GetConnectionState().ToString();
+            var connectionState = mDataSystemInfo.GetConnectionState().ToString();
             // An empty or "unknown" value keeps the default; any other value is taken.
-            sysConnectionState = string.IsNullOrEmpty(sState) ||
-                                 sState == "Unknown".ToLower()
+            sysConnectionState = string.IsNullOrEmpty(connectionState) ||
+                                 connectionState == "Unknown".ToLower()
                 ? sysConnectionState
-                : sState;
+                : connectionState;
 
             //sysConnectionType
-            var sType = mDataSystemInfo.GetConnectionType().ToString();
-            sysConnectionType = string.IsNullOrEmpty(sType) ||
-                                sType == "Unknown".ToLower()
+            var connectionType = mDataSystemInfo.GetConnectionType().ToString();
+            sysConnectionType = string.IsNullOrEmpty(connectionType) ||
+                                connectionType == "Unknown".ToLower()
                 ? sysConnectionType
-                : sType;
+                : connectionType;
 
             //ipv4Address
             var ipv4 = mDataSystemInfo.GetIPv4Address();
@@ -92,7 +92,7 @@ namespace Ixvevo.CDMDataEventHandler.Events
             // A channel of 0 is treated as unknown and keeps the default.
             wifiConfig.channel = mDataSystemInfo.GetChannelNumberInRouter() == 0
                 ? wifiConfig.channel
-                : (int?)mDataSystemInfo.GetChannelNumberInRouter();
+                : mDataSystemInfo.GetChannelNumberInRouter();
 
             // Any channel outside Constants.ChannelsSupported, including a null default, is sent
             // as null.
@@ -110,14 +110,14 @@ namespace Ixvevo.CDMDataEventHandler.Events
             //strength
             wifiConfig.signalQuality.strengthIndBm = mDataSystemInfo.GetConnectedWirelessSignalStrength() == 0
                 ? wifiConfig.signalQuality.strengthIndBm
-                : (int?)mDataSystemInfo.GetConnectedWirelessSignalStrength();
+                : mDataSystemInfo.GetConnectedWirelessSignalStrength();
 
             //noise 
             var noiseRatio = mDataSystemInfo.GetConnectedWirelessSignalNoiseRatio();
             // Convert.ToInt32 throws on non-numeric noise text, which aborts construction.
             wifiConfig.signalQuality.noiseIndBm = string.IsNullOrEmpty(noiseRatio)
                 ? wifiConfig.signalQuality.noiseIndBm
-                : (int?)Convert.ToInt32(noiseRatio);
+                : Convert.ToInt32(noiseRatio);
 
             // With neither strength nor noise the whole signalQuality object is dropped.
             if (wifiConfig.signalQuality.strengthIndBm == null && wifiConfig.signalQuality.noiseIndBm == null)

@@ -38,7 +38,7 @@ namespace Ixvevo.CDMDataEventHandler.Sender
 
                     // At most three attempts, with no delay between them; only 200 or 202 counts
                     // as success and stops the loop.
-                    for (int retryCount = 1; retryCount <= 3; retryCount++)
+                    for (int retryCount = 1; retryCount <= Constants.MaximumRetries; retryCount++)
                     {
                         // An exception here ends all retries, because the catch sits outside the
                         // loop.
@@ -82,11 +82,11 @@ namespace Ixvevo.CDMDataEventHandler.Sender
                     environmentType = jsonObject["telemetryService"].Value<string>().ToLower();
                     LoggerUtil.LogInfo("Reading Telemetry Service Name from file, filePath = " + telemetryConfigFilePath);
                 }
-                string telemetryEnv;
-                // For an unmapped environment telemetryEnv is null, so the URL becomes just the
+                string serviceBaseUrl;
+                // For an unmapped environment serviceBaseUrl is null, so the URL becomes just the
                 // relative path "/v1/telemetry/client".
-                Constants.TelemetryServiceUrlMap.TryGetValue(environmentType, out telemetryEnv);
-                endpointUrl = telemetryEnv + "/v1/telemetry/client";
+                Constants.TelemetryServiceUrlMap.TryGetValue(environmentType, out serviceBaseUrl);
+                endpointUrl = serviceBaseUrl + "/v1/telemetry/client";
             }
             catch (Exception ex)
             {
