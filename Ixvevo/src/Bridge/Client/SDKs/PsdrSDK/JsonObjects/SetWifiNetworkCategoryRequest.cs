@@ -29,15 +29,15 @@ namespace Ixvevo.Bridge.Client.SDKs.PsdrSDK.JsonObjects
             string funcName = nameof(SetWifiNetworkCategoryRequest);
             // Verify if the inWifiNetworkCategory parameter is between 0 and 2
             UtilHelper utilHelper = new UtilHelper(SystemInformationEventSource.Log, PsdrServiceErrors.ErrorMessages);
-            // The enum is cast to int because an enum can hold any value of its underlying type,
+            // The range is checked because an enum can hold any value of its underlying type,
             // not just its named members.
-            if (((int)inWifiNetworkCategory < 0) || ((int)inWifiNetworkCategory > 2))
+            if ((inWifiNetworkCategory < WifiNetworkCategory.Public) || (inWifiNetworkCategory > WifiNetworkCategory.DomainAuthenticated))
             {
                 // Throw an Exception
-                ArgumentOutOfRangeException nullException = new ArgumentOutOfRangeException(nameof(WifiNetworkCategory));
+                ArgumentOutOfRangeException rangeException = new ArgumentOutOfRangeException(nameof(WifiNetworkCategory));
                 // Thrown as ArgumentOutOfRangeException, not a null error, but still wrapped by
                 // GenerateException.
-                throw utilHelper.GenerateException(funcName, nullException.Message, nullException, default(int), EventLevel.Warning);
+                throw utilHelper.GenerateException(funcName, rangeException.Message, rangeException, default(int), EventLevel.Warning);
             }
             this.WifiNetworkCategory = inWifiNetworkCategory;
         }
