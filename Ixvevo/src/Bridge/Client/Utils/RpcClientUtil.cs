@@ -1,4 +1,4 @@
-using Ixvevo.Bridge.Client.Error;
+using Ixvevo.Bridge.Client.SDKs.PsdrSDK.Enums;
 using Ixvevo.Bridge.Logging;
 using Newtonsoft.Json.Linq;
 using System;
@@ -21,8 +21,8 @@ namespace Ixvevo.Bridge.Client.Utils
             string command = serviceName + "#" + commandCode;
             logger.Info("Running " + command);
             JObject reply = await client.CallAsync(serviceName, commandCode, jsonParameters ?? "");
-            int status = reply.Value<int?>("status") ?? ErrorParser.ServiceApplicationErrorCode(2);
-            if (status != ErrorParser.ServiceApplicationErrorCode(0))
+            int status = reply.Value<int?>("status") ?? PsdrServiceErrors.InternalError;
+            if (status != PsdrServiceErrors.HpHsaSuccess)
             {
                 throw utilHelper.GenerateException(command, utilHelper.GetErrorMessage(status), null, status, EventLevel.Error);
             }
