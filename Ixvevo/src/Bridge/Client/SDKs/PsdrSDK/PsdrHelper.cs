@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Console = System.Console;
 
 namespace Ixvevo.Bridge.Client.SDKs.PsdrSDK
 {
