@@ -38,7 +38,7 @@ namespace Ixvevo.Bridge.Client.SDKs.DeviceSDK
         /// </summary>
         private const string RpcClientEndPointName = "HPPrintScanDoctorSvcRpcEndpoint";
         /// <summary>
-        /// Declared but not used by the methods shown here.
+        /// Declared but not used by the methods of this class.
         /// </summary>
         private const int NotFilterBiosEvent = 0;
 
