@@ -25,7 +25,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetFirmwareVersion(string ipAddress, out string fwVersion)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetFirmwareVersion), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             JObject resourceResult = null;
             string url = string.Empty;
@@ -67,11 +67,9 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception exe)
             {
-                LoggerUtil.LogException(exe, "", nameof(GetFirmwareVersion),
-                    @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+                LoggerUtil.LogException(exe, "");
             }
-            LoggerUtil.LogExit(string.Format("fwVersion={0},status={1}", fwVersion, isFwRetrived),
-                nameof(GetFirmwareVersion), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("fwVersion={0},status={1}", fwVersion, isFwRetrived));
             return isFwRetrived;
         }
 
@@ -80,7 +78,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetPrinterConnectionType(string ipAddress, out string ConnectionType)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetPrinterConnectionType), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             ConnectionType = "unknown";
             bool isRetrived = false;
@@ -88,8 +86,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetPrinterConnectionType), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
         /// <summary>
@@ -97,7 +94,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetSSID(string ipAddress, out string ssid)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetSSID), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             ssid = string.Empty;
             bool isRetrived = false;
@@ -105,8 +102,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetSSID), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -115,7 +111,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetBSSID(string ipAddress, out string associatedBssid)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetBSSID), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             associatedBssid = string.Empty;
             bool isRetrived = false;
@@ -148,11 +144,9 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception exe)
             {
-                LoggerUtil.LogException(exe, "", nameof(GetBSSID),
-                    @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+                LoggerUtil.LogException(exe, "");
             }
-            LoggerUtil.LogExit(string.Format("associatedBssid={0},status={1}", associatedBssid, isRetrived),
-                nameof(GetBSSID), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("associatedBssid={0},status={1}", associatedBssid, isRetrived));
             return isRetrived;
         }
 
@@ -161,7 +155,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetChannel(string ipAddress, out string channel)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetChannel), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             channel = string.Empty;
 
@@ -171,8 +165,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetChannel), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -181,7 +174,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetSignalStrength(string ipAddress, out string signalStrength)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetSignalStrength), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             signalStrength = string.Empty;
             bool isRetrived = false;
@@ -211,11 +204,9 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception exe)
             {
-                LoggerUtil.LogException(exe, "", nameof(GetSignalStrength),
-                    @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+                LoggerUtil.LogException(exe, "");
             }
-            LoggerUtil.LogExit(string.Format("signalStrength={0},status={1}", signalStrength, isRetrived),
-                nameof(GetSignalStrength), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("signalStrength={0},status={1}", signalStrength, isRetrived));
             return isRetrived;
         }
         /// <summary>
@@ -223,7 +214,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetFrequencyBand(string ipAddress, out string band)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetFrequencyBand), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             // The band defaults to "unknown" rather than empty, so callers see "unknown" both when
             // the read fails and when the printer reports an unrecognised band.
@@ -278,11 +269,9 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception exe)
             {
-                LoggerUtil.LogException(exe, "", nameof(GetFrequencyBand),
-                    @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+                LoggerUtil.LogException(exe, "");
             }
-            LoggerUtil.LogExit(string.Format("band={0},status={1}", band, isRetrived),
-                nameof(GetFrequencyBand), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("band={0},status={1}", band, isRetrived));
             return isRetrived;
         }
 
@@ -291,7 +280,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool IsAutoFirmwareUpdateEnabled(string ipAddress, out string autoFWUpdateEnable)
         {
-            LoggerUtil.LogEntry(' ', nameof(IsAutoFirmwareUpdateEnabled), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             autoFWUpdateEnable = "unknown";
             bool isRetrived = false;
@@ -299,8 +288,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(IsAutoFirmwareUpdateEnabled), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -309,7 +297,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetConnectionState(string ipAddress, out string IsConnected)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetConnectionState), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             IsConnected = "unknown";
             bool isRetrived = false;
@@ -317,8 +305,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetConnectionState), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -327,7 +314,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool IsConnectedToGuestNetwork(string ipAddress, out bool IsConnectedToGuestNetwork)
         {
-            LoggerUtil.LogEntry(' ', nameof(IsConnectedToGuestNetwork), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             IsConnectedToGuestNetwork = false;
             bool isRetrived = false;
@@ -335,8 +322,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(IsConnectedToGuestNetwork), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -346,7 +332,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetNetworkInterfaceType(string ipAddress, out string networkInterfaceType)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetNetworkInterfaceType), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             networkInterfaceType = "unknown";
@@ -355,8 +341,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetNetworkInterfaceType), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -366,7 +351,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetNetworkInterfaceName(string ipAddress, out string networkInterfaceName)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetNetworkInterfaceName), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             networkInterfaceName = "unknown";
@@ -375,8 +360,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetNetworkInterfaceName), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -386,7 +370,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetIPV4Status(string ipAddress, out string ipv4Status)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetIPV4Status), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             ipv4Status = "unknown";
@@ -395,8 +379,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetIPV4Status), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -406,7 +389,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetIPV6Status(string ipAddress, out string ipv6Status)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetIPV6Status), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             ipv6Status = "unknown";
@@ -415,8 +398,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetIPV6Status), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -425,7 +407,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetSerialNumber(string ipAddress, out string serialNumber)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetSerialNumber), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             serialNumber = string.Empty;
@@ -434,8 +416,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetSerialNumber), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -445,7 +426,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetHostname(string ipAddress, out string hostname)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetHostname), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             hostname = string.Empty;
@@ -454,8 +435,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetHostname), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -465,7 +445,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetProductNumber(string ipAddress, out string productNumber)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetProductNumber), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             productNumber = string.Empty;
@@ -474,8 +454,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetProductNumber), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -485,7 +464,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetFamilyModelName(string ipAddress, out string modelname)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetFamilyModelName), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             modelname = string.Empty;
@@ -494,8 +473,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetFamilyModelName), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -505,7 +483,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetPrinterUuid(string ipAddress, out string printerUUid)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetPrinterUuid), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             printerUUid = string.Empty;
@@ -514,8 +492,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetPrinterUuid), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }

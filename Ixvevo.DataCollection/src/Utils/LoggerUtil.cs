@@ -233,15 +233,15 @@ namespace Ixvevo.DataCollection.Utils
 
         public static void LogEntry(char paddingChar = ' ',
         [System.Runtime.CompilerServices.CallerMemberName] string memberName = "",
-        [System.Runtime.CompilerServices.CallerFilePath] string FileNamePath = "",
+        [System.Runtime.CompilerServices.CallerFilePath] string sourceFilePath = "",
         [System.Runtime.CompilerServices.CallerLineNumber] int sourceLineNumber = 0)
         {
             if (paddingChar != ' ')
             {
-                _LogInfo("", ' ', memberName, FileNamePath, sourceLineNumber);
-                _LogInfo(string.Empty, ' ', memberName, FileNamePath, sourceLineNumber);
+                _LogInfo("", ' ', memberName, sourceFilePath, sourceLineNumber);
+                _LogInfo(string.Empty, ' ', memberName, sourceFilePath, sourceLineNumber);
             }
-            _LogInfo(MethodEntryString, paddingChar, memberName, FileNamePath, sourceLineNumber);
+            _LogInfo(MethodEntryString, paddingChar, memberName, sourceFilePath, sourceLineNumber);
         }
 
         public static void LogEntry(string message,
