@@ -25,7 +25,7 @@ namespace Ixvevo.DataCollection
 
         internal static bool GetPrinterConnectionType(string ipAddress, out string connectionType)
         {
-            LoggerUtil.LogEntry(' ',"GetPrinterConnectionType", "PrinterInfoLedmHelper.cs", 19);
+            LoggerUtil.LogEntry();
             connectionType = DataCollectionDefaultValues.Unknown;
             bool status = false;
 
@@ -53,17 +53,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetPrinterConnectionType", "PrinterInfoLedmHelper.cs", 44);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("connectionType={0}, status={1}", connectionType, status), "GetPrinterConnectionType", "PrinterInfoLedmHelper.cs", 48);
+            LoggerUtil.LogExit(String.Format("connectionType={0}, status={1}", connectionType, status));
             return status;
         }
 
         internal static bool GetFirmwareVersion(string ipAddress, out string fwVersion)
         {
-            LoggerUtil.LogEntry(' ',"GetFirmwareVersion", "PrinterInfoLedmHelper.cs", 54);
+            LoggerUtil.LogEntry();
             fwVersion = string.Empty;
             bool status = false;
 
@@ -88,17 +88,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetFirmwareVersion", "PrinterInfoLedmHelper.cs", 82);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("fwVersion={0}, status={1}", fwVersion, status), "GetFirmwareVersion", "PrinterInfoLedmHelper.cs", 86);
+            LoggerUtil.LogExit(String.Format("fwVersion={0}, status={1}", fwVersion, status));
             return status;
         }
 
         internal static bool GetSSID(string ipAddress, out string ssid)
         {
-            LoggerUtil.LogEntry(' ',"GetSSID", "PrinterInfoLedmHelper.cs", 92);
+            LoggerUtil.LogEntry();
             string hexSsid = string.Empty;
             ssid = string.Empty;
             bool status = false;
@@ -129,17 +129,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetSSID", "PrinterInfoLedmHelper.cs", 124);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status={0}", status), "GetSSID", "PrinterInfoLedmHelper.cs", 128);
+            LoggerUtil.LogExit(String.Format("status={0}", status));
             return status;
         }
 
         internal static bool GetBSSID(string ipAddress, out string associatedBssid)
         {
-            LoggerUtil.LogEntry(' ',"GetBSSID", "PrinterInfoLedmHelper.cs", 134);
+            LoggerUtil.LogEntry();
             associatedBssid = string.Empty;
             bool status = false;
 
@@ -172,17 +172,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetBSSID", "PrinterInfoLedmHelper.cs", 173);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status={0}", status), "GetBSSID", "PrinterInfoLedmHelper.cs", 177);
+            LoggerUtil.LogExit(String.Format("status={0}", status));
             return status;
         }
 
         internal static bool GetChannel(string ipAddress, out string channel)
         {
-            LoggerUtil.LogEntry(' ',"GetChannel", "PrinterInfoLedmHelper.cs", 183);
+            LoggerUtil.LogEntry();
             channel = string.Empty;
             bool status = false;
 
@@ -206,17 +206,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetChannel", "PrinterInfoLedmHelper.cs", 212);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("channel={0}, status={1}", channel, status), "GetChannel", "PrinterInfoLedmHelper.cs", 216);
+            LoggerUtil.LogExit(String.Format("channel={0}, status={1}", channel, status));
             return status;
         }
 
         internal static bool GetSignalStrength(string ipAddress, out string signalStrength)
         {
-            LoggerUtil.LogEntry(' ',"GetSignalStrength", "PrinterInfoLedmHelper.cs", 222);
+            LoggerUtil.LogEntry();
             signalStrength = string.Empty;
             bool status = false;
 
@@ -236,17 +236,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetSignalStrength", "PrinterInfoLedmHelper.cs", 245);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("signalStrength={0}, status={1}", signalStrength, status), "GetSignalStrength", "PrinterInfoLedmHelper.cs", 249);
+            LoggerUtil.LogExit(String.Format("signalStrength={0}, status={1}", signalStrength, status));
             return status;
         }
 
         internal static bool GetFrequencyBand(string ipAddress, out string frequencyBand) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetFrequencyBand", "PrinterInfoLedmHelper.cs", 255);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             frequencyBand = DataCollectionDefaultValues.Unknown;
             bool status = false;
 
@@ -283,17 +283,17 @@ namespace Ixvevo.DataCollection
             } 
             catch(Exception ex) 
             {
-                LoggerUtil.LogException(ex, "", "GetFrequencyBand", "PrinterInfoLedmHelper.cs", 295);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("frequencyBand={0}, status={1}", frequencyBand, status), "GetFrequencyBand", "PrinterInfoLedmHelper.cs", 299);
+            LoggerUtil.LogExit(String.Format("frequencyBand={0}, status={1}", frequencyBand, status));
             return status;
         }
 
         internal static bool IsAutoFirmwareUpdateEnabled(string ipAddress, out string autoFWUpdate)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "IsAutoFirmwareUpdateEnabled", "PrinterInfoLedmHelper.cs", 305);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             autoFWUpdate = DataCollectionDefaultValues.Unknown;
             bool status = false;
 
@@ -340,17 +340,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "IsAutoFirmwareUpdateEnabled", "PrinterInfoLedmHelper.cs", 356);               
+                LoggerUtil.LogException(ex, "");               
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("autoFWUpdate={0}, status={1}", autoFWUpdate, status), "IsAutoFirmwareUpdateEnabled", "PrinterInfoLedmHelper.cs", 360);
+            LoggerUtil.LogExit(String.Format("autoFWUpdate={0}, status={1}", autoFWUpdate, status));
             return status;
         }
 
         internal static bool GetConnectionState(string ipAddress, out string isConnected) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetConnectionState", "PrinterInfoLedmHelper.cs", 366);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             isConnected = DataCollectionDefaultValues.Unknown;
             bool status = false;
 
@@ -371,17 +371,17 @@ namespace Ixvevo.DataCollection
             } 
             catch(Exception ex) 
             {
-                LoggerUtil.LogException(ex, "", "GetConnectionState", "PrinterInfoLedmHelper.cs", 389);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("isConnected={0}, status={1}", isConnected, status), "GetConnectionState", "PrinterInfoLedmHelper.cs", 393);
+            LoggerUtil.LogExit(String.Format("isConnected={0}, status={1}", isConnected, status));
             return status;
         }
 
         internal static bool GetNetworkInterfaceName(string ipAddress, out string networkInterfaceName) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetNetworkInterfaceName", "PrinterInfoLedmHelper.cs", 399);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             networkInterfaceName = DataCollectionDefaultValues.Unknown;
 
@@ -407,17 +407,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetNetworkInterfaceName", "PrinterInfoLedmHelper.cs", 424);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetNetworkInterfaceName", "PrinterInfoLedmHelper.cs", 428);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetNetworkInterfaceType(string ipAddress, out string networkInterfaceType) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetNetworkInterfaceType", "PrinterInfoLedmHelper.cs", 434);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             networkInterfaceType = DataCollectionDefaultValues.Unknown;
 
@@ -441,17 +441,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetNetworkInterfaceType", "PrinterInfoLedmHelper.cs", 459);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetNetworkInterfaceType", "PrinterInfoLedmHelper.cs", 463);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool CheckInternetProtocolStatus(string ipAddress, string ipVersion, out string protocolStatus) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress + ", ipVersion=" + ipVersion, "CheckInternetProtocolStatus", "PrinterInfoLedmHelper.cs", 469);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress + ", ipVersion=" + ipVersion);
             bool status = false;
             protocolStatus = DataCollectionDefaultValues.Unknown;
 
@@ -481,17 +481,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "CheckInternetProtocolStatus", "PrinterInfoLedmHelper.cs", 499);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "CheckInternetProtocolStatus", "PrinterInfoLedmHelper.cs", 503);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetSerialNumber(string ipAddress, out string serialNumber) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetSerialNumber", "PrinterInfoLedmHelper.cs", 509);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             serialNumber = string.Empty;
 
@@ -514,17 +514,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetSerialNumber", "PrinterInfoLedmHelper.cs", 536);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetSerialNumber", "PrinterInfoLedmHelper.cs", 540);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetPrinterUuid(string ipAddress, out string printerUUid)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetPrinterUuid", "PrinterInfoLedmHelper.cs", 546);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             printerUUid = string.Empty;
 
@@ -557,18 +557,18 @@ namespace Ixvevo.DataCollection
                 }
                 catch (Exception ex)
                 {
-                    LoggerUtil.LogException(ex, "", "GetPrinterUuid", "PrinterInfoLedmHelper.cs", 580);
+                    LoggerUtil.LogException(ex, "");
                     status = false;
                 }
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetPrinterUuid", "PrinterInfoLedmHelper.cs", 585);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetHostName(string ipAddress, out string hostName)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetHostName", "PrinterInfoLedmHelper.cs", 591);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             hostName = string.Empty;
 
@@ -591,11 +591,11 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetHostName", "PrinterInfoLedmHelper.cs", 618);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetHostName", "PrinterInfoLedmHelper.cs", 622);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
@@ -627,7 +627,7 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetConnectedAdapters", "PrinterInfoLedmHelper.cs", 648);
+                LoggerUtil.LogException(ex, "");
             }
 
             return adapter;
@@ -651,7 +651,7 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetActiveProfiles", "PrinterInfoLedmHelper.cs", 669);
+                LoggerUtil.LogException(ex, "");
             }
 
             return activeProfiles;
@@ -659,7 +659,7 @@ namespace Ixvevo.DataCollection
 
         internal static bool IsConnectedToGuestNetwork(string ipAddress, out bool IsConnectedToGuestNetwork)
         {
-            LoggerUtil.LogEntry(' ', "IsConnectedToGuestNetwork", "PrinterInfoLedmHelper.cs", 678);
+            LoggerUtil.LogEntry();
             string ssid = string.Empty;
             IsConnectedToGuestNetwork = false;
             bool status = false;
@@ -685,17 +685,17 @@ namespace Ixvevo.DataCollection
             catch (Exception ex)
             {
                 IsConnectedToGuestNetwork = false;
-                LoggerUtil.LogException(ex, "", "IsConnectedToGuestNetwork", "PrinterInfoLedmHelper.cs", 703);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "IsConnectedToGuestNetwork", "PrinterInfoLedmHelper.cs", 707);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetProductNumber(string ipAddress, out string productNumber) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetProductNumber", "PrinterInfoLedmHelper.cs", 713);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             productNumber = string.Empty;
 
@@ -723,18 +723,18 @@ namespace Ixvevo.DataCollection
                 }
                 catch (Exception ex)
                 {
-                    LoggerUtil.LogException(ex, "", "GetProductNumber", "PrinterInfoLedmHelper.cs", 747);
+                    LoggerUtil.LogException(ex, "");
                     status = false;
                 }
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetProductNumber", "PrinterInfoLedmHelper.cs", 752);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetFamilyModelName(string ipAddress, out string modelname)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetFamilyModelName", "PrinterInfoLedmHelper.cs", 758);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             modelname = string.Empty;
 
@@ -757,11 +757,11 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetFamilyModelName", "PrinterInfoLedmHelper.cs", 785);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetFamilyModelName", "PrinterInfoLedmHelper.cs", 789);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
@@ -787,7 +787,7 @@ namespace Ixvevo.DataCollection
             } 
             catch (Exception ex) 
             {
-                LoggerUtil.LogException(ex, "", "ConvertHexToAscii", "PrinterInfoLedmHelper.cs", 806);
+                LoggerUtil.LogException(ex, "");
             }
 
             return ascii;
@@ -795,7 +795,7 @@ namespace Ixvevo.DataCollection
 
         internal static bool IsLedmUriSupported(string ipAddress)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "IsLedmUriSupported", "PrinterInfoLedmHelper.cs", 813);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             if (string.IsNullOrEmpty(ipAddress)) return status;
 
@@ -810,11 +810,11 @@ namespace Ixvevo.DataCollection
             }
             catch(Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "IsLedmUriSupported", "PrinterInfoLedmHelper.cs", 830);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "IsLedmUriSupported", "PrinterInfoLedmHelper.cs", 834);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
     }
