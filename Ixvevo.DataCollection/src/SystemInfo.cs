@@ -348,7 +348,7 @@ namespace Ixvevo.DataCollection
                 var report = n.NetworkReport != null ? n.NetworkReport : null;
                 // The same SSID can appear more than once in the report, for example from several
                 // access points; the first entry is taken.
-                net = net ?? report?.AvailableNetworks.FirstOrDefault(net2 => net2.Ssid == ssid);
+                net = net ?? report?.AvailableNetworks.FirstOrDefault(network => network.Ssid == ssid);
             }
             return net;
         }
@@ -453,27 +453,27 @@ namespace Ixvevo.DataCollection
                     var net = RetrieveAvailableNetworkDetailsMatchingSSID(ssid);
                     // net is not null-checked; when no network matches, the exception is logged
                     // and the channel stays 0.
-                    int channel5 = net.ChannelCenterFrequencyInKilohertz;
+                    int centerFrequency = net.ChannelCenterFrequencyInKilohertz;
                     // 2484 MHz (channel 14) is off the 5 MHz grid, so the formula below would give
                     // 15; it must be tested before the range check.
-                    if (channel5 == 2484000)
+                    if (centerFrequency == 2484000)
                     {
                         channelNumber = 14;
                     }
-                    else if (channel5 >= 2412000 && channel5 <= 2484000)
+                    else if (centerFrequency >= 2412000 && centerFrequency <= 2484000)
                     {
                         // 2.4 GHz channels are 5 MHz apart starting at channel 1 = 2412 MHz.
                         // Example: 2437000 kHz gives (25000 / 1000) / 5 + 1 = 6. Integer division
                         // drops any remainder, so an off-grid frequency rounds down to the channel
                         // below.
-                        channelNumber = (((channel5 - 2412000) / 1000) / 5) + 1;
+                        channelNumber = (((centerFrequency - 2412000) / 1000) / 5) + 1;
                     }
-                    else if (channel5 >= 5170000 && channel5 <= 5825000)
+                    else if (centerFrequency >= 5170000 && centerFrequency <= 5825000)
                     {
                         // 5 GHz channels are also 5 MHz apart, counted from channel 34 at 5170
                         // MHz. Example: 5180000 kHz gives 10 / 5 + 34 = 36. Frequencies outside
                         // both ranges leave the channel at 0.
-                        channelNumber = (((channel5 - 5170000) / 1000) / 5) + 34;
+                        channelNumber = (((centerFrequency - 5170000) / 1000) / 5) + 34;
                     }
                 }
             }
@@ -504,13 +504,13 @@ namespace Ixvevo.DataCollection
 
                     if (net != null)
                     {
-                        int channel5 = net.ChannelCenterFrequencyInKilohertz;
+                        int centerFrequency = net.ChannelCenterFrequencyInKilohertz;
                         // The 5 GHz range here starts at 4915 MHz, wider than the range used for
                         // channel numbers, so a frequency can be labelled "5GHz" while its channel
                         // number stays 0.
-                        if (channel5 >= 2412000 && channel5 <= 2484000)
+                        if (centerFrequency >= 2412000 && centerFrequency <= 2484000)
                             connectedWiFiBand = "2.4GHz";
-                        else if (channel5 >= 4915000 && channel5 <= 5825000)
+                        else if (centerFrequency >= 4915000 && centerFrequency <= 5825000)
                             connectedWiFiBand = "5GHz";
                     }
                 }
