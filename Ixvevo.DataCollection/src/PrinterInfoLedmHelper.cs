@@ -41,10 +41,10 @@ namespace Ixvevo.DataCollection
                 {
                     // Throws NullReferenceException when no connected adapter has a name element.
                     // The catch turns that into status false, with connectionType left as Unknown.
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).FirstOrDefault().Value;
+                    string adapterName = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).FirstOrDefault().Value;
                     // Lookup keys are lower-case. On a miss TryGetValue writes null into the out
                     // parameter, and the next line puts Unknown back.
-                    PrinterConfigurations.ConnectionType.TryGetValue(resourceUri.ToLower(), out connectionType);
+                    PrinterConfigurations.ConnectionType.TryGetValue(adapterName.ToLower(), out connectionType);
                     // Without this line a name missing from the map would come back as null with
                     // status true.
                     connectionType = connectionType ?? DataCollectionDefaultValues.Unknown;
@@ -263,17 +263,17 @@ namespace Ixvevo.DataCollection
 
                     if (activeProfiles != null) 
                     {
-                        string fbt = activeProfiles.Descendants(HPPrintHelperConstants.AdapterProfileXmlNamespace).Descendants(HPPrintHelperConstants.WifiProfileXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtFrequencyBandLedmXmlnamespace).FirstOrDefault().Value;
+                        string band = activeProfiles.Descendants(HPPrintHelperConstants.AdapterProfileXmlNamespace).Descendants(HPPrintHelperConstants.WifiProfileXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtFrequencyBandLedmXmlnamespace).FirstOrDefault().Value;
 
                         // Substring checks, so any text containing "2.4GHz" or "5GHz" is passed
                         // through unchanged. Only a value containing "auto", in lower case, is
                         // reported as Both. Anything else leaves Unknown with status false.
-                        if (fbt.Contains("2.4GHz") || fbt.Contains("5GHz"))
+                        if (band.Contains("2.4GHz") || band.Contains("5GHz"))
                         {
-                            frequencyBand = fbt;
+                            frequencyBand = band;
                             status = true;
                         }
-                        else if (fbt.Contains("auto")) 
+                        else if (band.Contains("auto")) 
                         {
                             frequencyBand = DataCollectionDefaultValues.Both;
                             status = true;
@@ -471,10 +471,10 @@ namespace Ixvevo.DataCollection
 
                     if (protocols != null) 
                     {
-                        // The element name is built by appending ipVersion to the HTTPS namespace
+                        // The element name is built by appending ipVersion to the IoMgmt namespace
                         // name. The caller has to pass the exact suffix the printer uses, or
                         // FirstOrDefault yields null and the call fails.
-                        protocolStatus = protocols.Descendants(HPPrintHelperConstants.IoMgmtProtocolLedmXmlnamespace).Descendants(HPPrintHelperConstants.HttpsXmlNamespace + ipVersion).FirstOrDefault().Value;
+                        protocolStatus = protocols.Descendants(HPPrintHelperConstants.IoMgmtProtocolLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtLedmXmlNamespace + ipVersion).FirstOrDefault().Value;
                         status = true;
                     }
                 }

@@ -30,7 +30,7 @@ namespace Ixvevo.DataCollection.Enums
         /// Namespace of the per-version elements (IPv4, IPv6) inside a Protocol element; the
         /// caller appends the version name.
         /// </summary>
-        public const string HttpsXmlNamespace = Constants.io;
+        public const string IoMgmtLedmXmlNamespace = Constants.io;
         public const string IoMgmtIoDeviceConfigLedmXmlnamespace = Constants.io + Constants.IoDeviceConfig;
         public const string IoMgmtHostNameLedmXmlNamespace = Constants.dd3 + Constants.Hostname;
         public const string ProductInformationXmlNamespace = Constants.prdcfgdyn + Constants.ProductInformation;
