@@ -16,8 +16,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool IsCDMUriSupported(string ipOrHostName, string resourcePath)
         {
-            var isSupported = false;
-            return isSupported;
+            return false;
         }
 
         /// <summary>
@@ -28,7 +27,6 @@ namespace Ixvevo.DataCollection
             LoggerUtil.LogEntry();
 
             JObject resourceResult = null;
-            string url = string.Empty;
             fwVersion = string.Empty;
             bool isFwRetrived = false;
             string prefixUrl = "https://";
@@ -60,7 +58,7 @@ namespace Ixvevo.DataCollection
 
                     if (!String.IsNullOrEmpty(adapterConfig.FirmwareVersion))
                     {
-                        fwVersion = adapterConfig.FirmwareVersion.ToString();
+                        fwVersion = adapterConfig.FirmwareVersion;
                         isFwRetrived = true;
                     }
                 }
@@ -116,7 +114,6 @@ namespace Ixvevo.DataCollection
             associatedBssid = string.Empty;
             bool isRetrived = false;
             JObject resourceResult = null;
-            string url = string.Empty;
             if (string.IsNullOrEmpty(ipAddress))
             {
                 return false;
@@ -137,7 +134,7 @@ namespace Ixvevo.DataCollection
 
                     if (!String.IsNullOrEmpty(adapterConfig.AssociatedBssid))
                     {
-                        associatedBssid = adapterConfig.AssociatedBssid.ToString();
+                        associatedBssid = adapterConfig.AssociatedBssid;
                         isRetrived = true;
                     }
                 }
@@ -179,7 +176,6 @@ namespace Ixvevo.DataCollection
             signalStrength = string.Empty;
             bool isRetrived = false;
             JObject resourceResult = null;
-            string url = string.Empty;
             if (string.IsNullOrEmpty(ipAddress))
             {
                 return false;
@@ -197,7 +193,7 @@ namespace Ixvevo.DataCollection
 
                     if (!String.IsNullOrEmpty(adapterConfig.SignalStrength))
                     {
-                        signalStrength = adapterConfig.SignalStrength.ToString();
+                        signalStrength = adapterConfig.SignalStrength;
                         isRetrived = true;
                     }
                 }
@@ -221,7 +217,6 @@ namespace Ixvevo.DataCollection
             band = "unknown";
             bool isRetrived = false;
             JObject resourceResult = null;
-            string url = string.Empty;
             if (string.IsNullOrEmpty(ipAddress))
             {
                 return false;
