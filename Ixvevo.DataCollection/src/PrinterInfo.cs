@@ -3,6 +3,7 @@ using System.Xml.XPath;
 using System.Xml.Serialization;
 using System.ComponentModel.Design.Serialization;
 using System.Net.NetworkInformation;
+using Ixvevo.DataCollection.Enums;
 using Ixvevo.DataCollection.Utils;
 using System.Xml.Schema;
 
@@ -338,7 +339,7 @@ namespace Ixvevo.DataCollection
                 // check.
                 if(!PrinterInfoCDMHelper.GetIPV4Status(ipAddress, out getIPV4IsEnabledStatus))
                 {
-                    PrinterInfoLedmHelper.CheckInternetProtocolStatus(ipAddress, "IPv4", out getIPV4IsEnabledStatus);
+                    PrinterInfoLedmHelper.CheckInternetProtocolStatus(ipAddress, Constants.ipv4, out getIPV4IsEnabledStatus);
                 }
                 
             }
@@ -363,7 +364,7 @@ namespace Ixvevo.DataCollection
                 // Mirrors the IPv4 check with "IPv6" passed to the shared Ledm method.
                 if(!PrinterInfoCDMHelper.GetIPV6Status(ipAddress, out getIPV6IsEnabledStatus))
                 {
-                    PrinterInfoLedmHelper.CheckInternetProtocolStatus(ipAddress, "IPv6", out getIPV6IsEnabledStatus);
+                    PrinterInfoLedmHelper.CheckInternetProtocolStatus(ipAddress, Constants.ipv6, out getIPV6IsEnabledStatus);
                 }
                 
 

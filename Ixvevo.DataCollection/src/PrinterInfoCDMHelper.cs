@@ -1,4 +1,5 @@
 using CDMBaseObjects;
+using Ixvevo.DataCollection.Enums;
 using Ixvevo.DataCollection.Utils;
 using Newtonsoft.Json.Linq;
 using System;
@@ -29,7 +30,6 @@ namespace Ixvevo.DataCollection
             JObject resourceResult = null;
             fwVersion = string.Empty;
             bool isFwRetrived = false;
-            string prefixUrl = "https://";
 
             // An empty or null address returns before any logging of exit, so only the entry is
             // logged for this case.
@@ -42,19 +42,19 @@ namespace Ixvevo.DataCollection
                 // Reading is attempted only when the printer reports the identity resource as
                 // supported; otherwise no request is made and the method returns false with an
                 // empty version.
-                if (HttpUtil.IsCDMuriSupported(ipAddress, "/cdm/system/v1/identity"))
+                if (HttpUtil.IsCDMuriSupported(ipAddress, Constants.DeviceIdentity))
                 {
                     AdapterConfig adapterConfig = new AdapterConfig();
 
                     // The resource is always fetched over HTTPS on the default port; ipAddress is
                     // concatenated directly, so it must be a bare host or IPv4 address without
                     // scheme or path.
-                    resourceResult = JObject.Parse(HttpUtil.ReadData(prefixUrl + ipAddress + "/cdm/system/v1/identity"));
+                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + Constants.DeviceIdentity));
 
                     // A missing "firmwareVersion" property makes SelectToken return null and the
                     // Value call throw; the catch below turns that into a false result with
                     // fwVersion left empty.
-                    adapterConfig.FirmwareVersion = resourceResult.SelectToken("firmwareVersion").Value<string>();
+                    adapterConfig.FirmwareVersion = resourceResult.SelectToken(Constants.FirmwareVersion).Value<string>();
 
                     if (!String.IsNullOrEmpty(adapterConfig.FirmwareVersion))
                     {
@@ -123,11 +123,11 @@ namespace Ixvevo.DataCollection
                 // Support is checked against the ioAdapters collection, but the read below goes to
                 // the wifi0 adapter's config; a printer that exposes the collection without a
                 // wifi0 adapter fails in ReadData or parsing and is handled by the catch.
-                if (HttpUtil.IsCDMuriSupported(ipAddress, "/cdm/ioConfig/v2/ioAdapters"))
+                if (HttpUtil.IsCDMuriSupported(ipAddress, Constants.CDMadapters))
                 {
                     AdapterConfig adapterConfig = new AdapterConfig();
 
-                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + "/cdm/ioConfig/v2/ioAdapters/wifi0/adapterConfig"));
+                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + Constants.CDMadaptersConfig));
 
                     //AssociatedBssid
                     adapterConfig.AssociatedBssid = resourceResult.SelectToken("wifiStationConfig.wirelessNetwork.bssid").Value<string>();
@@ -182,11 +182,11 @@ namespace Ixvevo.DataCollection
             }
             try
             {
-                if (HttpUtil.IsCDMuriSupported(ipAddress, "/cdm/ioConfig/v2/ioAdapters"))
+                if (HttpUtil.IsCDMuriSupported(ipAddress, Constants.CDMadapters))
                 {
                     AdapterConfig adapterConfig = new AdapterConfig();
 
-                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + "/cdm/ioConfig/v2/ioAdapters/wifi0/adapterConfig"));
+                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + Constants.CDMadaptersConfig));
 
                     //Signal Strength "signalStrength"
                     adapterConfig.SignalStrength = resourceResult.SelectToken("wifiStationConfig.wirelessNetwork.signalStrength.signalStrength").Value<string>();
@@ -223,11 +223,11 @@ namespace Ixvevo.DataCollection
             }
             try
             {
-                if (HttpUtil.IsCDMuriSupported(ipAddress, "/cdm/ioConfig/v2/ioAdapters"))
+                if (HttpUtil.IsCDMuriSupported(ipAddress, Constants.CDMadapters))
                 {
                     AdapterConfig adapterConfig = new AdapterConfig();
 
-                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + "/cdm/ioConfig/v2/ioAdapters/wifi0/adapterConfig"));
+                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + Constants.CDMadaptersConfig));
 
                     //frequency band
                     adapterConfig.Band = resourceResult.SelectToken("wifiStationConfig.band").Value<string>();
@@ -244,11 +244,11 @@ namespace Ixvevo.DataCollection
                         }
                         else if (adapterConfig.Band.Contains("2pt4Ghz"))
                         {
-                            band = "2.4GHz";
+                            band = Constants.TwoPointFourGHz;
                         }
                         else if (adapterConfig.Band.Contains("5Ghz"))
                         {
-                            band = "5GHz";
+                            band = Constants.FiveGHz;
                         }
                         else
                         {

@@ -268,12 +268,12 @@ namespace Ixvevo.DataCollection
                         // Substring checks, so any text containing "2.4GHz" or "5GHz" is passed
                         // through unchanged. Only a value containing "auto", in lower case, is
                         // reported as Both. Anything else leaves Unknown with status false.
-                        if (band.Contains("2.4GHz") || band.Contains("5GHz"))
+                        if (band.Contains(Constants.TwoPointFourGHz) || band.Contains(Constants.FiveGHz))
                         {
                             frequencyBand = band;
                             status = true;
                         }
-                        else if (band.Contains("auto")) 
+                        else if (band.Contains(Constants.Auto)) 
                         {
                             frequencyBand = DataCollectionDefaultValues.Both;
                             status = true;

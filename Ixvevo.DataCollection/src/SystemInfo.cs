@@ -509,9 +509,9 @@ namespace Ixvevo.DataCollection
                         // channel numbers, so a frequency can be labelled "5GHz" while its channel
                         // number stays 0.
                         if (centerFrequency >= 2412000 && centerFrequency <= 2484000)
-                            connectedWiFiBand = "2.4GHz";
+                            connectedWiFiBand = Enums.Constants.TwoPointFourGHz;
                         else if (centerFrequency >= 4915000 && centerFrequency <= 5825000)
-                            connectedWiFiBand = "5GHz";
+                            connectedWiFiBand = Enums.Constants.FiveGHz;
                     }
                 }
 

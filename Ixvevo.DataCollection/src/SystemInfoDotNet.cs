@@ -89,11 +89,11 @@ namespace Ixvevo.DataCollection
             {
                 if (Environment.Is64BitOperatingSystem)
                 {
-                    OSArchitecture = "bit_64";
+                    OSArchitecture = Constants.OSArchitecture64;
                 }
                 else
                 {
-                    OSArchitecture = "bit_32";
+                    OSArchitecture = Constants.OSArchitecture32;
                 }
             }
             catch (Exception ex)

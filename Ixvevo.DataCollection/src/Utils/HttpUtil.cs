@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Net;
 using System.Net.Http;
 using Windows.Web.Http.Filters;
+using Ixvevo.DataCollection.Enums;
 
 namespace Ixvevo.DataCollection.Utils
 {
@@ -66,7 +67,7 @@ namespace Ixvevo.DataCollection.Utils
                 return isUriSupported;
             }
             string xmlData = "";
-            string uri = "https://" + ipOrHostName + "/cdm/servicesDiscovery";//Added for CDM discrovery
+            string uri = "https://" + ipOrHostName + Constants.CDMServiceDiscovery;//Added for CDM discrovery
             Task<string> task = Task.Run(async () => { return await ReadDataAsync(uri); });
             task.Wait();
             xmlData = task.Result;
