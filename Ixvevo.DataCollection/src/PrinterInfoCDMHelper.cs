@@ -63,9 +63,9 @@ namespace Ixvevo.DataCollection
                     }
                 }
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                LoggerUtil.LogException(exe, "");
+                LoggerUtil.LogException(ex, "");
             }
             LoggerUtil.LogExit(string.Format("fwVersion={0},status={1}", fwVersion, isFwRetrived));
             return isFwRetrived;
@@ -139,9 +139,9 @@ namespace Ixvevo.DataCollection
                     }
                 }
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                LoggerUtil.LogException(exe, "");
+                LoggerUtil.LogException(ex, "");
             }
             LoggerUtil.LogExit(string.Format("associatedBssid={0},status={1}", associatedBssid, isRetrived));
             return isRetrived;
@@ -198,9 +198,9 @@ namespace Ixvevo.DataCollection
                     }
                 }
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                LoggerUtil.LogException(exe, "");
+                LoggerUtil.LogException(ex, "");
             }
             LoggerUtil.LogExit(string.Format("signalStrength={0},status={1}", signalStrength, isRetrived));
             return isRetrived;
@@ -262,9 +262,9 @@ namespace Ixvevo.DataCollection
                     }
                 }
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                LoggerUtil.LogException(exe, "");
+                LoggerUtil.LogException(ex, "");
             }
             LoggerUtil.LogExit(string.Format("band={0},status={1}", band, isRetrived));
             return isRetrived;
