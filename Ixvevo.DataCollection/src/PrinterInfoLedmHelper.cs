@@ -35,13 +35,13 @@ namespace Ixvevo.DataCollection
             {
                 // Each getter fetches the adapter document again. Calling several getters repeats
                 // the network round trips.
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
                     // Throws NullReferenceException when no connected adapter has a name element.
                     // The catch turns that into status false, with connectionType left as Unknown.
-                    string adapterName = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).FirstOrDefault().Value;
+                    string adapterName = connectedAdapters.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).FirstOrDefault().Value;
                     // Lookup keys are lower-case. On a miss TryGetValue writes null into the out
                     // parameter, and the next line puts Unknown back.
                     PrinterConfigurations.ConnectionType.TryGetValue(adapterName.ToLower(), out connectionType);
@@ -107,14 +107,14 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
                     // Picks the first connected adapter whose resource URI is not the USB value
                     // after lower-casing. The active-profile request is built from that URI, so
                     // the Wi-Fi reads below depend on which adapter comes first in the document.
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     XElement activeProfiles = GetActiveProfiles(ipAddress, resourceUri);
 
                     if (activeProfiles != null)
@@ -147,11 +147,11 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     XElement activeProfiles = GetActiveProfiles(ipAddress, resourceUri);
 
                     if (activeProfiles != null)
@@ -190,11 +190,11 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     XElement activeProfiles = GetActiveProfiles(ipAddress, resourceUri);
 
                     if (activeProfiles != null)
@@ -224,13 +224,13 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
                     // Reads dBm from the connected adapter's Wi-Fi signal info, without the
                     // active-profile request the other Wi-Fi getters make.
-                    signalStrength = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtWifiNetworkLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtSignalInfoLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtdBmLedmXmlnamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    signalStrength = connectedAdapters.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtWifiNetworkLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtSignalInfoLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtdBmLedmXmlnamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     status = true;
                 }
             }
@@ -254,11 +254,11 @@ namespace Ixvevo.DataCollection
 
             try 
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if(getAdapter != null) 
+                if(connectedAdapters != null) 
                 {
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     XElement activeProfiles = GetActiveProfiles(ipAddress, resourceUri);
 
                     if (activeProfiles != null) 
@@ -314,24 +314,24 @@ namespace Ixvevo.DataCollection
                     {
                         // First() throws when the element is missing, unlike FirstOrDefault
                         // elsewhere. Either way the catch ends with status false.
-                        string fUp = XElement.Parse(HttpUtil.ReadData("https://" + ipAddress + LedmURL.WebFWUpdateConfig)).Descendants(HPPrintHelperConstants.FirmwareUpdateDynXmlNamespace).First().Value;
+                        string autoUpdate = XElement.Parse(HttpUtil.ReadData("https://" + ipAddress + LedmURL.WebFWUpdateConfig)).Descendants(HPPrintHelperConstants.FirmwareUpdateDynXmlNamespace).First().Value;
 
-                        if (!string.IsNullOrEmpty(fUp)) 
+                        if (!string.IsNullOrEmpty(autoUpdate)) 
                         {
                             // Keys are lower-case. A miss gives null, which the next line turns
                             // back into Unknown.
-                            PrinterConfigurations.FirmwareUpdate.TryGetValue(fUp.ToLower(), out autoFWUpdate);
+                            PrinterConfigurations.FirmwareUpdate.TryGetValue(autoUpdate.ToLower(), out autoFWUpdate);
                             autoFWUpdate = autoFWUpdate ?? DataCollectionDefaultValues.Unknown;
                             status = true;
                         }
                     }
                     else if(!string.IsNullOrEmpty(uriData) && uriData.Contains(LedmURL.FWUpdateJob))
                     {
-                        string fUp = XElement.Parse(HttpUtil.ReadData("https://" + ipAddress + LedmURL.FWUpdateJobConfig)).Descendants(HPPrintHelperConstants.FirmwareUpdateDynXmlNamespace).First().Value;
+                        string autoUpdate = XElement.Parse(HttpUtil.ReadData("https://" + ipAddress + LedmURL.FWUpdateJobConfig)).Descendants(HPPrintHelperConstants.FirmwareUpdateDynXmlNamespace).First().Value;
 
-                        if (!string.IsNullOrEmpty(fUp)) 
+                        if (!string.IsNullOrEmpty(autoUpdate)) 
                         {
-                            PrinterConfigurations.FirmwareUpdate.TryGetValue(fUp.ToLower(), out autoFWUpdate);
+                            PrinterConfigurations.FirmwareUpdate.TryGetValue(autoUpdate.ToLower(), out autoFWUpdate);
                             autoFWUpdate = autoFWUpdate ?? DataCollectionDefaultValues.Unknown;
                             status = true;
                         }
@@ -358,11 +358,11 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null) 
+                if (connectedAdapters != null) 
                 {
-                    isConnected = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.IsConnectedXmlNamespace).FirstOrDefault().Value;
+                    isConnected = connectedAdapters.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.IsConnectedXmlNamespace).FirstOrDefault().Value;
 
                     isConnected = DataCollectionDefaultValues.Connected;             
 
@@ -389,13 +389,13 @@ namespace Ixvevo.DataCollection
 
             try 
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null) 
+                if (connectedAdapters != null) 
                 {
                     // The USB filter is applied to the interface name here, but elsewhere it is
                     // applied to resource URIs.
-                    string name = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string name = connectedAdapters.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
 
                     // A miss writes null into networkInterfaceName. The next line restores
                     // Unknown, and status stays true.
@@ -425,11 +425,11 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null) 
+                if (connectedAdapters != null) 
                 {
-                    string type = getAdapter.Descendants(HPPrintHelperConstants.ResourceNodeXmlNamespace).Descendants(HPPrintHelperConstants.ResourceTypeXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtResourceTypeLedmXmlnamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string type = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceNodeXmlNamespace).Descendants(HPPrintHelperConstants.ResourceTypeXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtResourceTypeLedmXmlnamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
 
                     // Lookup by lower-case type. A value missing from the map still reports true,
                     // with Unknown as the result.
@@ -459,11 +459,11 @@ namespace Ixvevo.DataCollection
 
             try 
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null) 
+                if (connectedAdapters != null) 
                 {
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceNodeXmlNamespace).Descendants(HPPrintHelperConstants.ResourceLinkXmlNamespace).Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceNodeXmlNamespace).Descendants(HPPrintHelperConstants.ResourceLinkXmlNamespace).Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     // The adapter's resource URI is a path prefix, and the protocol path is
                     // appended to it. XElement.Parse never returns null; it throws instead, so a
                     // failure reaches the catch.
@@ -607,7 +607,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         private static IEnumerable<XElement> GetConnectedAdapters(string ipAddress)
         {
-            IEnumerable<XElement> adapter = null;
+            IEnumerable<XElement> adapters = null;
             try
             {
                 if (HttpUtil.IsLedmUriSupported(ipAddress, LedmURL.ProductConfig))
@@ -621,7 +621,7 @@ namespace Ixvevo.DataCollection
                         // adapter that lacks that child element then throws inside the caller's
                         // try block, not here. Matching uses the exact string in
                         // HPPrintHelperConstants.True, so casing matters.
-                        adapter = xml.Elements(HPPrintHelperConstants.AdapterXmlNamespace).Where(hwConfig => hwConfig.Elements(HPPrintHelperConstants.HardWareConfigXmlNamespace).Any(isConnected => isConnected.Element(HPPrintHelperConstants.IsConnectedXmlNamespace).Value == HPPrintHelperConstants.True));
+                        adapters = xml.Elements(HPPrintHelperConstants.AdapterXmlNamespace).Where(adapter => adapter.Elements(HPPrintHelperConstants.HardWareConfigXmlNamespace).Any(hwConfig => hwConfig.Element(HPPrintHelperConstants.IsConnectedXmlNamespace).Value == HPPrintHelperConstants.True));
                     }
                 }
             }
@@ -630,7 +630,7 @@ namespace Ixvevo.DataCollection
                 LoggerUtil.LogException(ex, "");
             }
 
-            return adapter;
+            return adapters;
         }
 
         /// <summary>
