@@ -341,11 +341,11 @@ namespace Ixvevo.DataCollection
             task.Wait();
             // With several Wi-Fi adapters, the first adapter's match is kept; an adapter with no
             // network report is passed over.
-            foreach (Windows.Devices.WiFi.WiFiAdapter n in task.Result)
+            foreach (Windows.Devices.WiFi.WiFiAdapter adapter in task.Result)
             {
-                var adaptertype = n.NetworkAdapter.IanaInterfaceType; // don't know why this is necessary, but it is
+                var adaptertype = adapter.NetworkAdapter.IanaInterfaceType; // don't know why this is necessary, but it is
 
-                var report = n.NetworkReport != null ? n.NetworkReport : null;
+                var report = adapter.NetworkReport;
                 // The same SSID can appear more than once in the report, for example from several
                 // access points; the first entry is taken.
                 net = net ?? report?.AvailableNetworks.FirstOrDefault(network => network.Ssid == ssid);
