@@ -19,8 +19,7 @@ namespace Ixvevo.DataCollection.Utils
         int sourceLineNumber
         )
         {
-            string messagePrefix = $"[{GetBaseName(sourceFilePath)}:{memberName}:{sourceLineNumber}] ";
-            return messagePrefix;
+            return $"[{GetBaseName(sourceFilePath)}:{memberName}:{sourceLineNumber}] ";
         }
         static void _WriteToConsole(string message)
         {
