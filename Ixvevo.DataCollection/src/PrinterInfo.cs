@@ -330,16 +330,16 @@ namespace Ixvevo.DataCollection
         {
             LoggerUtil.LogEntry();
 
-            string getIPV4IsEnabledStatus = null;
+            string ipv4EnabledStatus = null;
 
             try
             {
                 // The CDM side has a dedicated IPv4 call. The Ledm fallback takes the protocol
                 // name as an argument, so "IPv4" here and "IPv6" below select the protocol to
                 // check.
-                if(!PrinterInfoCDMHelper.GetIPV4Status(ipAddress, out getIPV4IsEnabledStatus))
+                if(!PrinterInfoCDMHelper.GetIPV4Status(ipAddress, out ipv4EnabledStatus))
                 {
-                    PrinterInfoLedmHelper.CheckInternetProtocolStatus(ipAddress, Constants.ipv4, out getIPV4IsEnabledStatus);
+                    PrinterInfoLedmHelper.CheckInternetProtocolStatus(ipAddress, Constants.ipv4, out ipv4EnabledStatus);
                 }
                 
             }
@@ -350,21 +350,21 @@ namespace Ixvevo.DataCollection
 
 
 
-            return getIPV4IsEnabledStatus;
+            return ipv4EnabledStatus;
         }
 
         public string CheckforIPV6EnabledStatus()
         {
             LoggerUtil.LogEntry();
 
-            string getIPV6IsEnabledStatus = null;
+            string ipv6EnabledStatus = null;
 
             try
             {
                 // Mirrors the IPv4 check with "IPv6" passed to the shared Ledm method.
-                if(!PrinterInfoCDMHelper.GetIPV6Status(ipAddress, out getIPV6IsEnabledStatus))
+                if(!PrinterInfoCDMHelper.GetIPV6Status(ipAddress, out ipv6EnabledStatus))
                 {
-                    PrinterInfoLedmHelper.CheckInternetProtocolStatus(ipAddress, Constants.ipv6, out getIPV6IsEnabledStatus);
+                    PrinterInfoLedmHelper.CheckInternetProtocolStatus(ipAddress, Constants.ipv6, out ipv6EnabledStatus);
                 }
                 
 
@@ -376,7 +376,7 @@ namespace Ixvevo.DataCollection
 
 
 
-            return getIPV6IsEnabledStatus;
+            return ipv6EnabledStatus;
         }
 
         public string GetSerialNumber()
