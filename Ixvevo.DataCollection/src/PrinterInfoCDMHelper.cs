@@ -1,4 +1,5 @@
 using CDMBaseObjects;
+using Ixvevo.DataCollection.Enums;
 using Ixvevo.DataCollection.Utils;
 using Newtonsoft.Json.Linq;
 using System;
@@ -16,8 +17,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool IsCDMUriSupported(string ipOrHostName, string resourcePath)
         {
-            var isSupported = false;
-            return isSupported;
+            return false;
         }
 
         /// <summary>
@@ -25,13 +25,11 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetFirmwareVersion(string ipAddress, out string fwVersion)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetFirmwareVersion), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             JObject resourceResult = null;
-            string url = string.Empty;
             fwVersion = string.Empty;
             bool isFwRetrived = false;
-            string prefixUrl = "https://";
 
             // An empty or null address returns before any logging of exit, so only the entry is
             // logged for this case.
@@ -44,34 +42,32 @@ namespace Ixvevo.DataCollection
                 // Reading is attempted only when the printer reports the identity resource as
                 // supported; otherwise no request is made and the method returns false with an
                 // empty version.
-                if (HttpUtil.IsCDMuriSupported(ipAddress, "/cdm/system/v1/identity"))
+                if (HttpUtil.IsCDMuriSupported(ipAddress, Constants.DeviceIdentity))
                 {
                     AdapterConfig adapterConfig = new AdapterConfig();
 
                     // The resource is always fetched over HTTPS on the default port; ipAddress is
                     // concatenated directly, so it must be a bare host or IPv4 address without
                     // scheme or path.
-                    resourceResult = JObject.Parse(HttpUtil.ReadData(prefixUrl + ipAddress + "/cdm/system/v1/identity"));
+                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + Constants.DeviceIdentity));
 
                     // A missing "firmwareVersion" property makes SelectToken return null and the
                     // Value call throw; the catch below turns that into a false result with
                     // fwVersion left empty.
-                    adapterConfig.FirmwareVersion = resourceResult.SelectToken("firmwareVersion").Value<string>();
+                    adapterConfig.FirmwareVersion = resourceResult.SelectToken(Constants.FirmwareVersion).Value<string>();
 
                     if (!String.IsNullOrEmpty(adapterConfig.FirmwareVersion))
                     {
-                        fwVersion = adapterConfig.FirmwareVersion.ToString();
+                        fwVersion = adapterConfig.FirmwareVersion;
                         isFwRetrived = true;
                     }
                 }
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                LoggerUtil.LogException(exe, "", nameof(GetFirmwareVersion),
-                    @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+                LoggerUtil.LogException(ex, "");
             }
-            LoggerUtil.LogExit(string.Format("fwVersion={0},status={1}", fwVersion, isFwRetrived),
-                nameof(GetFirmwareVersion), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("fwVersion={0},status={1}", fwVersion, isFwRetrived));
             return isFwRetrived;
         }
 
@@ -80,7 +76,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetPrinterConnectionType(string ipAddress, out string ConnectionType)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetPrinterConnectionType), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             ConnectionType = "unknown";
             bool isRetrived = false;
@@ -88,8 +84,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetPrinterConnectionType), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
         /// <summary>
@@ -97,7 +92,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetSSID(string ipAddress, out string ssid)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetSSID), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             ssid = string.Empty;
             bool isRetrived = false;
@@ -105,8 +100,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetSSID), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -115,12 +109,11 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetBSSID(string ipAddress, out string associatedBssid)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetBSSID), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             associatedBssid = string.Empty;
             bool isRetrived = false;
             JObject resourceResult = null;
-            string url = string.Empty;
             if (string.IsNullOrEmpty(ipAddress))
             {
                 return false;
@@ -130,29 +123,27 @@ namespace Ixvevo.DataCollection
                 // Support is checked against the ioAdapters collection, but the read below goes to
                 // the wifi0 adapter's config; a printer that exposes the collection without a
                 // wifi0 adapter fails in ReadData or parsing and is handled by the catch.
-                if (HttpUtil.IsCDMuriSupported(ipAddress, "/cdm/ioConfig/v2/ioAdapters"))
+                if (HttpUtil.IsCDMuriSupported(ipAddress, Constants.CDMadapters))
                 {
                     AdapterConfig adapterConfig = new AdapterConfig();
 
-                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + "/cdm/ioConfig/v2/ioAdapters/wifi0/adapterConfig"));
+                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + Constants.CDMadaptersConfig));
 
                     //AssociatedBssid
                     adapterConfig.AssociatedBssid = resourceResult.SelectToken("wifiStationConfig.wirelessNetwork.bssid").Value<string>();
 
                     if (!String.IsNullOrEmpty(adapterConfig.AssociatedBssid))
                     {
-                        associatedBssid = adapterConfig.AssociatedBssid.ToString();
+                        associatedBssid = adapterConfig.AssociatedBssid;
                         isRetrived = true;
                     }
                 }
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                LoggerUtil.LogException(exe, "", nameof(GetBSSID),
-                    @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+                LoggerUtil.LogException(ex, "");
             }
-            LoggerUtil.LogExit(string.Format("associatedBssid={0},status={1}", associatedBssid, isRetrived),
-                nameof(GetBSSID), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("associatedBssid={0},status={1}", associatedBssid, isRetrived));
             return isRetrived;
         }
 
@@ -161,7 +152,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetChannel(string ipAddress, out string channel)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetChannel), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             channel = string.Empty;
 
@@ -171,8 +162,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetChannel), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -181,41 +171,38 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetSignalStrength(string ipAddress, out string signalStrength)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetSignalStrength), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             signalStrength = string.Empty;
             bool isRetrived = false;
             JObject resourceResult = null;
-            string url = string.Empty;
             if (string.IsNullOrEmpty(ipAddress))
             {
                 return false;
             }
             try
             {
-                if (HttpUtil.IsCDMuriSupported(ipAddress, "/cdm/ioConfig/v2/ioAdapters"))
+                if (HttpUtil.IsCDMuriSupported(ipAddress, Constants.CDMadapters))
                 {
                     AdapterConfig adapterConfig = new AdapterConfig();
 
-                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + "/cdm/ioConfig/v2/ioAdapters/wifi0/adapterConfig"));
+                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + Constants.CDMadaptersConfig));
 
                     //Signal Strength "signalStrength"
                     adapterConfig.SignalStrength = resourceResult.SelectToken("wifiStationConfig.wirelessNetwork.signalStrength.signalStrength").Value<string>();
 
                     if (!String.IsNullOrEmpty(adapterConfig.SignalStrength))
                     {
-                        signalStrength = adapterConfig.SignalStrength.ToString();
+                        signalStrength = adapterConfig.SignalStrength;
                         isRetrived = true;
                     }
                 }
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                LoggerUtil.LogException(exe, "", nameof(GetSignalStrength),
-                    @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+                LoggerUtil.LogException(ex, "");
             }
-            LoggerUtil.LogExit(string.Format("signalStrength={0},status={1}", signalStrength, isRetrived),
-                nameof(GetSignalStrength), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("signalStrength={0},status={1}", signalStrength, isRetrived));
             return isRetrived;
         }
         /// <summary>
@@ -223,25 +210,24 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetFrequencyBand(string ipAddress, out string band)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetFrequencyBand), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             // The band defaults to "unknown" rather than empty, so callers see "unknown" both when
             // the read fails and when the printer reports an unrecognised band.
             band = "unknown";
             bool isRetrived = false;
             JObject resourceResult = null;
-            string url = string.Empty;
             if (string.IsNullOrEmpty(ipAddress))
             {
                 return false;
             }
             try
             {
-                if (HttpUtil.IsCDMuriSupported(ipAddress, "/cdm/ioConfig/v2/ioAdapters"))
+                if (HttpUtil.IsCDMuriSupported(ipAddress, Constants.CDMadapters))
                 {
                     AdapterConfig adapterConfig = new AdapterConfig();
 
-                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + "/cdm/ioConfig/v2/ioAdapters/wifi0/adapterConfig"));
+                    resourceResult = JObject.Parse(HttpUtil.ReadData("https://" + ipAddress + Constants.CDMadaptersConfig));
 
                     //frequency band
                     adapterConfig.Band = resourceResult.SelectToken("wifiStationConfig.band").Value<string>();
@@ -258,11 +244,11 @@ namespace Ixvevo.DataCollection
                         }
                         else if (adapterConfig.Band.Contains("2pt4Ghz"))
                         {
-                            band = "2.4GHz";
+                            band = Constants.TwoPointFourGHz;
                         }
                         else if (adapterConfig.Band.Contains("5Ghz"))
                         {
-                            band = "5GHz";
+                            band = Constants.FiveGHz;
                         }
                         else
                         {
@@ -276,13 +262,11 @@ namespace Ixvevo.DataCollection
                     }
                 }
             }
-            catch (Exception exe)
+            catch (Exception ex)
             {
-                LoggerUtil.LogException(exe, "", nameof(GetFrequencyBand),
-                    @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+                LoggerUtil.LogException(ex, "");
             }
-            LoggerUtil.LogExit(string.Format("band={0},status={1}", band, isRetrived),
-                nameof(GetFrequencyBand), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("band={0},status={1}", band, isRetrived));
             return isRetrived;
         }
 
@@ -291,7 +275,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool IsAutoFirmwareUpdateEnabled(string ipAddress, out string autoFWUpdateEnable)
         {
-            LoggerUtil.LogEntry(' ', nameof(IsAutoFirmwareUpdateEnabled), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             autoFWUpdateEnable = "unknown";
             bool isRetrived = false;
@@ -299,8 +283,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(IsAutoFirmwareUpdateEnabled), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -309,7 +292,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetConnectionState(string ipAddress, out string IsConnected)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetConnectionState), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             IsConnected = "unknown";
             bool isRetrived = false;
@@ -317,8 +300,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetConnectionState), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -327,7 +309,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool IsConnectedToGuestNetwork(string ipAddress, out bool IsConnectedToGuestNetwork)
         {
-            LoggerUtil.LogEntry(' ', nameof(IsConnectedToGuestNetwork), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             IsConnectedToGuestNetwork = false;
             bool isRetrived = false;
@@ -335,8 +317,7 @@ namespace Ixvevo.DataCollection
             {
                 return false;
             }
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(IsConnectedToGuestNetwork), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
             return isRetrived;
         }
 
@@ -346,7 +327,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetNetworkInterfaceType(string ipAddress, out string networkInterfaceType)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetNetworkInterfaceType), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             networkInterfaceType = "unknown";
@@ -355,8 +336,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetNetworkInterfaceType), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -366,7 +346,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetNetworkInterfaceName(string ipAddress, out string networkInterfaceName)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetNetworkInterfaceName), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             networkInterfaceName = "unknown";
@@ -375,8 +355,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetNetworkInterfaceName), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -386,7 +365,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetIPV4Status(string ipAddress, out string ipv4Status)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetIPV4Status), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             ipv4Status = "unknown";
@@ -395,8 +374,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetIPV4Status), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -406,7 +384,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetIPV6Status(string ipAddress, out string ipv6Status)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetIPV6Status), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             ipv6Status = "unknown";
@@ -415,8 +393,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetIPV6Status), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -425,7 +402,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetSerialNumber(string ipAddress, out string serialNumber)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetSerialNumber), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             serialNumber = string.Empty;
@@ -434,8 +411,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetSerialNumber), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -445,7 +421,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetHostname(string ipAddress, out string hostname)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetHostname), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             hostname = string.Empty;
@@ -454,8 +430,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetHostname), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -465,7 +440,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetProductNumber(string ipAddress, out string productNumber)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetProductNumber), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             productNumber = string.Empty;
@@ -474,8 +449,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetProductNumber), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -485,7 +459,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetFamilyModelName(string ipAddress, out string modelname)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetFamilyModelName), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             modelname = string.Empty;
@@ -494,8 +468,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetFamilyModelName), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }
@@ -505,7 +478,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         internal static bool GetPrinterUuid(string ipAddress, out string printerUUid)
         {
-            LoggerUtil.LogEntry(' ', nameof(GetPrinterUuid), FileNamePath: @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogEntry();
 
             bool isRetrived = false;
             printerUUid = string.Empty;
@@ -514,8 +487,7 @@ namespace Ixvevo.DataCollection
                 return isRetrived;
             }
 
-            LoggerUtil.LogExit(string.Format("status={0}", isRetrived),
-                nameof(GetPrinterUuid), @"F:\jnks\workspace\Modern_Psdr_Master_Non_UCDE\DataCollection\DataCollector\PrinterInfo\PrinterInfoCDMHelper.cs");
+            LoggerUtil.LogExit(string.Format("status={0}", isRetrived));
 
             return isRetrived;
         }

@@ -25,7 +25,7 @@ namespace Ixvevo.DataCollection
 
         internal static bool GetPrinterConnectionType(string ipAddress, out string connectionType)
         {
-            LoggerUtil.LogEntry(' ',"GetPrinterConnectionType", "PrinterInfoLedmHelper.cs", 19);
+            LoggerUtil.LogEntry();
             connectionType = DataCollectionDefaultValues.Unknown;
             bool status = false;
 
@@ -35,16 +35,16 @@ namespace Ixvevo.DataCollection
             {
                 // Each getter fetches the adapter document again. Calling several getters repeats
                 // the network round trips.
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
                     // Throws NullReferenceException when no connected adapter has a name element.
                     // The catch turns that into status false, with connectionType left as Unknown.
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).FirstOrDefault().Value;
+                    string adapterName = connectedAdapters.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).FirstOrDefault().Value;
                     // Lookup keys are lower-case. On a miss TryGetValue writes null into the out
                     // parameter, and the next line puts Unknown back.
-                    PrinterConfigurations.ConnectionType.TryGetValue(resourceUri.ToLower(), out connectionType);
+                    PrinterConfigurations.ConnectionType.TryGetValue(adapterName.ToLower(), out connectionType);
                     // Without this line a name missing from the map would come back as null with
                     // status true.
                     connectionType = connectionType ?? DataCollectionDefaultValues.Unknown;
@@ -53,17 +53,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetPrinterConnectionType", "PrinterInfoLedmHelper.cs", 44);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("connectionType={0}, status={1}", connectionType, status), "GetPrinterConnectionType", "PrinterInfoLedmHelper.cs", 48);
+            LoggerUtil.LogExit(String.Format("connectionType={0}, status={1}", connectionType, status));
             return status;
         }
 
         internal static bool GetFirmwareVersion(string ipAddress, out string fwVersion)
         {
-            LoggerUtil.LogEntry(' ',"GetFirmwareVersion", "PrinterInfoLedmHelper.cs", 54);
+            LoggerUtil.LogEntry();
             fwVersion = string.Empty;
             bool status = false;
 
@@ -88,17 +88,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetFirmwareVersion", "PrinterInfoLedmHelper.cs", 82);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("fwVersion={0}, status={1}", fwVersion, status), "GetFirmwareVersion", "PrinterInfoLedmHelper.cs", 86);
+            LoggerUtil.LogExit(String.Format("fwVersion={0}, status={1}", fwVersion, status));
             return status;
         }
 
         internal static bool GetSSID(string ipAddress, out string ssid)
         {
-            LoggerUtil.LogEntry(' ',"GetSSID", "PrinterInfoLedmHelper.cs", 92);
+            LoggerUtil.LogEntry();
             string hexSsid = string.Empty;
             ssid = string.Empty;
             bool status = false;
@@ -107,14 +107,14 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
                     // Picks the first connected adapter whose resource URI is not the USB value
                     // after lower-casing. The active-profile request is built from that URI, so
                     // the Wi-Fi reads below depend on which adapter comes first in the document.
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     XElement activeProfiles = GetActiveProfiles(ipAddress, resourceUri);
 
                     if (activeProfiles != null)
@@ -129,17 +129,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetSSID", "PrinterInfoLedmHelper.cs", 124);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status={0}", status), "GetSSID", "PrinterInfoLedmHelper.cs", 128);
+            LoggerUtil.LogExit(String.Format("status={0}", status));
             return status;
         }
 
         internal static bool GetBSSID(string ipAddress, out string associatedBssid)
         {
-            LoggerUtil.LogEntry(' ',"GetBSSID", "PrinterInfoLedmHelper.cs", 134);
+            LoggerUtil.LogEntry();
             associatedBssid = string.Empty;
             bool status = false;
 
@@ -147,11 +147,11 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     XElement activeProfiles = GetActiveProfiles(ipAddress, resourceUri);
 
                     if (activeProfiles != null)
@@ -172,17 +172,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetBSSID", "PrinterInfoLedmHelper.cs", 173);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status={0}", status), "GetBSSID", "PrinterInfoLedmHelper.cs", 177);
+            LoggerUtil.LogExit(String.Format("status={0}", status));
             return status;
         }
 
         internal static bool GetChannel(string ipAddress, out string channel)
         {
-            LoggerUtil.LogEntry(' ',"GetChannel", "PrinterInfoLedmHelper.cs", 183);
+            LoggerUtil.LogEntry();
             channel = string.Empty;
             bool status = false;
 
@@ -190,11 +190,11 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     XElement activeProfiles = GetActiveProfiles(ipAddress, resourceUri);
 
                     if (activeProfiles != null)
@@ -206,17 +206,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetChannel", "PrinterInfoLedmHelper.cs", 212);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("channel={0}, status={1}", channel, status), "GetChannel", "PrinterInfoLedmHelper.cs", 216);
+            LoggerUtil.LogExit(String.Format("channel={0}, status={1}", channel, status));
             return status;
         }
 
         internal static bool GetSignalStrength(string ipAddress, out string signalStrength)
         {
-            LoggerUtil.LogEntry(' ',"GetSignalStrength", "PrinterInfoLedmHelper.cs", 222);
+            LoggerUtil.LogEntry();
             signalStrength = string.Empty;
             bool status = false;
 
@@ -224,29 +224,29 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null)
+                if (connectedAdapters != null)
                 {
                     // Reads dBm from the connected adapter's Wi-Fi signal info, without the
                     // active-profile request the other Wi-Fi getters make.
-                    signalStrength = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtWifiNetworkLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtSignalInfoLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtdBmLedmXmlnamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    signalStrength = connectedAdapters.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtWifiNetworkLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtSignalInfoLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtdBmLedmXmlnamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     status = true;
                 }
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetSignalStrength", "PrinterInfoLedmHelper.cs", 245);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("signalStrength={0}, status={1}", signalStrength, status), "GetSignalStrength", "PrinterInfoLedmHelper.cs", 249);
+            LoggerUtil.LogExit(String.Format("signalStrength={0}, status={1}", signalStrength, status));
             return status;
         }
 
         internal static bool GetFrequencyBand(string ipAddress, out string frequencyBand) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetFrequencyBand", "PrinterInfoLedmHelper.cs", 255);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             frequencyBand = DataCollectionDefaultValues.Unknown;
             bool status = false;
 
@@ -254,26 +254,26 @@ namespace Ixvevo.DataCollection
 
             try 
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if(getAdapter != null) 
+                if(connectedAdapters != null) 
                 {
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     XElement activeProfiles = GetActiveProfiles(ipAddress, resourceUri);
 
                     if (activeProfiles != null) 
                     {
-                        string fbt = activeProfiles.Descendants(HPPrintHelperConstants.AdapterProfileXmlNamespace).Descendants(HPPrintHelperConstants.WifiProfileXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtFrequencyBandLedmXmlnamespace).FirstOrDefault().Value;
+                        string band = activeProfiles.Descendants(HPPrintHelperConstants.AdapterProfileXmlNamespace).Descendants(HPPrintHelperConstants.WifiProfileXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtFrequencyBandLedmXmlnamespace).FirstOrDefault().Value;
 
                         // Substring checks, so any text containing "2.4GHz" or "5GHz" is passed
                         // through unchanged. Only a value containing "auto", in lower case, is
                         // reported as Both. Anything else leaves Unknown with status false.
-                        if (fbt.Contains("2.4GHz") || fbt.Contains("5GHz"))
+                        if (band.Contains(Constants.TwoPointFourGHz) || band.Contains(Constants.FiveGHz))
                         {
-                            frequencyBand = fbt;
+                            frequencyBand = band;
                             status = true;
                         }
-                        else if (fbt.Contains("auto")) 
+                        else if (band.Contains(Constants.Auto)) 
                         {
                             frequencyBand = DataCollectionDefaultValues.Both;
                             status = true;
@@ -283,17 +283,17 @@ namespace Ixvevo.DataCollection
             } 
             catch(Exception ex) 
             {
-                LoggerUtil.LogException(ex, "", "GetFrequencyBand", "PrinterInfoLedmHelper.cs", 295);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("frequencyBand={0}, status={1}", frequencyBand, status), "GetFrequencyBand", "PrinterInfoLedmHelper.cs", 299);
+            LoggerUtil.LogExit(String.Format("frequencyBand={0}, status={1}", frequencyBand, status));
             return status;
         }
 
         internal static bool IsAutoFirmwareUpdateEnabled(string ipAddress, out string autoFWUpdate)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "IsAutoFirmwareUpdateEnabled", "PrinterInfoLedmHelper.cs", 305);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             autoFWUpdate = DataCollectionDefaultValues.Unknown;
             bool status = false;
 
@@ -314,24 +314,24 @@ namespace Ixvevo.DataCollection
                     {
                         // First() throws when the element is missing, unlike FirstOrDefault
                         // elsewhere. Either way the catch ends with status false.
-                        string fUp = XElement.Parse(HttpUtil.ReadData("https://" + ipAddress + LedmURL.WebFWUpdateConfig)).Descendants(HPPrintHelperConstants.FirmwareUpdateDynXmlNamespace).First().Value;
+                        string autoUpdate = XElement.Parse(HttpUtil.ReadData("https://" + ipAddress + LedmURL.WebFWUpdateConfig)).Descendants(HPPrintHelperConstants.FirmwareUpdateDynXmlNamespace).First().Value;
 
-                        if (!string.IsNullOrEmpty(fUp)) 
+                        if (!string.IsNullOrEmpty(autoUpdate)) 
                         {
                             // Keys are lower-case. A miss gives null, which the next line turns
                             // back into Unknown.
-                            PrinterConfigurations.FirmwareUpdate.TryGetValue(fUp.ToLower(), out autoFWUpdate);
+                            PrinterConfigurations.FirmwareUpdate.TryGetValue(autoUpdate.ToLower(), out autoFWUpdate);
                             autoFWUpdate = autoFWUpdate ?? DataCollectionDefaultValues.Unknown;
                             status = true;
                         }
                     }
                     else if(!string.IsNullOrEmpty(uriData) && uriData.Contains(LedmURL.FWUpdateJob))
                     {
-                        string fUp = XElement.Parse(HttpUtil.ReadData("https://" + ipAddress + LedmURL.FWUpdateJobConfig)).Descendants(HPPrintHelperConstants.FirmwareUpdateDynXmlNamespace).First().Value;
+                        string autoUpdate = XElement.Parse(HttpUtil.ReadData("https://" + ipAddress + LedmURL.FWUpdateJobConfig)).Descendants(HPPrintHelperConstants.FirmwareUpdateDynXmlNamespace).First().Value;
 
-                        if (!string.IsNullOrEmpty(fUp)) 
+                        if (!string.IsNullOrEmpty(autoUpdate)) 
                         {
-                            PrinterConfigurations.FirmwareUpdate.TryGetValue(fUp.ToLower(), out autoFWUpdate);
+                            PrinterConfigurations.FirmwareUpdate.TryGetValue(autoUpdate.ToLower(), out autoFWUpdate);
                             autoFWUpdate = autoFWUpdate ?? DataCollectionDefaultValues.Unknown;
                             status = true;
                         }
@@ -340,17 +340,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "IsAutoFirmwareUpdateEnabled", "PrinterInfoLedmHelper.cs", 356);               
+                LoggerUtil.LogException(ex, "");               
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("autoFWUpdate={0}, status={1}", autoFWUpdate, status), "IsAutoFirmwareUpdateEnabled", "PrinterInfoLedmHelper.cs", 360);
+            LoggerUtil.LogExit(String.Format("autoFWUpdate={0}, status={1}", autoFWUpdate, status));
             return status;
         }
 
         internal static bool GetConnectionState(string ipAddress, out string isConnected) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetConnectionState", "PrinterInfoLedmHelper.cs", 366);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             isConnected = DataCollectionDefaultValues.Unknown;
             bool status = false;
 
@@ -358,11 +358,11 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null) 
+                if (connectedAdapters != null) 
                 {
-                    isConnected = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.IsConnectedXmlNamespace).FirstOrDefault().Value;
+                    isConnected = connectedAdapters.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.IsConnectedXmlNamespace).FirstOrDefault().Value;
 
                     isConnected = DataCollectionDefaultValues.Connected;             
 
@@ -371,17 +371,17 @@ namespace Ixvevo.DataCollection
             } 
             catch(Exception ex) 
             {
-                LoggerUtil.LogException(ex, "", "GetConnectionState", "PrinterInfoLedmHelper.cs", 389);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("isConnected={0}, status={1}", isConnected, status), "GetConnectionState", "PrinterInfoLedmHelper.cs", 393);
+            LoggerUtil.LogExit(String.Format("isConnected={0}, status={1}", isConnected, status));
             return status;
         }
 
         internal static bool GetNetworkInterfaceName(string ipAddress, out string networkInterfaceName) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetNetworkInterfaceName", "PrinterInfoLedmHelper.cs", 399);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             networkInterfaceName = DataCollectionDefaultValues.Unknown;
 
@@ -389,13 +389,13 @@ namespace Ixvevo.DataCollection
 
             try 
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null) 
+                if (connectedAdapters != null) 
                 {
                     // The USB filter is applied to the interface name here, but elsewhere it is
                     // applied to resource URIs.
-                    string name = getAdapter.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string name = connectedAdapters.Descendants(HPPrintHelperConstants.HardWareConfigXmlNamespace).Descendants(HPPrintHelperConstants.INameXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
 
                     // A miss writes null into networkInterfaceName. The next line restores
                     // Unknown, and status stays true.
@@ -407,17 +407,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetNetworkInterfaceName", "PrinterInfoLedmHelper.cs", 424);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetNetworkInterfaceName", "PrinterInfoLedmHelper.cs", 428);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetNetworkInterfaceType(string ipAddress, out string networkInterfaceType) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetNetworkInterfaceType", "PrinterInfoLedmHelper.cs", 434);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             networkInterfaceType = DataCollectionDefaultValues.Unknown;
 
@@ -425,11 +425,11 @@ namespace Ixvevo.DataCollection
 
             try
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null) 
+                if (connectedAdapters != null) 
                 {
-                    string type = getAdapter.Descendants(HPPrintHelperConstants.ResourceNodeXmlNamespace).Descendants(HPPrintHelperConstants.ResourceTypeXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtResourceTypeLedmXmlnamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string type = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceNodeXmlNamespace).Descendants(HPPrintHelperConstants.ResourceTypeXmlNamespace).Descendants(HPPrintHelperConstants.IoMgmtResourceTypeLedmXmlnamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
 
                     // Lookup by lower-case type. A value missing from the map still reports true,
                     // with Unknown as the result.
@@ -441,17 +441,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetNetworkInterfaceType", "PrinterInfoLedmHelper.cs", 459);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetNetworkInterfaceType", "PrinterInfoLedmHelper.cs", 463);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool CheckInternetProtocolStatus(string ipAddress, string ipVersion, out string protocolStatus) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress + ", ipVersion=" + ipVersion, "CheckInternetProtocolStatus", "PrinterInfoLedmHelper.cs", 469);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress + ", ipVersion=" + ipVersion);
             bool status = false;
             protocolStatus = DataCollectionDefaultValues.Unknown;
 
@@ -459,11 +459,11 @@ namespace Ixvevo.DataCollection
 
             try 
             {
-                IEnumerable<XElement> getAdapter = GetConnectedAdapters(ipAddress);
+                IEnumerable<XElement> connectedAdapters = GetConnectedAdapters(ipAddress);
 
-                if (getAdapter != null) 
+                if (connectedAdapters != null) 
                 {
-                    string resourceUri = getAdapter.Descendants(HPPrintHelperConstants.ResourceNodeXmlNamespace).Descendants(HPPrintHelperConstants.ResourceLinkXmlNamespace).Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
+                    string resourceUri = connectedAdapters.Descendants(HPPrintHelperConstants.ResourceNodeXmlNamespace).Descendants(HPPrintHelperConstants.ResourceLinkXmlNamespace).Descendants(HPPrintHelperConstants.ResourceUriXmlNamespace).Where(x => x.Value.ToLower() != DataCollectionDefaultValues.Usb).FirstOrDefault().Value;
                     // The adapter's resource URI is a path prefix, and the protocol path is
                     // appended to it. XElement.Parse never returns null; it throws instead, so a
                     // failure reaches the catch.
@@ -471,27 +471,27 @@ namespace Ixvevo.DataCollection
 
                     if (protocols != null) 
                     {
-                        // The element name is built by appending ipVersion to the HTTPS namespace
+                        // The element name is built by appending ipVersion to the IoMgmt namespace
                         // name. The caller has to pass the exact suffix the printer uses, or
                         // FirstOrDefault yields null and the call fails.
-                        protocolStatus = protocols.Descendants(HPPrintHelperConstants.IoMgmtProtocolLedmXmlnamespace).Descendants(HPPrintHelperConstants.HttpsXmlNamespace + ipVersion).FirstOrDefault().Value;
+                        protocolStatus = protocols.Descendants(HPPrintHelperConstants.IoMgmtProtocolLedmXmlnamespace).Descendants(HPPrintHelperConstants.IoMgmtLedmXmlNamespace + ipVersion).FirstOrDefault().Value;
                         status = true;
                     }
                 }
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "CheckInternetProtocolStatus", "PrinterInfoLedmHelper.cs", 499);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "CheckInternetProtocolStatus", "PrinterInfoLedmHelper.cs", 503);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetSerialNumber(string ipAddress, out string serialNumber) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetSerialNumber", "PrinterInfoLedmHelper.cs", 509);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             serialNumber = string.Empty;
 
@@ -514,17 +514,17 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetSerialNumber", "PrinterInfoLedmHelper.cs", 536);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetSerialNumber", "PrinterInfoLedmHelper.cs", 540);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetPrinterUuid(string ipAddress, out string printerUUid)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetPrinterUuid", "PrinterInfoLedmHelper.cs", 546);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             printerUUid = string.Empty;
 
@@ -557,18 +557,18 @@ namespace Ixvevo.DataCollection
                 }
                 catch (Exception ex)
                 {
-                    LoggerUtil.LogException(ex, "", "GetPrinterUuid", "PrinterInfoLedmHelper.cs", 580);
+                    LoggerUtil.LogException(ex, "");
                     status = false;
                 }
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetPrinterUuid", "PrinterInfoLedmHelper.cs", 585);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetHostName(string ipAddress, out string hostName)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetHostName", "PrinterInfoLedmHelper.cs", 591);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             hostName = string.Empty;
 
@@ -591,11 +591,11 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetHostName", "PrinterInfoLedmHelper.cs", 618);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetHostName", "PrinterInfoLedmHelper.cs", 622);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
@@ -607,7 +607,7 @@ namespace Ixvevo.DataCollection
         /// </summary>
         private static IEnumerable<XElement> GetConnectedAdapters(string ipAddress)
         {
-            IEnumerable<XElement> adapter = null;
+            IEnumerable<XElement> adapters = null;
             try
             {
                 if (HttpUtil.IsLedmUriSupported(ipAddress, LedmURL.ProductConfig))
@@ -621,16 +621,16 @@ namespace Ixvevo.DataCollection
                         // adapter that lacks that child element then throws inside the caller's
                         // try block, not here. Matching uses the exact string in
                         // HPPrintHelperConstants.True, so casing matters.
-                        adapter = xml.Elements(HPPrintHelperConstants.AdapterXmlNamespace).Where(hwConfig => hwConfig.Elements(HPPrintHelperConstants.HardWareConfigXmlNamespace).Any(isConnected => isConnected.Element(HPPrintHelperConstants.IsConnectedXmlNamespace).Value == HPPrintHelperConstants.True));
+                        adapters = xml.Elements(HPPrintHelperConstants.AdapterXmlNamespace).Where(adapter => adapter.Elements(HPPrintHelperConstants.HardWareConfigXmlNamespace).Any(hwConfig => hwConfig.Element(HPPrintHelperConstants.IsConnectedXmlNamespace).Value == HPPrintHelperConstants.True));
                     }
                 }
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetConnectedAdapters", "PrinterInfoLedmHelper.cs", 648);
+                LoggerUtil.LogException(ex, "");
             }
 
-            return adapter;
+            return adapters;
         }
 
         /// <summary>
@@ -651,7 +651,7 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetActiveProfiles", "PrinterInfoLedmHelper.cs", 669);
+                LoggerUtil.LogException(ex, "");
             }
 
             return activeProfiles;
@@ -659,7 +659,7 @@ namespace Ixvevo.DataCollection
 
         internal static bool IsConnectedToGuestNetwork(string ipAddress, out bool IsConnectedToGuestNetwork)
         {
-            LoggerUtil.LogEntry(' ', "IsConnectedToGuestNetwork", "PrinterInfoLedmHelper.cs", 678);
+            LoggerUtil.LogEntry();
             string ssid = string.Empty;
             IsConnectedToGuestNetwork = false;
             bool status = false;
@@ -685,17 +685,17 @@ namespace Ixvevo.DataCollection
             catch (Exception ex)
             {
                 IsConnectedToGuestNetwork = false;
-                LoggerUtil.LogException(ex, "", "IsConnectedToGuestNetwork", "PrinterInfoLedmHelper.cs", 703);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "IsConnectedToGuestNetwork", "PrinterInfoLedmHelper.cs", 707);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetProductNumber(string ipAddress, out string productNumber) 
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetProductNumber", "PrinterInfoLedmHelper.cs", 713);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             productNumber = string.Empty;
 
@@ -723,18 +723,18 @@ namespace Ixvevo.DataCollection
                 }
                 catch (Exception ex)
                 {
-                    LoggerUtil.LogException(ex, "", "GetProductNumber", "PrinterInfoLedmHelper.cs", 747);
+                    LoggerUtil.LogException(ex, "");
                     status = false;
                 }
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetProductNumber", "PrinterInfoLedmHelper.cs", 752);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
         internal static bool GetFamilyModelName(string ipAddress, out string modelname)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "GetFamilyModelName", "PrinterInfoLedmHelper.cs", 758);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             modelname = string.Empty;
 
@@ -757,11 +757,11 @@ namespace Ixvevo.DataCollection
             }
             catch (Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "GetFamilyModelName", "PrinterInfoLedmHelper.cs", 785);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "GetFamilyModelName", "PrinterInfoLedmHelper.cs", 789);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
 
@@ -787,7 +787,7 @@ namespace Ixvevo.DataCollection
             } 
             catch (Exception ex) 
             {
-                LoggerUtil.LogException(ex, "", "ConvertHexToAscii", "PrinterInfoLedmHelper.cs", 806);
+                LoggerUtil.LogException(ex, "");
             }
 
             return ascii;
@@ -795,7 +795,7 @@ namespace Ixvevo.DataCollection
 
         internal static bool IsLedmUriSupported(string ipAddress)
         {
-            LoggerUtil.LogEntry("ipAddress=" + ipAddress, "IsLedmUriSupported", "PrinterInfoLedmHelper.cs", 813);
+            LoggerUtil.LogEntry("ipAddress=" + ipAddress);
             bool status = false;
             if (string.IsNullOrEmpty(ipAddress)) return status;
 
@@ -810,11 +810,11 @@ namespace Ixvevo.DataCollection
             }
             catch(Exception ex)
             {
-                LoggerUtil.LogException(ex, "", "IsLedmUriSupported", "PrinterInfoLedmHelper.cs", 830);
+                LoggerUtil.LogException(ex, "");
                 status = false;
             }
 
-            LoggerUtil.LogExit(String.Format("status = {0}", status), "IsLedmUriSupported", "PrinterInfoLedmHelper.cs", 834);
+            LoggerUtil.LogExit(String.Format("status = {0}", status));
             return status;
         }
     }
