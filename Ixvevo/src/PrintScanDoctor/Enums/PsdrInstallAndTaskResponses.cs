@@ -91,12 +91,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
                 this.Result = PsdrInstallResult.DeviceDiscoveryFailed;
                 this.Message = "WSD function discovery failed";
             }
-            else if (e.HResult == 1722)
+            else if (e.HResult == Constants.RpcServerUnavailable)
             {
                 this.Result = PsdrInstallResult.DesktopExtensionNotRunning;
                 this.Message = "Desktop extension is not running because either process launch API failed or UAC prompt was not answered within 30 seconds";
             }
-            else if (5 == e.HResult)
+            else if (Constants.AccessDenied == e.HResult)
             {
                 this.Result = PsdrInstallResult.AccessDenied;
                 this.Message = "Access denied. Only HP signed apps are allowed to access PSDr NT Service and Extension.";
@@ -205,7 +205,7 @@ namespace Ixvevo.PrintScanDoctor.Enums
             }
             // Integer division truncates: 2500 ms gives "2", and anything under 1000 ms gives "0".
             // This differs in format from the "0_0" default.
-            this.TimeElapsed = (timeElapsed / 1000).ToString();
+            this.TimeElapsed = (timeElapsed / Constants.Second).ToString();
         }
 
     }
@@ -291,12 +291,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
             {
                 this.Result = PsdrNetworkCategoryResult.WirelessNetworkNotConnected;
             }
-            else if (5 == e.HResult)
+            else if (Constants.AccessDenied == e.HResult)
             {
                 this.Result = PsdrNetworkCategoryResult.AccessDenied;
                 this.Message = "Operation could not be completed before timeout.";
             }
-            else if (e.HResult == 1722)
+            else if (e.HResult == Constants.RpcServerUnavailable)
             {
                 this.Result = PsdrNetworkCategoryResult.DesktopExtensionNotRunning;
                 this.Message = "Desktop extension is not running because either process launch API failed or UAC prompt was not answered within 30 seconds";
@@ -367,12 +367,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
         {
             LoggerUtil.LogException(e);
 
-            if (5 == e.HResult)
+            if (Constants.AccessDenied == e.HResult)
             {
                 this.Result = PsdrRegisterMonitorResult.AccessDenied;
                 this.Message = "Access denied. Only HP signed apps are allowed to access PSDr NT Service and Extension.";
             }
-            else if (e.HResult == 1722)
+            else if (e.HResult == Constants.RpcServerUnavailable)
             {
                 this.Result = PsdrRegisterMonitorResult.DesktopExtensionNotRunning;
                 this.Message = "Desktop extension is not running because either process launch API failed or UAC prompt was not answered within 30 seconds";
@@ -465,12 +465,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
         {
             LoggerUtil.LogException(e);
 
-            if (5 == e.HResult)
+            if (Constants.AccessDenied == e.HResult)
             {
                 this.Result = PsdrUnregisterMonitorResult.AccessDenied;
                 this.Message = "Access denied. Only HP signed apps are allowed to access PSDr NT Service and Extension.";
             }
-            else if (e.HResult == 1722)
+            else if (e.HResult == Constants.RpcServerUnavailable)
             {
                 this.Result = PsdrUnregisterMonitorResult.DesktopExtensionNotRunning;
                 this.Message = "Desktop extension is not running because either process launch API failed or UAC prompt was not answered within 30 seconds";
@@ -563,12 +563,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
         {
             LoggerUtil.LogException(e);
 
-            if (5 == e.HResult)
+            if (Constants.AccessDenied == e.HResult)
             {
                 this.Result = PsdrGetTaskPropertiesResult.AccessDenied;
                 this.Message = "Access denied. Only HP signed apps are allowed to access PSDr NT Service and Extension.";
             }
-            else if (e.HResult == 1722)
+            else if (e.HResult == Constants.RpcServerUnavailable)
             {
                 this.Result = PsdrGetTaskPropertiesResult.DesktopExtensionNotRunning;
                 this.Message = "Desktop extension is not running because either process launch API failed or UAC prompt was not answered within 30 seconds";
@@ -655,12 +655,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
         {
             LoggerUtil.LogException(e);
 
-            if (5 == e.HResult)
+            if (Constants.AccessDenied == e.HResult)
             {
                 this.Result = PsdrCreateOrUpdateTaskResult.AccessDenied;
                 this.Message = "Access denied. Only HP signed apps are allowed to access PSDr NT Service and Extension.";
             }
-            else if (e.HResult == 1722)
+            else if (e.HResult == Constants.RpcServerUnavailable)
             {
                 this.Result = PsdrCreateOrUpdateTaskResult.PSDrServiceNotRunning;
                 this.Message = "Desktop extension is not running because either process launch API failed or UAC prompt was not answered within 30 seconds";

@@ -28,12 +28,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
         {
             LoggerUtil.LogException(e);
 
-            if (5 == e.HResult)
+            if (Constants.AccessDenied == e.HResult)
             {
                 this.Result = PsdrInstallDXPResult.AccessDenied;
                 this.Message = "Access denied. Only HP signed apps are allowed to access PSDr NT Service and Extension.";
             }
-            else if (e.HResult == 1722)
+            else if (e.HResult == Constants.RpcServerUnavailable)
             {
                 this.Result = PsdrInstallDXPResult.DesktopExtensionNotRunning;
                 this.Message = "Desktop extension is not running because either process launch API failed or UAC prompt was not answered within 30 seconds";

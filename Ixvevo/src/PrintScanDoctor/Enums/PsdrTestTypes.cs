@@ -74,12 +74,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
                 Result = DiagnoseResult.InvalidPrintQueueName;
                 Message = "Invalid print queue name provided";
             }
-            else if (e.HResult == 1722)
+            else if (e.HResult == Constants.RpcServerUnavailable)
             {
                 Result = DiagnoseResult.DesktopExtensionNotRunning;
                 Message = "Desktop extension is not running because either process launch API failed or UAC prompt was not answered within 30 seconds";
             }
-            else if (e.HResult == 5)
+            else if (e.HResult == Constants.AccessDenied)
             {
                 Result = DiagnoseResult.AccessDenied;
                 Message = "Access denied. Only HP signed apps are allowed to access PSDr NT Service and Extension.";
@@ -372,13 +372,13 @@ namespace Ixvevo.PrintScanDoctor.Enums
         /// </summary>
         private readonly Dictionary<TestId, int> PsdrTestTimeOutMap = new Dictionary<TestId, int>()
         {
-            { TestId.PrintSpooler, 60000 },
-            { TestId.PrintJobStuckInQueue, 60000 },
-            { TestId.DeviceManager, 120000 },
-            { TestId.PrintQueueErrors, 60000 },
-            { TestId.DriverCheck, 720000 },
-            { TestId.PrinterOffline, 150000 },
-            { TestId.PortMismatch, 150000 },
+            { TestId.PrintSpooler, Constants.RunSingleTestDefaultTimeout },
+            { TestId.PrintJobStuckInQueue, Constants.RunSingleTestDefaultTimeout },
+            { TestId.DeviceManager, Constants.DeviceManagerTestTimeout },
+            { TestId.PrintQueueErrors, Constants.RunSingleTestDefaultTimeout },
+            { TestId.DriverCheck, Constants.DriverIssueTimeout },
+            { TestId.PrinterOffline, Constants.PrinterOfflineTestTimeout },
+            { TestId.PortMismatch, Constants.PortMismatchTestTimeout },
         };
 
         internal PsdrTestResponse(TestId testId)
@@ -428,7 +428,7 @@ namespace Ixvevo.PrintScanDoctor.Enums
             }
             else
             {
-                timeOutValueInMs = 60000;
+                timeOutValueInMs = Constants.RunSingleTestDefaultTimeout;
             }
             return timeOutValueInMs;
         }
