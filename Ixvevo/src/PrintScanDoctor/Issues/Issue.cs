@@ -67,7 +67,7 @@ namespace Ixvevo.PrintScanDoctor.Issues
             if (!String.IsNullOrEmpty(diagnosticsData.PrintSubSystem.spoolerState) &&
                 !diagnosticsData.PrintSubSystem.spoolerState.Equals("Running"))
             {
-                bool status = ((ulong)WinServiceState.Running == spoolerStateUlong);
+                bool status = (WinServiceState.Running == spoolerStateUlong);
 
                 this.UpdateFixResultInfo(status, DetectedProblemId.SpoolerNotRunning, FixActionId.StartSpoolerService, null);
             }
