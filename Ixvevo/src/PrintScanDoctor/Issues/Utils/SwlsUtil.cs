@@ -21,8 +21,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         {
             // The final argument, true, is passed the same way in both query methods.
             Uri address = SwlsHelper.ConstructSwlsQueryUri(null, null, productNumber, true);
-            SoftwarePackage driverOnlyPackage = SearchForDriverOnlyPackage(address);
-            return driverOnlyPackage;
+            return SearchForDriverOnlyPackage(address);
         }
 
         /// <summary>
@@ -33,8 +32,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         public static SoftwarePackage QuerySwlsWithModelname(string modelname)
         {
             Uri address = SwlsHelper.ConstructSwlsQueryUri(modelname, null, null, true);
-            SoftwarePackage driverOnlyPackage = SearchForDriverOnlyPackage(address);
-            return driverOnlyPackage;
+            return SearchForDriverOnlyPackage(address);
         }
 
         /// <summary>
