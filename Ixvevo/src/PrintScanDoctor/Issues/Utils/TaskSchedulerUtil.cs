@@ -119,7 +119,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             {
                 // The ?? only fills keys that are absent. Values supplied by the caller are kept.
                 jObject["taskFolderHierarchy"] = jObject["taskFolderHierarchy"] ?? "HP\\HP Print Scan Doctor";
-                jObject["principalLogonType"] = jObject["principalLogonType"] ?? 4; // 4 = TASK_LOGON_GROUP.
+                jObject["principalLogonType"] = jObject["principalLogonType"] ?? (int)Constants.TaskLogonType.TASK_LOGON_GROUP;
 
                 // Construct task URI
                 jObject["taskUri"] = jObject["taskFolderHierarchy"] + "\\" + jObject["taskName"];
@@ -173,7 +173,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             }
 
             // Additionally check for EXE path, if the operation demanded is CREATE TASK
-            if (0 == jObject["operationOnTask"].Value<int>())
+            if ((int)Constants.TaskOperation.TaskCreate == jObject["operationOnTask"].Value<int>())
             {
                 if (null == jObject["execActionPath"])
                 {
@@ -235,7 +235,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
 
             // These follow the VARIANT_BOOL convention: -1 is true and 0 is false. A value of 1 is
             // rejected, not treated as true.
-            if (-1 != variant && 0 != variant)
+            if (Constants.VARIANTTRUE != variant && Constants.VARIANTFALSE != variant)
             {
                 throw new Exception(jsonKeyInvalidPreMessage + jsonKey + jsonKeyInvalidPostMessage);
             }
@@ -300,7 +300,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         {
             // Step 1. Configure task settings
             JObject taskCommonSettingsJson = new JObject();
-            taskCommonSettingsJson["operationOnTask"] = 0;
+            taskCommonSettingsJson["operationOnTask"] = (int)Constants.TaskOperation.TaskCreate;
             taskCommonSettingsJson["registrationInfoAuthorName"] = "HP Inc.";
             // This folder must match the one used by GetUnregisterTaskCommonSettingsJson,
             // GetTaskPropertiesJsonString and UnRegisterScheduledTask. Otherwise the tasks are
@@ -317,18 +317,18 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             {
                 taskCommonSettingsJson["execActionPath"] = "C:\\Program Files\\HPPrintScanDoctor\\HPPrinterHealthMonitor.exe";
             }
-            taskCommonSettingsJson["principalLogonType"] = 4; // 4 = TASK_LOGON_GROUP.
+            taskCommonSettingsJson["principalLogonType"] = (int)Constants.TaskLogonType.TASK_LOGON_GROUP;
             taskCommonSettingsJson["groupId"] = "BUILTIN\\Users";
-            taskCommonSettingsJson["disallowStartIfOnBatteries"] = 0;
-            taskCommonSettingsJson["stopIfGoingOnBatteries"] = 0;
-            taskCommonSettingsJson["wakeToRun"] = -1;
-            taskCommonSettingsJson["runOnlyIfNetworkAvailable"] = 0;
-            taskCommonSettingsJson["allowDemandStart"] = -1;
-            taskCommonSettingsJson["startWhenAvailable"] = -1;
+            taskCommonSettingsJson["disallowStartIfOnBatteries"] = Constants.VARIANTFALSE;
+            taskCommonSettingsJson["stopIfGoingOnBatteries"] = Constants.VARIANTFALSE;
+            taskCommonSettingsJson["wakeToRun"] = Constants.VARIANTTRUE;
+            taskCommonSettingsJson["runOnlyIfNetworkAvailable"] = Constants.VARIANTFALSE;
+            taskCommonSettingsJson["allowDemandStart"] = Constants.VARIANTTRUE;
+            taskCommonSettingsJson["startWhenAvailable"] = Constants.VARIANTTRUE;
             // Durations use ISO 8601 form: PT72H is 72 hours, PT10M is 10 minutes and PT1S is 1
             // second.
             taskCommonSettingsJson["taskExecutionTimeLimit"] = "PT72H";
-            taskCommonSettingsJson["allowHardTerminate"] = -1;
+            taskCommonSettingsJson["allowHardTerminate"] = Constants.VARIANTTRUE;
 
             return taskCommonSettingsJson;
         }
@@ -352,7 +352,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             //  Time Trigger json configuration
             //  ------------------------------
             psdrTask1JsonConfig["timeTriggerId"] = "TimeTrigger1";
-            psdrTask1JsonConfig["timeTriggerEnabled"] = -1;
+            psdrTask1JsonConfig["timeTriggerEnabled"] = Constants.VARIANTTRUE;
             // Set from a random time tomorrow, so registering again reschedules the daily run to a
             // different minute.
             psdrTask1JsonConfig["timeTriggerStartBoundary"] = GetTaskStartBoundry();
@@ -373,7 +373,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             string taskStartTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
 
             psdrTask1JsonConfig["appUninstallTriggerId"] = "AppUninstall";
-            psdrTask1JsonConfig["appUninstallTriggerEnabled"] = -1;
+            psdrTask1JsonConfig["appUninstallTriggerEnabled"] = Constants.VARIANTTRUE;
             psdrTask1JsonConfig["appUninstallTriggerStartBoundary"] = taskStartTime;
             psdrTask1JsonConfig["appUninstallTriggerEndBoundary"] = "2040-01-01T12:00:00";
             psdrTask1JsonConfig["appUninstallTriggerExecutionTimeLimit"] = "PT1H";
@@ -395,7 +395,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             //  Trigger for NetworkConnect
             //  ----------------------------
             psdrTask1JsonConfig["networkConnectTriggerId"] = "NetworkConnect";
-            psdrTask1JsonConfig["networkConnectTriggerEnabled"] = -1;
+            psdrTask1JsonConfig["networkConnectTriggerEnabled"] = Constants.VARIANTTRUE;
             psdrTask1JsonConfig["networkConnectTriggerStartBoundary"] = taskStartTime;
 
 
@@ -414,7 +414,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             //  Trigger for Port Monitor Port change
             //  ---------------------------------
             psdrTask1JsonConfig["portChangeTriggerId"] = "PortChange";
-            psdrTask1JsonConfig["portChangeTriggerEnabled"] = -1;
+            psdrTask1JsonConfig["portChangeTriggerEnabled"] = Constants.VARIANTTRUE;
             psdrTask1JsonConfig["portChangeTriggerStartBoundary"] = taskStartTime;
 
             psdrTask1JsonConfig["portChangeTriggerEndBoundary"] = "2040-01-01T12:00:00";
@@ -431,18 +431,17 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             //  ------------------------
             //  Idle Settings json config
             //  ------------------------
-            psdrTask1JsonConfig["runOnlyIfIdle"] = 0;
+            psdrTask1JsonConfig["runOnlyIfIdle"] = Constants.VARIANTFALSE;
             psdrTask1JsonConfig["idleSettingsWaitTimeout"] = "";
             psdrTask1JsonConfig["idleSettingsIdleDuration"] = "";
-            psdrTask1JsonConfig["idleSettingRestartOnIdle"] = 0;
-            psdrTask1JsonConfig["idleSettingsStopOnIdleEnd"] = 0;
+            psdrTask1JsonConfig["idleSettingRestartOnIdle"] = Constants.VARIANTFALSE;
+            psdrTask1JsonConfig["idleSettingsStopOnIdleEnd"] = Constants.VARIANTFALSE;
 
             //  ------------------------
             //  Log and return JSON string
             //  ------------------------
             LoggerUtil.LogInfo("Generated JSON configuration for creating taskId = Task1");
-            string taskInfoJsonStr = psdrTask1JsonConfig.ToString();
-            return taskInfoJsonStr;
+            return psdrTask1JsonConfig.ToString();
         }
 
         private static string CreateTask2JsonConfig()
@@ -462,7 +461,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             //  Logon trigger
             //  ------------------------------
             psdrTask2JsonConfig["logonTriggerId"] = "Logon";
-            psdrTask2JsonConfig["logonTriggerEnabled"] = -1;
+            psdrTask2JsonConfig["logonTriggerEnabled"] = Constants.VARIANTTRUE;
             psdrTask2JsonConfig["logonTriggerStartBoundary"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
             psdrTask2JsonConfig["logonTriggerEndBoundary"] = "2040-01-01T12:00:00";
             psdrTask2JsonConfig["logonTriggerExecutionTimeLimit"] = "PT1H";
@@ -474,18 +473,17 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             //  ---------------------------
             //  Idle Settings for run on logon (required by scheduler)
             //  ---------------------------
-            psdrTask2JsonConfig["runOnlyIfIdle"] = -1;
+            psdrTask2JsonConfig["runOnlyIfIdle"] = Constants.VARIANTTRUE;
             psdrTask2JsonConfig["idleSettingsWaitTimeout"] = "PT24H";
             psdrTask2JsonConfig["idleSettingsIdleDuration"] = "PT15M";
-            psdrTask2JsonConfig["idleSettingRestartOnIdle"] = 0;
-            psdrTask2JsonConfig["idleSettingsStopOnIdleEnd"] = 0;
+            psdrTask2JsonConfig["idleSettingRestartOnIdle"] = Constants.VARIANTFALSE;
+            psdrTask2JsonConfig["idleSettingsStopOnIdleEnd"] = Constants.VARIANTFALSE;
 
             //  ------------------------
             //  Log and return JSON string
             //  ------------------------
             LoggerUtil.LogInfo("Generated JSON configuration for creating taskId = Task2");
-            string taskInfoJsonStr = psdrTask2JsonConfig.ToString();
-            return taskInfoJsonStr;
+            return psdrTask2JsonConfig.ToString();
         }
 
         private static string CreateTask3JsonConfig()
@@ -500,14 +498,14 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             psdrTask3JsonConfig.Merge(GetTaskCommonSettingsJson());
             // Only the PSDr tasks set principalRunLevel. Task1 and Task2 leave it to the scheduler
             // default.
-            psdrTask3JsonConfig["principalRunLevel"] = 1;
+            psdrTask3JsonConfig["principalRunLevel"] = Constants.TASK_RUNLEVEL_HIGHEST;
             psdrTask3JsonConfig["registrationInfoDescription"] = "HP PSDr Printer Health Monitor.";
 
             //  ------------------------------
             //  Time Trigger json configuration
             //  ------------------------------
             psdrTask3JsonConfig["timeTriggerId"] = "TimeTrigger2";
-            psdrTask3JsonConfig["timeTriggerEnabled"] = -1;
+            psdrTask3JsonConfig["timeTriggerEnabled"] = Constants.VARIANTTRUE;
             psdrTask3JsonConfig["timeTriggerStartBoundary"] = GetHPSATaskStartBoundry();
             psdrTask3JsonConfig["timeTriggerEndBoundary"] = "2040-01-01T12:00:00";
             psdrTask3JsonConfig["timeTriggerExecutionTimeLimit"] = "PT1H";
@@ -524,7 +522,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             string taskStartTime = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
 
             psdrTask3JsonConfig["appUninstallTriggerId"] = "AppUninstall";
-            psdrTask3JsonConfig["appUninstallTriggerEnabled"] = -1;
+            psdrTask3JsonConfig["appUninstallTriggerEnabled"] = Constants.VARIANTTRUE;
             psdrTask3JsonConfig["appUninstallTriggerStartBoundary"] = taskStartTime;
             psdrTask3JsonConfig["appUninstallTriggerEndBoundary"] = "2040-01-01T12:00:00";
             psdrTask3JsonConfig["appUninstallTriggerExecutionTimeLimit"] = "PT1H";
@@ -546,8 +544,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             //  Log and return JSON string
             //  ------------------------
             LoggerUtil.LogInfo("Generated JSON configuration for creating taskId = Task3");
-            string taskInfoJsonStr = psdrTask3JsonConfig.ToString();
-            return taskInfoJsonStr;
+            return psdrTask3JsonConfig.ToString();
         }
         private static string CreateTask4JsonConfig()
         {
@@ -561,7 +558,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             psdrTask4JsonConfig.Merge(GetTaskCommonSettingsJson());
 
             psdrTask4JsonConfig["registrationInfoDescription"] = "HP PSDr Printer Health Monitor Logon Task.";
-            psdrTask4JsonConfig["principalRunLevel"] = 1;
+            psdrTask4JsonConfig["principalRunLevel"] = Constants.TASK_RUNLEVEL_HIGHEST;
 
             //  ------------------------------
             //  Logon trigger
@@ -569,7 +566,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             psdrTask4JsonConfig["logonTriggerId"] = "Logon";
             // Unlike Task2, the logon trigger is created disabled and the idle condition is off.
             // The idle timings are set but have no effect while runOnlyIfIdle is 0.
-            psdrTask4JsonConfig["logonTriggerEnabled"] = 0;
+            psdrTask4JsonConfig["logonTriggerEnabled"] = Constants.VARIANTFALSE;
             psdrTask4JsonConfig["logonTriggerStartBoundary"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
             psdrTask4JsonConfig["logonTriggerEndBoundary"] = "2040-01-01T12:00:00";
             psdrTask4JsonConfig["logonTriggerExecutionTimeLimit"] = "PT1H";
@@ -581,20 +578,19 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             //  ---------------------------
             //  Idle Settings for run on logon (required by scheduler)
             //  ---------------------------
-            psdrTask4JsonConfig["runOnlyIfIdle"] = 0;
+            psdrTask4JsonConfig["runOnlyIfIdle"] = Constants.VARIANTFALSE;
             psdrTask4JsonConfig["idleSettingsWaitTimeout"] = "PT24H";
             psdrTask4JsonConfig["idleSettingsIdleDuration"] = "PT15M";
-            psdrTask4JsonConfig["idleSettingRestartOnIdle"] = 0;
-            psdrTask4JsonConfig["idleSettingsStopOnIdleEnd"] = 0;
+            psdrTask4JsonConfig["idleSettingRestartOnIdle"] = Constants.VARIANTFALSE;
+            psdrTask4JsonConfig["idleSettingsStopOnIdleEnd"] = Constants.VARIANTFALSE;
 
             //  ------------------------
             //  Log and return JSON string
             //  ------------------------
             LoggerUtil.LogInfo("Generated JSON configuration for creating taskId = Task4");
-            string taskInfoJsonStr = psdrTask4JsonConfig.ToString();
-            return taskInfoJsonStr;
+            return psdrTask4JsonConfig.ToString();
         }
-        private static JObject GetEnableTaskCommonSettingsJson(bool EnableoeDisableHPSATask)
+        private static JObject GetEnableTaskCommonSettingsJson(bool enableTask)
         {
             JObject taskCommonSettingsJson = new JObject();
             // Always targets the PSDr folder, whatever the value of HPSARegisterMonitorService,
@@ -602,7 +598,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             taskCommonSettingsJson["taskFolderHierarchy"] = "HP\\HP PSDr";
             // Operation codes for the task call: 0 creates, 2 enables, 3 disables, 4 unregisters,
             // 5 reads properties.
-            taskCommonSettingsJson["operationOnTask"] = EnableoeDisableHPSATask ? 2 : 3;
+            taskCommonSettingsJson["operationOnTask"] = (int)(enableTask ? Constants.TaskOperation.TaskEnable : Constants.TaskOperation.TaskDisable);
 
             return taskCommonSettingsJson;
         }
@@ -611,9 +607,9 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             JObject taskCommonSettingsJson = new JObject();
 
             // Step 1. Configure task settings
-            taskCommonSettingsJson["stopTask"] = stopTheTask ? -1 : 0;
+            taskCommonSettingsJson["stopTask"] = stopTheTask ? Constants.VARIANTTRUE : Constants.VARIANTFALSE;
             taskCommonSettingsJson["taskFolderHierarchy"] = HPSARegisterMonitorService ? "HP\\HP PSDr" : "HP\\HP Print Scan Doctor";
-            taskCommonSettingsJson["operationOnTask"] = 4;
+            taskCommonSettingsJson["operationOnTask"] = (int)Constants.TaskOperation.TaskUnregister;
 
             return taskCommonSettingsJson;
         }
@@ -652,12 +648,12 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         /// <summary>
         /// Builds the request for Task3, the only task GetCreateTaskJsonList creates in this mode.
         /// </summary>
-        private static List<string> GetEnableOrDisableTaskJsonString(bool EnableoeDisableHPSATask)
+        private static List<string> GetEnableOrDisableTaskJsonString(bool enableTask)
         {
             List<string> unRegInfoJsonList = new List<string>();
             JObject taskRegInfoJson = null;
             taskRegInfoJson = GetTaskRegInfoJson("Task3");
-            taskRegInfoJson.Merge(GetEnableTaskCommonSettingsJson(EnableoeDisableHPSATask));
+            taskRegInfoJson.Merge(GetEnableTaskCommonSettingsJson(enableTask));
             unRegInfoJsonList.Add(taskRegInfoJson.ToString());
 
             LoggerUtil.LogInfo("Generated JSON query for EnableOrDisable scheduled tasks.");
@@ -666,11 +662,11 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         /// <summary>
         /// Updates HPSA Monitor Service Task State
         /// </summary>
-        public static void EnableorDisableHPSATask(bool EnableoeDisableHPSATask)
+        public static void EnableorDisableHPSATask(bool enableTask)
         {
             LoggerUtil.LogEntry();
 
-            List<string> EnableDisableTaskInfoJsonList = GetEnableOrDisableTaskJsonString(EnableoeDisableHPSATask);
+            List<string> EnableDisableTaskInfoJsonList = GetEnableOrDisableTaskJsonString(enableTask);
             if (null != EnableDisableTaskInfoJsonList)
             {
                 foreach (string taskInfoJson in EnableDisableTaskInfoJsonList)
@@ -909,8 +905,8 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             JObject jObject = new JObject();
             jObject["taskName"] = taskName;
             jObject["taskFolderHierarchy"] = HPSARegisterMonitorService ? "HP\\HP PSDr" : "HP\\HP Print Scan Doctor";
-            jObject["operationOnTask"] = 5; // Get task properties
-            jObject["principalLogonType"] = 4; // 4 = TASK_LOGON_GROUP.
+            jObject["operationOnTask"] = (int)Constants.TaskOperation.GetProperties;
+            jObject["principalLogonType"] = (int)Constants.TaskLogonType.TASK_LOGON_GROUP;
 
             // Construct task URI
             jObject["taskUri"] = jObject["taskFolderHierarchy"] + "\\" + jObject["taskName"];
