@@ -60,7 +60,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                 {
                     string response = UsbRequest(ipOrPid, Constants.HTTP_GET + uri.PathAndQuery + Constants.HTTP_VERSION + Constants.LOCALHOST);
                     int headEnd = response.IndexOf("\r\n\r\n", StringComparison.Ordinal);
-                    result = 200 == ParseStatusCode(response) && headEnd >= 0 ? response.Substring(headEnd + 4) : null;
+                    result = Constants.HTTP_SUCCESS_OK == ParseStatusCode(response) && headEnd >= 0 ? response.Substring(headEnd + 4) : null;
                 }
                 else if (HttpStatusCode.Ok != NetworkRequest("GET", uri, null, "", "", out result))
                 {

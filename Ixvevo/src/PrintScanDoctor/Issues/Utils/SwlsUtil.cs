@@ -6,6 +6,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
     using System.Diagnostics;
     using System.Net;
     using System.Threading.Tasks;
+    using Ixvevo.PrintScanDoctor.Enums;
     using Ixvevo.PrintScanDoctor.Helpers;
     /// <summary>
     /// class to implement SWLS utility functions.
@@ -57,14 +58,14 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 success = QueryAndParseDriverPackageInfo(address, out driverOnlyPackage);
                 // The limit is checked after the query, so there are at most three attempts. The
                 // break comes before the delay, so no wait follows the last attempt.
-                if (attempt >= 3)
+                if (attempt >= Constants.SERVER_RETRY_COUNT)
                 {
-                    LoggerUtil.LogInfo(string.Format("Stopping SWLS query as retry count reached {0}", 3));
+                    LoggerUtil.LogInfo(string.Format("Stopping SWLS query as retry count reached {0}", Constants.SERVER_RETRY_COUNT));
                     break;
                 }
 
                 // A 500 ms pause between attempts. Wait() blocks the calling thread.
-                Task.Delay(500).Wait();
+                Task.Delay(Constants.SERVER_RETRY_DELAY).Wait();
             }
 
             // A null result here covers both a failed query and a reply without a driver-only
@@ -127,10 +128,10 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 }
 
                 // The file size is not read from the reply and is always 0.
-                double filsize = 0;
+                double fileSize = 0;
                 string pid = swlsPkg.PID;
                 string modelname = swlsPkg.ModelName;
-                package = new SoftwarePackage(swlsPkg.Title, swPkgType, string.Empty, swPkgDescription, swPkgVersion, swPkgFtpUrl, swPkgHelpUrl, filsize, pid, modelname, swPkgIdentifier);
+                package = new SoftwarePackage(swlsPkg.Title, swPkgType, string.Empty, swPkgDescription, swPkgVersion, swPkgFtpUrl, swPkgHelpUrl, fileSize, pid, modelname, swPkgIdentifier);
             }
             catch(Exception ex)
             {
