@@ -37,10 +37,8 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             // Starting at approx. 8 am, the random number
             // will be between 0 & 720 minutes (12 hours),
             // trigger will fire between 8 am & 8 pm
-            String taskStartBoundry = now.AddHours(24 - now.Hour + 8)
+            return now.AddHours(24 - now.Hour + 8)
                 .AddMinutes(random.Next(720)).ToString("yyyy-MM-ddTHH:mm:ss");
-
-            return taskStartBoundry;
         }
 
         /// <summary>
@@ -246,12 +244,12 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         /// <returns></returns>
         private static List<string> GetCreateTaskJsonList()
         {
-            List<string> createTaskJasonList;
+            List<string> createTaskJsonList;
             // The list order is the registration order. RegisterScheduledTask stops at the first
             // failure, so Task2 is only created after Task1 has succeeded.
             if (!HPSARegisterMonitorService)
             {
-                createTaskJasonList = new List<string>
+                createTaskJsonList = new List<string>
                 {
                     CreateTask1JsonConfig(),
                     CreateTask2JsonConfig()
@@ -259,12 +257,12 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             }
             else
             {
-                createTaskJasonList = new List<string>
+                createTaskJsonList = new List<string>
                 {
                     CreateTask3JsonConfig()
                 };
             }
-            return createTaskJasonList;
+            return createTaskJsonList;
         }
         private static JObject GetTaskRegInfoJson(string taskId)
         {
@@ -650,14 +648,14 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         /// </summary>
         private static List<string> GetEnableOrDisableTaskJsonString(bool enableTask)
         {
-            List<string> unRegInfoJsonList = new List<string>();
+            List<string> taskInfoJsonList = new List<string>();
             JObject taskRegInfoJson = null;
             taskRegInfoJson = GetTaskRegInfoJson("Task3");
             taskRegInfoJson.Merge(GetEnableTaskCommonSettingsJson(enableTask));
-            unRegInfoJsonList.Add(taskRegInfoJson.ToString());
+            taskInfoJsonList.Add(taskRegInfoJson.ToString());
 
             LoggerUtil.LogInfo("Generated JSON query for EnableOrDisable scheduled tasks.");
-            return unRegInfoJsonList;
+            return taskInfoJsonList;
         }
         /// <summary>
         /// Updates HPSA Monitor Service Task State
@@ -666,10 +664,10 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         {
             LoggerUtil.LogEntry();
 
-            List<string> EnableDisableTaskInfoJsonList = GetEnableOrDisableTaskJsonString(enableTask);
-            if (null != EnableDisableTaskInfoJsonList)
+            List<string> taskInfoJsonList = GetEnableOrDisableTaskJsonString(enableTask);
+            if (null != taskInfoJsonList)
             {
-                foreach (string taskInfoJson in EnableDisableTaskInfoJsonList)
+                foreach (string taskInfoJson in taskInfoJsonList)
                 {
                     try
                     {
@@ -730,7 +728,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         public static void DeployMonitorBinaries()
         {
             LoggerUtil.LogEntry();
-            JObject taskRegInfoJson = new JObject();
+            JObject deployInfo = new JObject();
 
             // Merge arch version
             GetOSArchitecture(out string osArchitecture);
@@ -742,17 +740,17 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 // On a 64-bit OS the target folder is under Program Files (x86), otherwise under
                 // Program Files. Is64BitOperatingSystem reports the OS bitness even when this
                 // process runs as 32-bit.
-                taskRegInfoJson["HPPSDrFolderHierarchy"] = osArchitecture.Contains("x64") ?
+                deployInfo["HPPSDrFolderHierarchy"] = osArchitecture.Contains("x64") ?
                     "C:\\Program Files (x86)\\HP\\HP Support Framework\\Modules\\PSDR" :
                     "C:\\Program Files\\HP\\HP Support Framework\\Modules\\PSDR";
             }
 
-            String taskInfoJsonList = taskRegInfoJson.ToString();
+            String deployInfoJson = deployInfo.ToString();
             try
             {
                 Task.Run(async () =>
                 {
-                    await PsdrHelper.DeployMonitorBinaries(taskInfoJsonList);
+                    await PsdrHelper.DeployMonitorBinaries(deployInfoJson);
                 }).Wait();
             }
             catch (Exception ex)
@@ -827,11 +825,11 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 {
                     try
                     {
-                        var taskTask = Task.Run(async () => {
+                        var statusTask = Task.Run(async () => {
                             return await PsdrHelper.GetHPSATaskStatus(isTaskExistInfoMessage);
                         });
-                        taskTask.Wait();
-                        state = (TaskState)taskTask.Result;
+                        statusTask.Wait();
+                        state = (TaskState)statusTask.Result;
                         // The query fails for a task that does not exist, so an answer means it does.
                         isTaskExist = true;
                     }
@@ -1100,11 +1098,11 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             // returns true. Any SDK failure surfaces from Wait as an AggregateException.
             PsdrBoolResult psdrBoolResult = PsdrBoolResult.False;
 
-            string IsAppInstalledJsonString = GetIsAppInstalledJsonString(appFamilyName);
+            string isAppInstalledJson = GetIsAppInstalledJsonString(appFamilyName);
 
             var appInstalled =  Task.Run(async () => {
                 // Passes the family name both directly and inside the JSON request.
-                return await PsdrHelper.IsAppInstalled(appFamilyName, IsAppInstalledJsonString);
+                return await PsdrHelper.IsAppInstalled(appFamilyName, isAppInstalledJson);
             });
             appInstalled.Wait();
 
