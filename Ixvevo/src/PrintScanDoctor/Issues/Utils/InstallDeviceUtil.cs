@@ -151,7 +151,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             // Lowercased once so that every comparison below ignores case. Each queue name and
             // friendly name is lowercased too.
             var pnpxQueueNameLC = pnpxQueueName.ToLower();
-            var IsQueueExists = false;
+            var queueExists = false;
             bool mopriaMatchFound = false;
             List<string> matchedQueueList = new List<string>();
             try
@@ -183,8 +183,8 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                             if (pnpxQueueNameLC.Equals(printQueue.QueueName.ToLower()))
                             {
                                 LoggerUtil.LogInfo("++++++++++++++++ Print queue exists now..");
-                                IsQueueExists = true;
-                                return IsQueueExists;
+                                queueExists = true;
+                                return queueExists;
                             }
                             // A queue on a WSD port can have a name different from the PnP-X name.
                             // The port friendly name is compared as well.
@@ -193,13 +193,13 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                                 var portFriendlyName = PortUtil.ReadWsdPortFriendlyName(printQueue.PortName, false).ToLower();
                                 if (pnpxQueueNameLC.Equals(portFriendlyName))
                                 {
-                                    IsQueueExists = true;
+                                    queueExists = true;
                                     // Points the instance at the real queue name, so
                                     // IsClassDriverAssignedToQueue and TriggerDriverUpdate read
                                     // the registry for the queue that was actually created.
                                     queueName = printQueue.QueueName;
                                     LoggerUtil.LogInfo("+++++++++++++++++ Print queue exists now...");
-                                    return IsQueueExists;
+                                    return queueExists;
                                 }
                                 else if(portFriendlyName.Contains(pnpxQueueModelName) && portFriendlyName.Contains(pnpxQueueHostName))
                                 {
@@ -219,9 +219,9 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 // no exact match.
                 if(mopriaMatchFound)
                 {
-                    IsQueueExists = true;
+                    queueExists = true;
                     LoggerUtil.LogInfo("++++++++++++++++ Mopria Print queue exists now...");
-                    return IsQueueExists;
+                    return queueExists;
                 }
             }
             catch (Exception e)
@@ -232,24 +232,24 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             }
 
             LoggerUtil.LogExit();
-            return IsQueueExists;
+            return queueExists;
         }
 
         // This method checks if the driver installed for the printer is class driver or specific driver.
         internal bool IsClassDriverAssignedToQueue(string printQueueName)
         {
 
-            var retValue = false;
+            var isClassDriver = false;
             if (string.IsNullOrEmpty(queueName))
             {
-                return retValue;
+                return isClassDriver;
             }
             // fetch the printer driver.
             var printerRegDriverName = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
             // check if class driver was installed.
-            retValue = (printerRegDriverName.IndexOf("Class", 0, StringComparison.OrdinalIgnoreCase) >= 0);
-            LoggerUtil.LogInfo($"Driver name = {printerRegDriverName}, isClassDriver = {retValue}");
-            return retValue;
+            isClassDriver = (printerRegDriverName.IndexOf("Class", 0, StringComparison.OrdinalIgnoreCase) >= 0);
+            LoggerUtil.LogInfo($"Driver name = {printerRegDriverName}, isClassDriver = {isClassDriver}");
+            return isClassDriver;
         }
 
         // This method internally invokes IHVUpdate API (from PSDR SDK).
@@ -257,7 +257,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         {
             LoggerUtil.LogEntry();
             var isSuccess = false;
-            string pName = null;
+            string driverName = null;
             var response = new PsdrUpdateDriverResponse();
             var stopWatch = System.Diagnostics.Stopwatch.StartNew();
 
@@ -270,10 +270,10 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             try
             {
                 // fetch printer driver.
-                pName = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
-                LoggerUtil.LogInfo("********************* Driver name before update: " + pName);
+                driverName = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
+                LoggerUtil.LogInfo("********************* Driver name before update: " + driverName);
                 // check if class driver is installed. If class driver was installed, invoke driver update.
-                if (pName.IndexOf("Class", 0, StringComparison.OrdinalIgnoreCase) >= 0)
+                if (driverName.IndexOf("Class", 0, StringComparison.OrdinalIgnoreCase) >= 0)
                 {
                     string hwId = CommonUtil.GetHardwareId(queueName), deviceInstanceId = CommonUtil.GetDeviceInstanceId(queueName);
                     if (string.IsNullOrEmpty(hwId) || string.IsNullOrEmpty(deviceInstanceId))
@@ -281,9 +281,9 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
 
                     // Keeps only the last backslash-separated part of the hardware ID. For example
                     // "A\B\C" becomes "C". An ID without a backslash is used unchanged.
-                    string[] strArray = hwId.Split('\\');
-                    if (strArray.Length > 1)
-                        hwId = strArray[strArray.Length - 1];
+                    string[] hwIdParts = hwId.Split('\\');
+                    if (hwIdParts.Length > 1)
+                        hwId = hwIdParts[hwIdParts.Length - 1];
 
                     var driverUpdateTask = Task.Run(async () => await PsdrHelper.TriggerDriverUpdate(hwId, deviceInstanceId));
                     driverUpdateTask.Wait();
@@ -298,8 +298,8 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 }
 
                 //fetch the printer driver again.
-                var pNameAfterUpdate = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
-                LoggerUtil.LogInfo("************************ Driver name after update " + pNameAfterUpdate);
+                var driverNameAfterUpdate = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
+                LoggerUtil.LogInfo("************************ Driver name after update " + driverNameAfterUpdate);
             }
             catch (AggregateException agex)
             {
@@ -315,7 +315,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 // For driver names containing the listed substrings, the update is reported as
                 // successful whatever happened above. This runs in finally, so it also applies
                 // after an exception.
-                if (!string.IsNullOrEmpty(pName) && (pName.ToLower().Contains("hp") || pName.ToLower().Contains("velvito")))
+                if (!string.IsNullOrEmpty(driverName) && (driverName.ToLower().Contains("hp") || driverName.ToLower().Contains("velvito")))
                 {
                     isSuccess = true;
                 }
@@ -376,14 +376,14 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                     driverUpdateTask.Wait();
                     LoggerUtil.LogInfo(string.Format("******************** Driver Update result={0}", driverUpdateTask.Result));
 
-                    string pName = null;
+                    string driverName = null;
                     //fetch the printer driver.
-                    pName = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
-                    LoggerUtil.LogInfo("Driver name after update " + pName);
+                    driverName = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
+                    LoggerUtil.LogInfo("Driver name after update " + driverName);
 
                     // Success is judged by whether any driver name can be read for the queue
                     // afterwards, not by the result the SDK returns.
-                    if (!string.IsNullOrEmpty(pName))
+                    if (!string.IsNullOrEmpty(driverName))
                     {
                         isDriverUpdateSuccess = true;
                         LoggerUtil.LogInfo("Driver update is successful for Queue creation failure case!!!");
@@ -423,8 +423,8 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                     var ipAddress = instanceDetails.Value<string>("ipAddress");
                     if (!string.IsNullOrEmpty(ipAddress))
                     {
-                        Uri argVal = new Uri(ipAddress);
-                        printerDetails.Add("ipAddress", argVal.Host);
+                        Uri ipUri = new Uri(ipAddress);
+                        printerDetails.Add("ipAddress", ipUri.Host);
                     }
                     LoggerUtil.LogInfo($"printerDetails.Count={printerDetails.Count}");
 
@@ -510,10 +510,10 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         internal static bool IsDriverStaged(string driverName, string driverVersion)
         {
             LoggerUtil.LogEntry();
-            var retValue = false;
+            var isStaged = false;
             try
             {
-                retValue = PrintUtil.IsDriverStaged(driverName, driverVersion);
+                isStaged = PrintUtil.IsDriverStaged(driverName, driverVersion);
             }
             catch(Exception e)
             {
@@ -521,31 +521,31 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 throw e;
             }
             LoggerUtil.LogExit("driverName = " + driverName + ", driverVersion = " + driverVersion);
-            return retValue;
+            return isStaged;
         }
 
         //method to check class driver based on driverName. It is assumed that all class driver names will have "Class" in it
         internal static bool IsClassDriverAssignedToNQueue(string driverName)
         {
             LoggerUtil.LogEntry();
-            var retValue = false;
+            var isClassDriver = false;
             // An empty or null name is treated as not a class driver.
             if (string.IsNullOrEmpty(driverName))
             {
-                return retValue;
+                return isClassDriver;
             }
             try
             {
                 // check if class driver was installed.
-                retValue = (driverName.IndexOf("Class", 0, StringComparison.OrdinalIgnoreCase) >= 0);
+                isClassDriver = (driverName.IndexOf("Class", 0, StringComparison.OrdinalIgnoreCase) >= 0);
             }
             catch(Exception e)
             {
                 LoggerUtil.LogException(e);
                 throw e;
             }
-            LoggerUtil.LogInfo($"Driver name = {driverName}, isClassDriver = {retValue}");
-            return retValue;
+            LoggerUtil.LogInfo($"Driver name = {driverName}, isClassDriver = {isClassDriver}");
+            return isClassDriver;
         }
     }
 }
