@@ -23,10 +23,10 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         internal static string ReadRegistryPnpData(string strPrinterName, string key)
         {
             LoggerUtil.LogEntry("strPrinterName=" + strPrinterName + ", key=" + key);
-            string spoolerKeyPath = string.Empty;
+            string registryValue = string.Empty;
             if (string.IsNullOrEmpty(strPrinterName))
             {
-                return spoolerKeyPath;
+                return registryValue;
             }
 
             // The queue name is joined into the path as is; an empty name never reaches here
@@ -36,7 +36,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             // for a missing value and for an error and cannot tell them apart.
             try
             {
-                spoolerKeyPath = RegistryUtil.GetRegistryValue(rootSpoolerKeyPath, key) ?? string.Empty;
+                registryValue = RegistryUtil.GetRegistryValue(rootSpoolerKeyPath, key) ?? string.Empty;
             }
             catch (System.Exception ex)
             {
@@ -44,20 +44,20 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             }
 
             LoggerUtil.LogExit();
-            return spoolerKeyPath;
+            return registryValue;
         }
 
         internal static string GetHardwareId(string strPrinterName)
         {
-            string usbID = "";
+            string hardwareId = "";
             // Standard OS queues are skipped and get an empty hardware ID, so callers must treat
             // empty as "no hardware ID" rather than as a failed read.
             if (!PrintQueueHelper.IsStandardOSPrintQueue(strPrinterName))
             {
-                usbID = ReadRegistryPnpData(strPrinterName, "HardwareID");
+                hardwareId = ReadRegistryPnpData(strPrinterName, "HardwareID");
             }
 
-            return usbID;
+            return hardwareId;
         }
 
         internal static string GetDeviceInstanceId(string strPrinterName)
@@ -68,18 +68,18 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         internal static string ReadPrintersRegistryData(string strPrinterName, string key)
         {
             LoggerUtil.LogEntry("strPrinterName=" + strPrinterName + ", key=" + key);
-            string spoolerKeyPath = string.Empty;
+            string registryValue = string.Empty;
             // Same contract as ReadRegistryPnpData, but the value is read from the queue key
             // itself rather than its PnPData subkey.
             if (string.IsNullOrEmpty(strPrinterName))
             {
-                return spoolerKeyPath;
+                return registryValue;
             }
 
             string rootSpoolerKeyPath = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Print\Printers\" + strPrinterName;
             try
             {
-                spoolerKeyPath = RegistryUtil.GetRegistryValue(rootSpoolerKeyPath, key) ?? string.Empty;
+                registryValue = RegistryUtil.GetRegistryValue(rootSpoolerKeyPath, key) ?? string.Empty;
             }
             catch (System.Exception ex)
             {
@@ -87,7 +87,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             }
 
             LoggerUtil.LogExit();
-            return spoolerKeyPath;
+            return registryValue;
         }
 
         /// <summary>
@@ -396,7 +396,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
 
             if (excludeAlphaChars)
             {
-                string modelNumberAlpaNumeric = "";
+                string modelNumberDigits = "";
                 // Only the part before the first hyphen is kept, and then only its digits, e.g.
                 // "M479fdw-ab" gives "479".
                 modelNumber = modelNumber.Split('-')[0];
@@ -407,11 +407,11 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 {
                     if (char.IsDigit(modelDigit))
                     {
-                        modelNumberAlpaNumeric += modelDigit.ToString();
+                        modelNumberDigits += modelDigit.ToString();
                     }
                 }
 
-                modelNumber = modelNumberAlpaNumeric;
+                modelNumber = modelNumberDigits;
             }
 
             LoggerUtil.LogInfo("modelName=" + modelName + ", modelNumber=" + modelNumber);
@@ -557,11 +557,11 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 char[] delimiters = { '[', ']' };
                 // A device name with brackets is read as "model [host]"; the bracket content goes
                 // to mdnsHostname and hostname stays empty.
-                string[] spliitedInfo = deviceFullName.Split(delimiters);
+                string[] splitInfo = deviceFullName.Split(delimiters);
                 try
                 {
-                    modelName = spliitedInfo[0].Trim();
-                    mdnsHostname = spliitedInfo[1].Trim();
+                    modelName = splitInfo[0].Trim();
+                    mdnsHostname = splitInfo[1].Trim();
                 }
                 catch (Exception ex)
                 {
