@@ -1364,13 +1364,13 @@ namespace Ixvevo.PrintScanDoctor
                     // name.
                     if (string.IsNullOrWhiteSpace(request.PrintQueueName) && !string.IsNullOrWhiteSpace(request.SerialNumber))
                     {
-                        var QueueNameResponce = new PsdrRetrievePrintQueueNameResponse();
+                        var queueNameResponse = new PsdrRetrievePrintQueueNameResponse();
 
-                        QueueNameMapHelper.RetrievePrintQueueNamefromSerialNumber(request.SerialNumber, QueueNameResponce);
+                        QueueNameMapHelper.RetrievePrintQueueNamefromSerialNumber(request.SerialNumber, queueNameResponse);
 
                         // May be null or empty if no mapping was found. Diagnostics then run
                         // without a queue name.
-                        request.PrintQueueName = QueueNameResponce.PrintQueueName;
+                        request.PrintQueueName = queueNameResponse.PrintQueueName;
                     }
 
                     response = DiagnosticsHelper.RunDiagnostics(request);

@@ -82,7 +82,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                 return response;
             }
 
-            var wathcer = Stopwatch.StartNew();
+            var watch = Stopwatch.StartNew();
 
             //Diag Impl with timeout - Run Diagnostics api
             lock (lockObj)
@@ -122,7 +122,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                 }
             }
 
-            response.TimeElapsed = PsdrServiceHelper.StopTimerAndGetTimeElapsed(wathcer);
+            response.TimeElapsed = PsdrServiceHelper.StopTimerAndGetTimeElapsed(watch);
 
             LoggerUtil.LogExit("[Response] TestID=" + response.Id.ToString()
                 + ", DiagnoseInfoResult=" + response.DiagnoseInfo.Result.ToString()
