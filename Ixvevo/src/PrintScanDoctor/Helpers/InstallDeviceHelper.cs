@@ -196,7 +196,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             }
 
             //Install printer driver API
-            var installObj = new InstallDeviceUtil(String.Empty);
+            var installUtil = new InstallDeviceUtil(String.Empty);
 
             lock (lockObj)
             {
@@ -210,30 +210,30 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                         {
                             if (!string.IsNullOrWhiteSpace(request.IpAddress))
                             {
-                                installObj.InstallPrinter(request.IpAddress, "", request.DiscoveryTimeout, response, token);
+                                installUtil.InstallPrinter(request.IpAddress, "", request.DiscoveryTimeout, response, token);
                             }
                             if ((response.Result == PsdrInstallResult.DeviceDiscoveryFailed ||
                                 response.Result == PsdrInstallResult.FailedInternalError) && !string.IsNullOrWhiteSpace(request.UUId))
                             {
-                                installObj.InstallPrinter("", request.UUId, request.DiscoveryTimeout, response, token);
+                                installUtil.InstallPrinter("", request.UUId, request.DiscoveryTimeout, response, token);
                             }
                         }
                         else
                         {
-                            installObj.InstallPrinter(request.IpAddress, request.UUId, request.DiscoveryTimeout, response, token);
+                            installUtil.InstallPrinter(request.IpAddress, request.UUId, request.DiscoveryTimeout, response, token);
                         }
 
                         if (response.Result == PsdrInstallResult.PrintQueueCreationFailed && !token.IsCancellationRequested)
                         {
                             LoggerUtil.LogInfo("PrintQueueCreationFailed, But Triggering windows update");
-                            if (installObj.TriggerDriverUpdateOnQueueCreationFailure(request.IpAddress, request.UUId))
+                            if (installUtil.TriggerDriverUpdateOnQueueCreationFailure(request.IpAddress, request.UUId))
                             {
                                 response.Result = PsdrInstallResult.Success;
                             }
                         }
                         LoggerUtil.LogInfo(String.Format("InstallPrinter response. Result={0}", response.Result));
 
-                    }, token).Wait(360000))
+                    }, token).Wait(Constants.InstallPrinterDeviceTimeout))
                     {
                         LoggerUtil.LogInfo("Install printer driver failed due to timeout.");
                         cts.Cancel();
@@ -249,7 +249,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
 
             lock (lockObj)
             {
-                if (PsdrInstallResult.Success == response.Result && installObj.driverUpgradeNeeded)
+                if (PsdrInstallResult.Success == response.Result && installUtil.driverUpgradeNeeded)
                 {
                     LoggerUtil.LogInfo("Triggering windows update");
                     response.Result = PsdrInstallResult.SuccessDriverUpgradeInProgress;
@@ -257,7 +257,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                     Stopwatch watch = PsdrServiceHelper.StartTimer();
                     Task.Run(() =>
                     {
-                        PsdrUpdateDriverResponse driverUpdateResponse = installObj.TriggerDriverUpdate();
+                        PsdrUpdateDriverResponse driverUpdateResponse = installUtil.TriggerDriverUpdate();
                         driverUpdateResponse.NetworkCategory = response.NetworkCategory;
                         request.SendUpdateDriverResponse(driverUpdateResponse);
                         response.TelemetryDriverData.updateDriverAPIResultCode = driverUpdateResponse.Result.ToString();
@@ -373,8 +373,8 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                 {
                     IpAddress = ipAddress,
                 };
-                PrinterInfo pInfo = new PrinterInfo(ipAddress);
-                request.UUId = pInfo.GetPrinterUuid();
+                PrinterInfo printerInfo = new PrinterInfo(ipAddress);
+                request.UUId = printerInfo.GetPrinterUuid();
                 InstallPrinterDevice(request, installResponse);
                 if (installResponse.Result == PsdrInstallResult.Success)
                 {
