@@ -56,7 +56,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             LoggerUtil.LogExit();
         }
 
-        internal static void RegisterMonitorService(PsdrRegisterMonitorResponse response, Boolean HPSAMonitorService=false)
+        internal static void RegisterMonitorService(PsdrRegisterMonitorResponse response, Boolean hpsaMonitorService=false)
         {
             LoggerUtil.LogEntry();
             if (!PsdrServiceHelper.CanRunDiagnostics())
@@ -77,7 +77,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
                 // The flag is stored on TaskSchedulerUtil under the lock, so the task operation
                 // below runs with this call's flag; later calls see it until another call
                 // overwrites it.
-                TaskSchedulerUtil.HPSARegisterMonitorService = HPSAMonitorService;
+                TaskSchedulerUtil.HPSARegisterMonitorService = hpsaMonitorService;
                 try
                 {
                     TaskSchedulerUtil.RegisterScheduledTask();
@@ -91,7 +91,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             LoggerUtil.LogExit();
         }
 
-        internal static void UnregisterMonitorService(PsdrUnregisterMonitorResponse response, bool stopTheTask, Boolean HPSAMonitorService=false)
+        internal static void UnregisterMonitorService(PsdrUnregisterMonitorResponse response, bool stopTheTask, Boolean hpsaMonitorService=false)
         {
             LoggerUtil.LogEntry();
             if (!PsdrServiceHelper.CanRunDiagnostics())
@@ -109,7 +109,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
 
             lock(lockObj)
             {
-                TaskSchedulerUtil.HPSARegisterMonitorService = HPSAMonitorService;
+                TaskSchedulerUtil.HPSARegisterMonitorService = hpsaMonitorService;
                 try
                 {
                     TaskSchedulerUtil.UnRegisterScheduledTask(response, stopTheTask);
@@ -157,7 +157,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             LoggerUtil.LogExit();
         }
 
-        internal static void EnableorDisableDORDALIOTask(PsdrDORDALIOTaskStatusResponse response, Boolean EnableorDisableTheTask)
+        internal static void EnableorDisableDORDALIOTask(PsdrDORDALIOTaskStatusResponse response, Boolean enableTask)
         {
             LoggerUtil.LogEntry();
             if (!PsdrServiceHelper.CanRunDiagnostics())
@@ -177,7 +177,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             {
                 try
                 {
-                    TaskSchedulerUtil.EnableorDisableHPSATask(EnableorDisableTheTask);
+                    TaskSchedulerUtil.EnableorDisableHPSATask(enableTask);
                     response.UpdateResponse(PsdrHPSATaskStatusResult.Success, "Success");
                 }
                 catch (Exception ex)
