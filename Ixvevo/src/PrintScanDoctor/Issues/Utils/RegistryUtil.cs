@@ -42,11 +42,11 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
 
             // Copies the keys into a new list the caller can change without touching the helper's
             // result.
-            var resultStr = new List<string>(regGetTask.Result.Keys);
+            var subKeys = new List<string>(regGetTask.Result.Keys);
 
             LoggerUtil.LogExit(' ');
 
-            return resultStr;
+            return subKeys;
         }
 
         public static List<string> GetRegistryValueMultiString(string keyPath, string Key)
@@ -58,13 +58,13 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             var regGetTask = Task.Run(async () => await WindowsRegistryHelper.ReadRegistryValueAsync(keyPath, Key));
             regGetTask.Wait();
 
-            var ret = regGetTask.Result;
+            var registryValue = regGetTask.Result;
             // Any other data type leaves the result null, so callers must check for null as well
             // as for an empty list.
-            if (RegistryValueDataTypes.REG_MULTI_SZ == ret.DataType)
+            if (RegistryValueDataTypes.REG_MULTI_SZ == registryValue.DataType)
             {
                 // REG_MULTI_SZ data arrives as a JSON array, hence the JArray conversion.
-                multiString = (ret.DataValue as JArray).ToObject<List<string>>();
+                multiString = (registryValue.DataValue as JArray).ToObject<List<string>>();
             }
 
             LoggerUtil.LogExit($"multiString = {multiString}");
@@ -95,16 +95,16 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         {
             LoggerUtil.LogEntry($"keyPath={keyPath}");
 
-            bool keyPathExists = false;
+            bool isDeleted = false;
 
             var regGetTask = Task.Run(async () => await WindowsRegistryHelper.DeleteRegistryValueAsync(keyPath, valueName));
             regGetTask.Wait();
 
-            keyPathExists = regGetTask.Result;
+            isDeleted = regGetTask.Result;
 
-            LoggerUtil.LogExit($"keyPathExists={keyPathExists}");
+            LoggerUtil.LogExit($"isDeleted={isDeleted}");
 
-            return keyPathExists;
+            return isDeleted;
         }
     }
 }
