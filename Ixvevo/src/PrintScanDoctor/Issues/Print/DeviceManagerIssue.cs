@@ -89,7 +89,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
                     LoggerUtil.LogInfo(string.Format("Get device status list {0}, result{1}", printerClassDeviceStatus, responseCode));
 
                     //add retry for rare cases that Device manager list would return cached outdated list
-                    if (responseCode == 2)
+                    if (responseCode == Constants.NoMatchingDevicesFound)
                     {
                         // The retry overwrites printerClassDeviceStatus, so the status below is
                         // recorded from the refreshed list.
@@ -106,7 +106,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
 
                     // Problems are recorded only when the first call or the retry did not return
                     // 2. A persistent 2 leaves the result at NoProblemFound.
-                    if (responseCode != 2)
+                    if (responseCode != Constants.NoMatchingDevicesFound)
                     {
                         UpdateDeviceManagerDiagnoseInformation(printerClassDeviceStatus);
                     }
@@ -123,7 +123,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
                         // Wildcards on both sides turn the VID/PID into a pattern. For example, a
                         // VidPidString of "VID_1234&PID_5678" gives "*VID_1234&PID_5678*".
                         usbInstanceId = "*" + matchingUsbDevice.VidPidString + "*";
-                        if (DeviceUtil.GetDeviceStatusList(usbInstanceId, "usb", out usbClassDeviceStatus) != 2)
+                        if (DeviceUtil.GetDeviceStatusList(usbInstanceId, "usb", out usbClassDeviceStatus) != Constants.NoMatchingDevicesFound)
                         {
                             UpdateDeviceManagerDiagnoseInformation(usbClassDeviceStatus);
                             if (usbClassDeviceStatus != null)
@@ -200,7 +200,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
             LoggerUtil.LogEntry("devId=" + devId + ", devClass=" + devClass);
             Dictionary<string, bool> response = null;
             int returnCode = DeviceUtil.EnableDeviceResponseList(devId, devClass, out response);
-            if (returnCode != 2 && response != null)
+            if (returnCode != Constants.NoMatchingDevicesFound && response != null)
             {
                 int responseItems = response.Count;
                 //check if the fix function could fix this problem successfully
@@ -208,7 +208,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
                 {
                     UpdateFixResultInfo(false, DetectedProblemId.DeviceInstanceIsDisabled, FixActionId.DeviceEnable);
                 }
-                else if ((returnCode == 0 || returnCode == 1)
+                else if ((returnCode == Constants.MatchingDevicesFound || returnCode == Constants.RebootRequired)
                          && responseItems > 0)
                 {
                     UpdateFixResultInfo(true, DetectedProblemId.DeviceInstanceIsDisabled, FixActionId.DeviceEnable);
