@@ -237,11 +237,11 @@ namespace Ixvevo.PrintScanDoctor.Helpers
         internal static PrinterResetResult ResetPrinter(DeviceConnection connectionType, string deviceIpOrPid, ResetType resetType, string userName, string pwd)
         {
             LoggerUtil.LogEntry();
-            PrinterResetResult lresetResult = PrinterResetResult.Failed;
+            PrinterResetResult resetResult = PrinterResetResult.Failed;
             // Any failed precheck returns its specific result at once and no request is sent.
-            if (!PerformResetPrinterPreChecks(deviceIpOrPid, connectionType, resetType.ToString(), userName, pwd, ref lresetResult))
+            if (!PerformResetPrinterPreChecks(deviceIpOrPid, connectionType, resetType.ToString(), userName, pwd, ref resetResult))
             {
-                return lresetResult;
+                return resetResult;
             }
 
             Uri resetUrl = null;
@@ -375,8 +375,8 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             {
                 // For USB the product ID stands in for the host part of the address; LedmHelper is
                 // given the same ID and the USB connection type to route the request.
-                Uri fThepinUrl = new Uri($"https://{usbDevice.ProductId.ToString()}/IoMgmt/IoConfig.xml");
-                string ledmResult = LedmHelper.HttpGetRequest(DeviceConnection.Usb, usbDevice.ProductId.ToString(), fThepinUrl);
+                Uri ioConfigUrl = new Uri($"https://{usbDevice.ProductId.ToString()}/IoMgmt/IoConfig.xml");
+                string ledmResult = LedmHelper.HttpGetRequest(DeviceConnection.Usb, usbDevice.ProductId.ToString(), ioConfigUrl);
                 if (!string.IsNullOrEmpty(ledmResult))
                 {
                     hostName = CommonUtil.StringSlice(ledmResult, "<dd3:Hostname>", "</dd3:Hostname>");
