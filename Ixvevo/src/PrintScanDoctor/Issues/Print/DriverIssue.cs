@@ -58,9 +58,9 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
                 {
                     string driverVersion = string.Empty;
                     string driverName = string.Empty;
-                    string portName = string.Empty;
+                    string driverStoreInfPath = string.Empty;
                     SoftwarePackage localDriverPackageInfo = null;
-                    InstallDeviceUtil.GetInstalledPrintQueueDetails(diagnosticsData.PrintQueueData.QueueName, out driverVersion, out driverName, out portName);
+                    InstallDeviceUtil.GetInstalledPrintQueueDetails(diagnosticsData.PrintQueueData.QueueName, out driverVersion, out driverName, out driverStoreInfPath);
                     CommonUtil.FetchModelNameAndProductNumber(diagnosticsData.PrintQueueData.IpAddress, out var modelName, out var productNumber);
 
                     // A locally available package takes precedence; the metadata query runs only
