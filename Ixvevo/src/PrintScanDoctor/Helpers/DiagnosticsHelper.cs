@@ -159,19 +159,19 @@ namespace Ixvevo.PrintScanDoctor.Helpers
         {
             LoggerUtil.LogEntry();
 
-            IList<PsdrTestResponse> tSource = null;
+            IList<PsdrTestResponse> responses = null;
             DeviceUtil.IsDevNodeRetryDone = false;
             if (groupRequest == null)
             {
                 LoggerUtil.LogInfo("GroupTestRequest can not be null. Exiting...");
-                return tSource;
+                return responses;
             }
 
             if (string.IsNullOrWhiteSpace(groupRequest.PrintQueueName) && !string.IsNullOrWhiteSpace(groupRequest.SerialNumber))
             {
-                var responsePQ = new PsdrRetrievePrintQueueNameResponse();
-                Helpers.QueueNameMapHelper.RetrievePrintQueueNamefromSerialNumber(groupRequest.SerialNumber, responsePQ);
-                groupRequest.PrintQueueName = responsePQ.PrintQueueName;
+                var queueNameResponse = new PsdrRetrievePrintQueueNameResponse();
+                Helpers.QueueNameMapHelper.RetrievePrintQueueNamefromSerialNumber(groupRequest.SerialNumber, queueNameResponse);
+                groupRequest.PrintQueueName = queueNameResponse.PrintQueueName;
             }
             LoggerUtil.LogInfo("Name=" + groupRequest.PrintQueueName + ", SerialNumber=" + groupRequest.SerialNumber);
 
@@ -179,31 +179,31 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             {
                 if (groupRequest.Id == GroupTestId.All)
                 {
-                    tSource = new List<PsdrTestResponse>();
+                    responses = new List<PsdrTestResponse>();
 
                     foreach (TestId testID in Enum.GetValues(typeof(TestId)))
                     {
                         var response = RunDiagnostics(testID, groupRequest);
-                        tSource.Add(response);
+                        responses.Add(response);
                     }
                 }
                 else if (GroupTestId.Multiple == groupRequest.Id && groupRequest.IdList != null)
                 {
                     foreach (TestId testID in groupRequest.IdList)
                     {
-                        if (tSource == null)
+                        if (responses == null)
                         {
-                            tSource = new List<PsdrTestResponse>();
+                            responses = new List<PsdrTestResponse>();
                         }
                         var response = RunDiagnostics(testID, groupRequest);
 
-                        tSource.Add(response);
+                        responses.Add(response);
                     }
                 }
             }
 
             LoggerUtil.LogExit();
-            return tSource;
+            return responses;
         }
 
 
