@@ -78,7 +78,7 @@ namespace Ixvevo.PrintScanDoctor.Helpers
             queue.Status = (int?)info[Constants.StatusJsonName] ?? 0;
             queue.Attributes = (int?)info[Constants.AttributesJsonName] ?? 0;
             queue.JobCount = (int?)info[Constants.JobCountJsonName] ?? 0;
-            queue.IsDefault = (bool?)info["isDefault"] ?? false;
+            queue.IsDefault = (bool?)info[Constants.IsDefault] ?? false;
             queue.IsRoamQueue = (bool?)info[Constants.IsRoamQueueJsonName] ?? false;
 
             JObject port = PortUtil.GetPorts().FirstOrDefault(p => string.Equals((string)p[Constants.PortNameJsonName], queue.PortName, StringComparison.OrdinalIgnoreCase));

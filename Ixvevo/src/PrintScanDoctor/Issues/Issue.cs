@@ -46,7 +46,7 @@ namespace Ixvevo.PrintScanDoctor.Issues
                 this.SetDiagnoseFailed(diagnosticsData.diagnosticDataException);
             }
             else if (!String.IsNullOrEmpty(diagnosticsData.PrintSubSystem.spoolerState) &&
-                     !diagnosticsData.PrintSubSystem.spoolerState.Equals("Running"))
+                     !diagnosticsData.PrintSubSystem.spoolerState.Equals(WinServiceState.RunningStr))
             {
                 this.UpdateDiagnoseResultInfo(DetectedProblemId.SpoolerNotRunning);
             }
@@ -55,7 +55,7 @@ namespace Ixvevo.PrintScanDoctor.Issues
 
         protected virtual void UpdateEnsureSpoolerRunningFixResult(DiagnosticsData diagnosticsData)
         {
-            var spoolerStateUlong = ServiceUtil.GetServiceStatus("Spooler");
+            var spoolerStateUlong = ServiceUtil.GetServiceStatus(Constants.SpoolerServiceName);
 
             // Stores the post-fix spooler state separately so the diagnosed state in
             // PrintSubSystem stays unchanged for the comparison below.
@@ -65,7 +65,7 @@ namespace Ixvevo.PrintScanDoctor.Issues
             // a fix result is recorded only when diagnosis saw the spooler not running (a state it
             // did not read is skipped, as in diagnosis); the status reflects the state read just now.
             if (!String.IsNullOrEmpty(diagnosticsData.PrintSubSystem.spoolerState) &&
-                !diagnosticsData.PrintSubSystem.spoolerState.Equals("Running"))
+                !diagnosticsData.PrintSubSystem.spoolerState.Equals(WinServiceState.RunningStr))
             {
                 bool status = (WinServiceState.Running == spoolerStateUlong);
 
