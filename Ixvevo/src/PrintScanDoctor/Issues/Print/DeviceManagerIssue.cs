@@ -85,7 +85,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
                     // Return code 2 is treated as failure throughout this class. The list is
                     // stored in a field so that Fix can decide whether the printer node needs
                     // enabling.
-                    var responseCode = DeviceUtil.GetDeviceStatusList(deviceHWId, "printer", out printerClassDeviceStatus);
+                    var responseCode = DeviceUtil.GetDeviceStatusList(deviceHWId, Constants.PrinterClassName, out printerClassDeviceStatus);
                     LoggerUtil.LogInfo(string.Format("Get device status list {0}, result{1}", printerClassDeviceStatus, responseCode));
 
                     //add retry for rare cases that Device manager list would return cached outdated list
@@ -123,7 +123,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
                         // Wildcards on both sides turn the VID/PID into a pattern. For example, a
                         // VidPidString of "VID_1234&PID_5678" gives "*VID_1234&PID_5678*".
                         usbInstanceId = "*" + matchingUsbDevice.VidPidString + "*";
-                        if (DeviceUtil.GetDeviceStatusList(usbInstanceId, "usb", out usbClassDeviceStatus) != Constants.NoMatchingDevicesFound)
+                        if (DeviceUtil.GetDeviceStatusList(usbInstanceId, Constants.UsbClassName, out usbClassDeviceStatus) != Constants.NoMatchingDevicesFound)
                         {
                             UpdateDeviceManagerDiagnoseInformation(usbClassDeviceStatus);
                             if (usbClassDeviceStatus != null)
@@ -165,17 +165,17 @@ namespace Ixvevo.PrintScanDoctor.Issues.Print
                 // passed as is, because Diagnose returned early or the queue is not USB.
                 if (DeviceUtil.IsDeviceDisabled(printerClassDeviceStatus))
                 {
-                    DeviceManagerEnableDevice(deviceHWId, "printer");
+                    DeviceManagerEnableDevice(deviceHWId, Constants.PrinterClassName);
                 }
 
                 if (DeviceUtil.IsDeviceDisabled(usbClassDeviceStatus))
                 {
-                    DeviceManagerEnableDevice(usbInstanceId, "usb");
+                    DeviceManagerEnableDevice(usbInstanceId, Constants.UsbClassName);
                 }
 
                 // The printer node is re-read after enabling so the final status reflects the fix.
                 // A null or empty list here throws and marks the fix failed.
-                DeviceUtil.GetDeviceStatusList(deviceHWId, "printer", out printerClassDeviceStatus);
+                DeviceUtil.GetDeviceStatusList(deviceHWId, Constants.PrinterClassName, out printerClassDeviceStatus);
                 diagnosticsData.finalPrintSubSystem.devMgrPrinterNodeStatus = printerClassDeviceStatus.FirstOrDefault().status.ToString();
             }
             catch (Exception e)
