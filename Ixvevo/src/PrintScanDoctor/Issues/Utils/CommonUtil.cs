@@ -31,7 +31,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
 
             // The queue name is joined into the path as is; an empty name never reaches here
             // because of the check above, so the lookup never targets the Printers key itself.
-            string rootSpoolerKeyPath = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Print\Printers\" + strPrinterName + @"\PnPData";
+            string rootSpoolerKeyPath = Enums.RegistryConstants.RegistryPrinterPath + strPrinterName + @"\PnPData";
             // Any registry failure is logged and swallowed, so callers get an empty string both
             // for a missing value and for an error and cannot tell them apart.
             try
@@ -54,7 +54,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             // empty as "no hardware ID" rather than as a failed read.
             if (!PrintQueueHelper.IsStandardOSPrintQueue(strPrinterName))
             {
-                hardwareId = ReadRegistryPnpData(strPrinterName, "HardwareID");
+                hardwareId = ReadRegistryPnpData(strPrinterName, Enums.RegistryConstants.HardwareID);
             }
 
             return hardwareId;
@@ -62,7 +62,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
 
         internal static string GetDeviceInstanceId(string strPrinterName)
         {
-            return ReadRegistryPnpData(strPrinterName, "DeviceInstanceId");
+            return ReadRegistryPnpData(strPrinterName, Enums.RegistryConstants.DeviceInstanceId);
         }
 
         internal static string ReadPrintersRegistryData(string strPrinterName, string key)
@@ -76,7 +76,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 return registryValue;
             }
 
-            string rootSpoolerKeyPath = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Control\Print\Printers\" + strPrinterName;
+            string rootSpoolerKeyPath = Enums.RegistryConstants.RegistryPrinterPath + strPrinterName;
             try
             {
                 registryValue = RegistryUtil.GetRegistryValue(rootSpoolerKeyPath, key) ?? string.Empty;
@@ -96,7 +96,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
         /// </summary>
         internal static string GetPrinterDriverFromRegistry(string strPrinterName)
         {
-            return ReadPrintersRegistryData(strPrinterName, "Printer Driver");
+            return ReadPrintersRegistryData(strPrinterName, Enums.RegistryConstants.PrinterDriver);
         }
 
         internal static string ReadDeviceInfoPropertyStringValue(DeviceInformation deviceInfo, string key)

@@ -245,7 +245,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 return isClassDriver;
             }
             // fetch the printer driver.
-            var printerRegDriverName = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
+            var printerRegDriverName = CommonUtil.ReadPrintersRegistryData(queueName, RegistryConstants.PrinterDriver);
             // check if class driver was installed.
             isClassDriver = (printerRegDriverName.IndexOf("Class", 0, StringComparison.OrdinalIgnoreCase) >= 0);
             LoggerUtil.LogInfo($"Driver name = {printerRegDriverName}, isClassDriver = {isClassDriver}");
@@ -270,7 +270,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             try
             {
                 // fetch printer driver.
-                driverName = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
+                driverName = CommonUtil.ReadPrintersRegistryData(queueName, RegistryConstants.PrinterDriver);
                 LoggerUtil.LogInfo("********************* Driver name before update: " + driverName);
                 // check if class driver is installed. If class driver was installed, invoke driver update.
                 if (driverName.IndexOf("Class", 0, StringComparison.OrdinalIgnoreCase) >= 0)
@@ -298,7 +298,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 }
 
                 //fetch the printer driver again.
-                var driverNameAfterUpdate = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
+                var driverNameAfterUpdate = CommonUtil.ReadPrintersRegistryData(queueName, RegistryConstants.PrinterDriver);
                 LoggerUtil.LogInfo("************************ Driver name after update " + driverNameAfterUpdate);
             }
             catch (AggregateException agex)
@@ -333,7 +333,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
             LoggerUtil.LogEntry();
             try
             {
-                var printEnumRegPath = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum\SWD\PRINTENUM\";
+                var printEnumRegPath = RegistryConstants.RegistryPrintEnumPath;
                 List<string> names = RegistryUtil.GetRegistrySubKeys(printEnumRegPath);
                 // Only WSD-enumerated devices are considered.
                 names = names.Where(x => x.StartsWith("WSD-")).ToList();
@@ -347,18 +347,18 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                 // lowercase.
                 if (!string.IsNullOrEmpty(UUId))
                 {
-                    enumKey = names.Find(key => (RegistryUtil.GetRegistryValue(printEnumRegPath + key, "ContainerID").ToLower().Contains(UUId)));
+                    enumKey = names.Find(key => (RegistryUtil.GetRegistryValue(printEnumRegPath + key, RegistryConstants.ContainerID).ToLower().Contains(UUId)));
                 }
 
                 if (string.IsNullOrEmpty(enumKey) && !string.IsNullOrEmpty(ipAddress))
                 {
                     ipAddress = ipAddress.ToLower();
-                    enumKey = names.Find(key => (RegistryUtil.GetRegistryValue(printEnumRegPath + key, "LocationInformation").ToLower().Contains(ipAddress)));
+                    enumKey = names.Find(key => (RegistryUtil.GetRegistryValue(printEnumRegPath + key, RegistryConstants.LocationInformation).ToLower().Contains(ipAddress)));
                 }
 
                 if (!string.IsNullOrEmpty(enumKey))
                 {
-                    var listValues = RegistryUtil.GetRegistryValueMultiString(printEnumRegPath + enumKey, "HardwareID");
+                    var listValues = RegistryUtil.GetRegistryValueMultiString(printEnumRegPath + enumKey, RegistryConstants.HardwareID);
                     if (listValues != null && listValues.Count() > 0)
                     {
                         // Uses the first HardwareID entry that has no backslash. If there is none,
@@ -378,7 +378,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
 
                     string driverName = null;
                     //fetch the printer driver.
-                    driverName = CommonUtil.ReadPrintersRegistryData(queueName, "Printer Driver");
+                    driverName = CommonUtil.ReadPrintersRegistryData(queueName, RegistryConstants.PrinterDriver);
                     LoggerUtil.LogInfo("Driver name after update " + driverName);
 
                     // Success is judged by whether any driver name can be read for the queue
