@@ -461,7 +461,7 @@ namespace Ixvevo.PrintScanDoctor.Enums
         /// Mirrors the register mapping, but a missing task maps to AlreadyUnregistered. An
         /// exception carrying HpHsaSuccess is reported as Success.
         /// </summary>
-        private void _UpdatePsdrRegisterMonitorResponse(Exception e)
+        private void _UpdateUnregisterMonitorResponse(Exception e)
         {
             LoggerUtil.LogException(e);
 
@@ -502,12 +502,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
             {
                 foreach (Exception e in (ex as AggregateException).Flatten().InnerExceptions)
                 {
-                    _UpdatePsdrRegisterMonitorResponse(e);
+                    _UpdateUnregisterMonitorResponse(e);
                 }
             }
             else
             {
-                _UpdatePsdrRegisterMonitorResponse(ex);
+                _UpdateUnregisterMonitorResponse(ex);
             }
         }
 
@@ -559,7 +559,7 @@ namespace Ixvevo.PrintScanDoctor.Enums
         /// There is no success branch here. Any exception outside the listed codes becomes
         /// InternalError.
         /// </summary>
-        private void _UpdatePsdrRegisterMonitorResponse(Exception e)
+        private void _UpdateGetTaskPropertiesResponse(Exception e)
         {
             LoggerUtil.LogException(e);
 
@@ -595,12 +595,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
             {
                 foreach (Exception e in (ex as AggregateException).Flatten().InnerExceptions)
                 {
-                    _UpdatePsdrRegisterMonitorResponse(e);
+                    _UpdateGetTaskPropertiesResponse(e);
                 }
             }
             else
             {
-                _UpdatePsdrRegisterMonitorResponse(ex);
+                _UpdateGetTaskPropertiesResponse(ex);
             }
         }
 
@@ -651,7 +651,7 @@ namespace Ixvevo.PrintScanDoctor.Enums
         /// The 1722 code maps to PSDrServiceNotRunning here, not to DesktopExtensionNotRunning as
         /// in the other responses.
         /// </summary>
-        private void _UpdatePsdrUpdateMonitorResponse(Exception e)
+        private void _UpdateCreateOrUpdateTaskResponse(Exception e)
         {
             LoggerUtil.LogException(e);
 
@@ -693,12 +693,12 @@ namespace Ixvevo.PrintScanDoctor.Enums
             {
                 foreach (Exception e in (ex as AggregateException).Flatten().InnerExceptions)
                 {
-                    _UpdatePsdrUpdateMonitorResponse(e);
+                    _UpdateCreateOrUpdateTaskResponse(e);
                 }
             }
             else
             {
-                _UpdatePsdrUpdateMonitorResponse(ex);
+                _UpdateCreateOrUpdateTaskResponse(ex);
             }
         }
 
