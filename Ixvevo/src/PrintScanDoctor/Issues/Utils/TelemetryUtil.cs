@@ -301,7 +301,7 @@ namespace Ixvevo.PrintScanDoctor.Issues.Utils
                     driverData.printerFriendlyName = response.PrintQueueName;
                     driverData.driverName = (string)queue[Constants.DriverNameJsonName] ?? driverData.driverName;
                     driverData.portName = (string)queue[Constants.PortNameJsonName] ?? driverData.portName;
-                    driverData.isDefaultQueue = (bool?)queue["isDefault"] == true ? Constants.True : Constants.False;
+                    driverData.isDefaultQueue = (bool?)queue[Constants.IsDefault] == true ? Constants.True : Constants.False;
                     string hardwareId = CommonUtil.GetHardwareId(response.PrintQueueName);
                     if (!string.IsNullOrEmpty(hardwareId))
                     {
